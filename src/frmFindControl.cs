@@ -1339,20 +1339,20 @@ namespace Melbevik.SmsPress
 				if ( e.Column == TheColumnSorter.CurrentColumn )
 				{
 					// Switch the current sort setting for this column.
-					if (TheColumnSorter.SortingOrder == SortOrder.None)
+					if (TheColumnSorter.SortingOrder == (int)SortOrder.None)
 					{
-						TheColumnSorter.SortingOrder = SortOrder.Ascending;
+						TheColumnSorter.SortingOrder = (int)SortOrder.Ascending;
 					}
 					else
 					{
-						TheColumnSorter.SortingOrder = SortOrder.None;
+						TheColumnSorter.SortingOrder = (int)SortOrder.None;
 					}
 				}
 				else
 				{
 					// Set the column number that is to be sorted.
 					TheColumnSorter.CurrentColumn = e.Column;
-					TheColumnSorter.SortingOrder = SortOrder.None;
+					TheColumnSorter.SortingOrder = (int)SortOrder.None;
 				}
 
 				// Perform the sort with these new sort options.

@@ -1,0 +1,371 @@
+namespace Melbevik.SmsPress
+{
+	#region	Using Directives
+
+	using System;
+	using System.Windows.Forms;
+
+	#endregion
+
+	/// <summary>
+	/// The main window: the folder tree, the documents of the selected folder and a preview of the
+	/// selected document.
+	/// </summary>
+	public class SmsPressForm : System.Windows.Forms.Form
+	{
+		#region Controls
+
+		private System.Windows.Forms.MainMenu mainMenu;
+		private System.Windows.Forms.MenuItem fileMenuItem;
+		private System.Windows.Forms.MenuItem exitMenuItem;
+		private System.Windows.Forms.TreeView foldersTreeView;
+		private System.Windows.Forms.Splitter foldersSplitter;
+		private System.Windows.Forms.ListView documentsListView;
+		private System.Windows.Forms.Splitter previewSplitter;
+		private System.Windows.Forms.Panel previewPanel;
+		private System.Windows.Forms.Panel previewHeaderPanel;
+		private System.Windows.Forms.Label fromCaptionLabel;
+		private System.Windows.Forms.Label fromLabel;
+		private System.Windows.Forms.Label toCaptionLabel;
+		private System.Windows.Forms.Label toLabel;
+		private System.Windows.Forms.Panel errorPanel;
+		private System.Windows.Forms.Label errorLabel;
+		private System.Windows.Forms.RichTextBox previewRichTextBox;
+		private System.Windows.Forms.ImageList foldersImageList;
+		private System.Windows.Forms.ImageList documentsImageList;
+		private System.Windows.Forms.StatusBar statusBar;
+		private System.Windows.Forms.StatusBarPanel documentCountStatusBarPanel;
+		private System.ComponentModel.IContainer components;
+
+		#endregion
+
+		#region Constructors
+
+		public SmsPressForm()
+		{
+			InitializeComponent();
+		}
+
+		#endregion
+
+		#region Main
+
+		[STAThread]
+		static void Main()
+		{
+			Application.Run(new SmsPressForm());
+		}
+
+		#endregion
+
+		#region Dispose
+
+		protected override void Dispose( bool disposing )
+		{
+			if( disposing )
+			{
+				if (components != null)
+				{
+					components.Dispose();
+				}
+			}
+			base.Dispose( disposing );
+		}
+
+		#endregion
+
+		#region Windows Form Designer generated code
+		/// <summary>
+		/// Required method for Designer support - do not modify
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{
+			this.components = new System.ComponentModel.Container();
+			this.mainMenu = new System.Windows.Forms.MainMenu();
+			this.fileMenuItem = new System.Windows.Forms.MenuItem();
+			this.exitMenuItem = new System.Windows.Forms.MenuItem();
+			this.foldersTreeView = new System.Windows.Forms.TreeView();
+			this.foldersSplitter = new System.Windows.Forms.Splitter();
+			this.documentsListView = new System.Windows.Forms.ListView();
+			this.previewSplitter = new System.Windows.Forms.Splitter();
+			this.previewPanel = new System.Windows.Forms.Panel();
+			this.previewHeaderPanel = new System.Windows.Forms.Panel();
+			this.fromCaptionLabel = new System.Windows.Forms.Label();
+			this.fromLabel = new System.Windows.Forms.Label();
+			this.toCaptionLabel = new System.Windows.Forms.Label();
+			this.toLabel = new System.Windows.Forms.Label();
+			this.errorPanel = new System.Windows.Forms.Panel();
+			this.errorLabel = new System.Windows.Forms.Label();
+			this.previewRichTextBox = new System.Windows.Forms.RichTextBox();
+			this.foldersImageList = new System.Windows.Forms.ImageList(this.components);
+			this.documentsImageList = new System.Windows.Forms.ImageList(this.components);
+			this.statusBar = new System.Windows.Forms.StatusBar();
+			this.documentCountStatusBarPanel = new System.Windows.Forms.StatusBarPanel();
+			((System.ComponentModel.ISupportInitialize)(this.documentCountStatusBarPanel)).BeginInit();
+			this.previewPanel.SuspendLayout();
+			this.previewHeaderPanel.SuspendLayout();
+			this.errorPanel.SuspendLayout();
+			this.SuspendLayout();
+			//
+			// mainMenu
+			//
+			this.mainMenu.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+				this.fileMenuItem});
+			//
+			// fileMenuItem
+			//
+			this.fileMenuItem.Index = 0;
+			this.fileMenuItem.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+				this.exitMenuItem});
+			this.fileMenuItem.Text = "&File";
+			//
+			// exitMenuItem
+			//
+			this.exitMenuItem.Index = 0;
+			this.exitMenuItem.Text = "E&xit";
+			this.exitMenuItem.Click += new System.EventHandler(this.exitMenuItem_Click);
+			//
+			// foldersImageList
+			//
+			this.foldersImageList.ImageSize = new System.Drawing.Size(16, 16);
+			//
+			// documentsImageList
+			//
+			this.documentsImageList.ImageSize = new System.Drawing.Size(16, 16);
+			//
+			// foldersTreeView
+			//
+			this.foldersTreeView.Dock = System.Windows.Forms.DockStyle.Left;
+			this.foldersTreeView.HideSelection = false;
+			this.foldersTreeView.ImageList = this.foldersImageList;
+			this.foldersTreeView.Name = "foldersTreeView";
+			this.foldersTreeView.Size = new System.Drawing.Size(180, 451);
+			this.foldersTreeView.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.foldersTreeView_AfterSelect);
+			//
+			// foldersSplitter
+			//
+			this.foldersSplitter.Location = new System.Drawing.Point(180, 0);
+			this.foldersSplitter.Name = "foldersSplitter";
+			this.foldersSplitter.Size = new System.Drawing.Size(3, 451);
+			//
+			// documentsListView
+			//
+			this.documentsListView.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.documentsListView.FullRowSelect = true;
+			this.documentsListView.HideSelection = false;
+			this.documentsListView.MultiSelect = true;
+			this.documentsListView.Name = "documentsListView";
+			this.documentsListView.SmallImageList = this.documentsImageList;
+			this.documentsListView.View = System.Windows.Forms.View.Details;
+			this.documentsListView.SelectedIndexChanged += new System.EventHandler(this.documentsListView_SelectedIndexChanged);
+			//
+			// previewSplitter
+			//
+			this.previewSplitter.Dock = System.Windows.Forms.DockStyle.Bottom;
+			this.previewSplitter.Name = "previewSplitter";
+			this.previewSplitter.Size = new System.Drawing.Size(617, 3);
+			//
+			// previewPanel
+			//
+			this.previewPanel.Controls.Add(this.previewRichTextBox);
+			this.previewPanel.Controls.Add(this.errorPanel);
+			this.previewPanel.Controls.Add(this.previewHeaderPanel);
+			this.previewPanel.Dock = System.Windows.Forms.DockStyle.Bottom;
+			this.previewPanel.Name = "previewPanel";
+			this.previewPanel.Size = new System.Drawing.Size(617, 200);
+			//
+			// previewHeaderPanel
+			//
+			this.previewHeaderPanel.Controls.Add(this.fromCaptionLabel);
+			this.previewHeaderPanel.Controls.Add(this.fromLabel);
+			this.previewHeaderPanel.Controls.Add(this.toCaptionLabel);
+			this.previewHeaderPanel.Controls.Add(this.toLabel);
+			this.previewHeaderPanel.Dock = System.Windows.Forms.DockStyle.Top;
+			this.previewHeaderPanel.Name = "previewHeaderPanel";
+			this.previewHeaderPanel.Size = new System.Drawing.Size(617, 44);
+			//
+			// fromCaptionLabel
+			//
+			this.fromCaptionLabel.Location = new System.Drawing.Point(4, 4);
+			this.fromCaptionLabel.Name = "fromCaptionLabel";
+			this.fromCaptionLabel.Size = new System.Drawing.Size(40, 16);
+			this.fromCaptionLabel.Text = "From:";
+			//
+			// fromLabel
+			//
+			this.fromLabel.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
+			this.fromLabel.Location = new System.Drawing.Point(48, 4);
+			this.fromLabel.Name = "fromLabel";
+			this.fromLabel.Size = new System.Drawing.Size(560, 16);
+			//
+			// toCaptionLabel
+			//
+			this.toCaptionLabel.Location = new System.Drawing.Point(4, 24);
+			this.toCaptionLabel.Name = "toCaptionLabel";
+			this.toCaptionLabel.Size = new System.Drawing.Size(40, 16);
+			this.toCaptionLabel.Text = "To:";
+			//
+			// toLabel
+			//
+			this.toLabel.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
+			this.toLabel.Location = new System.Drawing.Point(48, 24);
+			this.toLabel.Name = "toLabel";
+			this.toLabel.Size = new System.Drawing.Size(560, 16);
+			//
+			// errorPanel
+			//
+			this.errorPanel.BackColor = System.Drawing.SystemColors.Info;
+			this.errorPanel.Controls.Add(this.errorLabel);
+			this.errorPanel.Dock = System.Windows.Forms.DockStyle.Top;
+			this.errorPanel.Name = "errorPanel";
+			this.errorPanel.Size = new System.Drawing.Size(617, 24);
+			this.errorPanel.Visible = false;
+			//
+			// errorLabel
+			//
+			this.errorLabel.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.errorLabel.ForeColor = System.Drawing.Color.DarkRed;
+			this.errorLabel.Name = "errorLabel";
+			this.errorLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+			//
+			// previewRichTextBox
+			//
+			this.previewRichTextBox.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.previewRichTextBox.Name = "previewRichTextBox";
+			this.previewRichTextBox.ReadOnly = true;
+			//
+			// statusBar
+			//
+			this.statusBar.Name = "statusBar";
+			this.statusBar.Panels.AddRange(new System.Windows.Forms.StatusBarPanel[] {
+				this.documentCountStatusBarPanel});
+			this.statusBar.ShowPanels = true;
+			this.statusBar.Size = new System.Drawing.Size(800, 22);
+			//
+			// documentCountStatusBarPanel
+			//
+			this.documentCountStatusBarPanel.AutoSize = System.Windows.Forms.StatusBarPanelAutoSize.Spring;
+			//
+			// SmsPressForm
+			//
+			this.ClientSize = new System.Drawing.Size(800, 473);
+			this.Controls.Add(this.documentsListView);
+			this.Controls.Add(this.previewSplitter);
+			this.Controls.Add(this.previewPanel);
+			this.Controls.Add(this.foldersSplitter);
+			this.Controls.Add(this.foldersTreeView);
+			this.Controls.Add(this.statusBar);
+			this.Menu = this.mainMenu;
+			this.Name = "SmsPressForm";
+			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
+			this.Text = App.Name;
+			this.Load += new System.EventHandler(this.SmsPressForm_Load);
+			this.Closed += new System.EventHandler(this.SmsPressForm_Closed);
+			((System.ComponentModel.ISupportInitialize)(this.documentCountStatusBarPanel)).EndInit();
+			this.errorPanel.ResumeLayout(false);
+			this.previewHeaderPanel.ResumeLayout(false);
+			this.previewPanel.ResumeLayout(false);
+			this.ResumeLayout(false);
+		}
+		#endregion
+
+		#region Folder and document display
+
+		/// <summary>
+		/// Shows the folder's documents; the sender's worker thread calls it too.
+		/// </summary>
+		public void LoadFolderDocuments(Folder folder)
+		{
+			if (InvokeRequired)
+			{
+				Invoke(new Action<Folder>(LoadFolderDocuments), new object[] { folder });
+				return;
+			}
+			documentsListView.Items.Clear();
+			documentsListView.Columns.Clear();
+			folder.LoadDocuments(documentsListView);
+			documentsListView.Sort();
+			UpdatePreviewPanel();
+		}
+
+		/// <summary>
+		/// Previews the selected document, or clears the preview when none is selected.
+		/// </summary>
+		public void UpdatePreviewPanel()
+		{
+			if (InvokeRequired)
+			{
+				Invoke(new MethodInvoker(UpdatePreviewPanel));
+				return;
+			}
+			if (documentsListView.SelectedItems.Count > 0)
+			{
+				DocumentListViewItem item = (DocumentListViewItem)documentsListView.SelectedItems[0];
+				item.Document.Preview(this, fromLabel, toLabel, previewRichTextBox);
+			}
+			else
+			{
+				OnShowErrorPanel(false, null);
+				fromLabel.Text = "";
+				toLabel.Text = "";
+				previewRichTextBox.Text = "";
+			}
+		}
+
+		public void OnShowErrorPanel(bool show, string text)
+		{
+			errorLabel.Text = text;
+			errorPanel.Visible = show;
+		}
+
+		public void OnFolderDocumentCountChanged(int count)
+		{
+			documentCountStatusBarPanel.Text = count.ToString() + " Item(s)";
+		}
+
+		public void OnFolderDocumentCountNotApplicable()
+		{
+			documentCountStatusBarPanel.Text = "";
+		}
+
+		#endregion
+
+		#region Event handlers
+
+		private void SmsPressForm_Load(object sender, System.EventArgs e)
+		{
+			App.Instance.Initialize(this);
+
+			FolderManager.Instance.Initialize(this, foldersTreeView, documentsListView);
+			FolderManager.Instance.LoadAllFolders();
+			documentsListView.ListViewItemSorter = new MessageMTListViewSorter();
+			foldersTreeView.ExpandAll();
+			foldersTreeView.SelectedNode = foldersTreeView.Nodes[0];
+
+			MessageMTSender.Instance.Initialize();
+		}
+
+		private void SmsPressForm_Closed(object sender, System.EventArgs e)
+		{
+			MessageMTSender.Instance.Terminate();
+		}
+
+		private void foldersTreeView_AfterSelect(object sender, System.Windows.Forms.TreeViewEventArgs e)
+		{
+			LoadFolderDocuments(((FolderTreeNode)e.Node).Folder);
+		}
+
+		private void documentsListView_SelectedIndexChanged(object sender, System.EventArgs e)
+		{
+			UpdatePreviewPanel();
+		}
+
+		private void exitMenuItem_Click(object sender, System.EventArgs e)
+		{
+			Close();
+		}
+
+		#endregion
+	}
+}
