@@ -38,7 +38,7 @@ namespace Melbevik.SmsPress
 
 		public static void Validate(string text)
 		{
-			string Reg="^+";
+			string Reg=@"^\+";
 			// Strips at most one leading character so a number like +447700900123 is checked as
 			// digits only.
 			text = Regex.Replace(text, Reg, "");

@@ -17,7 +17,20 @@ namespace Melbevik.SmsPress
 
 		private System.Windows.Forms.MainMenu mainMenu;
 		private System.Windows.Forms.MenuItem fileMenuItem;
+		private System.Windows.Forms.MenuItem newMessageMenuItem;
+		private System.Windows.Forms.MenuItem openMenuItem;
+		private System.Windows.Forms.MenuItem fileSeparatorMenuItem1;
+		private System.Windows.Forms.MenuItem deleteMenuItem;
+		private System.Windows.Forms.MenuItem permanentlyDeleteMenuItem;
+		private System.Windows.Forms.MenuItem emptyDeletedItemsMenuItem;
+		private System.Windows.Forms.MenuItem fileSeparatorMenuItem2;
 		private System.Windows.Forms.MenuItem exitMenuItem;
+		private System.Windows.Forms.MenuItem toolsMenuItem;
+		private System.Windows.Forms.MenuItem addressBookMenuItem;
+		private System.Windows.Forms.MenuItem messageTemplatesMenuItem;
+		private System.Windows.Forms.MenuItem signatureMenuItem;
+		private System.Windows.Forms.MenuItem helpMenuItem;
+		private System.Windows.Forms.MenuItem aboutMenuItem;
 		private System.Windows.Forms.TreeView foldersTreeView;
 		private System.Windows.Forms.Splitter foldersSplitter;
 		private System.Windows.Forms.ListView documentsListView;
@@ -84,7 +97,20 @@ namespace Melbevik.SmsPress
 			this.components = new System.ComponentModel.Container();
 			this.mainMenu = new System.Windows.Forms.MainMenu();
 			this.fileMenuItem = new System.Windows.Forms.MenuItem();
+			this.newMessageMenuItem = new System.Windows.Forms.MenuItem();
+			this.openMenuItem = new System.Windows.Forms.MenuItem();
+			this.fileSeparatorMenuItem1 = new System.Windows.Forms.MenuItem();
+			this.deleteMenuItem = new System.Windows.Forms.MenuItem();
+			this.permanentlyDeleteMenuItem = new System.Windows.Forms.MenuItem();
+			this.emptyDeletedItemsMenuItem = new System.Windows.Forms.MenuItem();
+			this.fileSeparatorMenuItem2 = new System.Windows.Forms.MenuItem();
 			this.exitMenuItem = new System.Windows.Forms.MenuItem();
+			this.toolsMenuItem = new System.Windows.Forms.MenuItem();
+			this.addressBookMenuItem = new System.Windows.Forms.MenuItem();
+			this.messageTemplatesMenuItem = new System.Windows.Forms.MenuItem();
+			this.signatureMenuItem = new System.Windows.Forms.MenuItem();
+			this.helpMenuItem = new System.Windows.Forms.MenuItem();
+			this.aboutMenuItem = new System.Windows.Forms.MenuItem();
 			this.foldersTreeView = new System.Windows.Forms.TreeView();
 			this.foldersSplitter = new System.Windows.Forms.Splitter();
 			this.documentsListView = new System.Windows.Forms.ListView();
@@ -111,20 +137,114 @@ namespace Melbevik.SmsPress
 			// mainMenu
 			//
 			this.mainMenu.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-				this.fileMenuItem});
+				this.fileMenuItem,
+				this.toolsMenuItem,
+				this.helpMenuItem});
 			//
 			// fileMenuItem
 			//
 			this.fileMenuItem.Index = 0;
 			this.fileMenuItem.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+				this.newMessageMenuItem,
+				this.openMenuItem,
+				this.fileSeparatorMenuItem1,
+				this.deleteMenuItem,
+				this.permanentlyDeleteMenuItem,
+				this.emptyDeletedItemsMenuItem,
+				this.fileSeparatorMenuItem2,
 				this.exitMenuItem});
 			this.fileMenuItem.Text = "&File";
 			//
+			// newMessageMenuItem
+			//
+			this.newMessageMenuItem.Index = 0;
+			this.newMessageMenuItem.Shortcut = System.Windows.Forms.Shortcut.CtrlN;
+			this.newMessageMenuItem.Text = "&New Message";
+			this.newMessageMenuItem.Click += new System.EventHandler(this.newMessageMenuItem_Click);
+			//
+			// openMenuItem
+			//
+			this.openMenuItem.Index = 1;
+			this.openMenuItem.Shortcut = System.Windows.Forms.Shortcut.CtrlO;
+			this.openMenuItem.Text = "&Open";
+			this.openMenuItem.Click += new System.EventHandler(this.openMenuItem_Click);
+			//
+			// fileSeparatorMenuItem1
+			//
+			this.fileSeparatorMenuItem1.Index = 2;
+			this.fileSeparatorMenuItem1.Text = "-";
+			//
+			// deleteMenuItem
+			//
+			this.deleteMenuItem.Index = 3;
+			this.deleteMenuItem.Shortcut = System.Windows.Forms.Shortcut.Del;
+			this.deleteMenuItem.Text = "&Delete";
+			this.deleteMenuItem.Click += new System.EventHandler(this.deleteMenuItem_Click);
+			//
+			// permanentlyDeleteMenuItem
+			//
+			this.permanentlyDeleteMenuItem.Index = 4;
+			this.permanentlyDeleteMenuItem.Shortcut = System.Windows.Forms.Shortcut.ShiftDel;
+			this.permanentlyDeleteMenuItem.Text = "&Permanently Delete";
+			this.permanentlyDeleteMenuItem.Click += new System.EventHandler(this.permanentlyDeleteMenuItem_Click);
+			//
+			// emptyDeletedItemsMenuItem
+			//
+			this.emptyDeletedItemsMenuItem.Index = 5;
+			this.emptyDeletedItemsMenuItem.Text = "Empty Deleted &Items";
+			this.emptyDeletedItemsMenuItem.Click += new System.EventHandler(this.emptyDeletedItemsMenuItem_Click);
+			//
+			// fileSeparatorMenuItem2
+			//
+			this.fileSeparatorMenuItem2.Index = 6;
+			this.fileSeparatorMenuItem2.Text = "-";
+			//
 			// exitMenuItem
 			//
-			this.exitMenuItem.Index = 0;
+			this.exitMenuItem.Index = 7;
 			this.exitMenuItem.Text = "E&xit";
 			this.exitMenuItem.Click += new System.EventHandler(this.exitMenuItem_Click);
+			//
+			// toolsMenuItem
+			//
+			this.toolsMenuItem.Index = 1;
+			this.toolsMenuItem.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+				this.addressBookMenuItem,
+				this.messageTemplatesMenuItem,
+				this.signatureMenuItem});
+			this.toolsMenuItem.Text = "&Tools";
+			//
+			// addressBookMenuItem
+			//
+			this.addressBookMenuItem.Index = 0;
+			this.addressBookMenuItem.Shortcut = System.Windows.Forms.Shortcut.CtrlShiftB;
+			this.addressBookMenuItem.Text = "&Address Book";
+			this.addressBookMenuItem.Click += new System.EventHandler(this.addressBookMenuItem_Click);
+			//
+			// messageTemplatesMenuItem
+			//
+			this.messageTemplatesMenuItem.Index = 1;
+			this.messageTemplatesMenuItem.Text = "Message &Templates";
+			this.messageTemplatesMenuItem.Click += new System.EventHandler(this.messageTemplatesMenuItem_Click);
+			//
+			// signatureMenuItem
+			//
+			this.signatureMenuItem.Index = 2;
+			this.signatureMenuItem.Text = "&Signature...";
+			this.signatureMenuItem.Click += new System.EventHandler(this.signatureMenuItem_Click);
+			//
+			// helpMenuItem
+			//
+			this.helpMenuItem.Index = 2;
+			this.helpMenuItem.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+				this.aboutMenuItem});
+			this.helpMenuItem.Text = "&Help";
+			//
+			// aboutMenuItem
+			//
+			this.aboutMenuItem.Index = 0;
+			this.aboutMenuItem.Text = "&About " + App.Name;
+			this.aboutMenuItem.Click += new System.EventHandler(this.aboutMenuItem_Click);
 			//
 			// foldersImageList
 			//
@@ -159,6 +279,8 @@ namespace Melbevik.SmsPress
 			this.documentsListView.SmallImageList = this.documentsImageList;
 			this.documentsListView.View = System.Windows.Forms.View.Details;
 			this.documentsListView.SelectedIndexChanged += new System.EventHandler(this.documentsListView_SelectedIndexChanged);
+			this.documentsListView.DoubleClick += new System.EventHandler(this.openMenuItem_Click);
+			this.documentsListView.KeyDown += new System.Windows.Forms.KeyEventHandler(this.documentsListView_KeyDown);
 			//
 			// previewSplitter
 			//
@@ -336,6 +458,8 @@ namespace Melbevik.SmsPress
 		private void SmsPressForm_Load(object sender, System.EventArgs e)
 		{
 			App.Instance.Initialize(this);
+			App.Instance.UpdateDatabase();
+			MergeFieldManager.Instance.Initialize();
 
 			FolderManager.Instance.Initialize(this, foldersTreeView, documentsListView);
 			FolderManager.Instance.LoadAllFolders();
@@ -361,9 +485,102 @@ namespace Melbevik.SmsPress
 			UpdatePreviewPanel();
 		}
 
+		private void documentsListView_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
+		{
+			if (e.KeyCode == Keys.Enter)
+			{
+				OpenSelectedMessage();
+			}
+		}
+
+		private void newMessageMenuItem_Click(object sender, System.EventArgs e)
+		{
+			new EditMessageForm().ShowDialog(this);
+		}
+
+		private void openMenuItem_Click(object sender, System.EventArgs e)
+		{
+			OpenSelectedMessage();
+		}
+
+		private void deleteMenuItem_Click(object sender, System.EventArgs e)
+		{
+			FolderManager.Instance.DeleteItems(false);
+		}
+
+		private void permanentlyDeleteMenuItem_Click(object sender, System.EventArgs e)
+		{
+			FolderManager.Instance.DeleteItems(true);
+		}
+
+		private void emptyDeletedItemsMenuItem_Click(object sender, System.EventArgs e)
+		{
+			DeletedItemsFolder deletedItemsFolder = (DeletedItemsFolder)FolderManager.Instance.GetFixedFolder(Folder.FolderType.DeletedItems);
+			deletedItemsFolder.Empty(documentsListView);
+		}
+
 		private void exitMenuItem_Click(object sender, System.EventArgs e)
 		{
 			Close();
+		}
+
+		private void addressBookMenuItem_Click(object sender, System.EventArgs e)
+		{
+			new frmAddressBook().ShowDialog(this);
+		}
+
+		private void messageTemplatesMenuItem_Click(object sender, System.EventArgs e)
+		{
+			EditMessageMTTemplateDialog templateDialog = new EditMessageMTTemplateDialog();
+			templateDialog.EditMode = EditMessageMTTemplateDialog.EditModeType.Organise;
+			templateDialog.ShowDialog(this);
+		}
+
+		private void signatureMenuItem_Click(object sender, System.EventArgs e)
+		{
+			Signature signature = new Signature();
+			SignatureDialog signatureDialog = new SignatureDialog();
+			signatureDialog.SignatureText = signature.SignatureText;
+			signatureDialog.Append = signature.Append;
+			if (signatureDialog.ShowDialog(this) == DialogResult.OK)
+			{
+				signature.SignatureText = signatureDialog.SignatureText;
+				signature.Append = signatureDialog.Append;
+				signature.Save();
+			}
+		}
+
+		private void aboutMenuItem_Click(object sender, System.EventArgs e)
+		{
+			new AboutDialog().ShowDialog(this);
+		}
+
+		#endregion
+
+		#region Commands
+
+		/// <summary>
+		/// Opens the selected message in the editor when it is a draft, waiting to be sent or
+		/// failed, then shows its folder again.
+		/// </summary>
+		private void OpenSelectedMessage()
+		{
+			if (documentsListView.SelectedItems.Count == 0)
+			{
+				return;
+			}
+			MessageMTDocument messageDoc = (MessageMTDocument)((DocumentListViewItem)documentsListView.SelectedItems[0]).Document;
+			switch (messageDoc.Status)
+			{
+				case MessageMTStatus.StatusType.Draft:
+				case MessageMTStatus.StatusType.SendPending:
+				case MessageMTStatus.StatusType.SendFailed:
+					EditMessageForm editMessageForm = new EditMessageForm();
+					editMessageForm.MessageDoc = messageDoc;
+					editMessageForm.ShowDialog(this);
+					LoadFolderDocuments(((FolderTreeNode)foldersTreeView.SelectedNode).Folder);
+					break;
+			}
 		}
 
 		#endregion

@@ -1589,7 +1589,7 @@ namespace Melbevik.SmsPress
 		}
 
 		/// <summary>
-		/// Works only while the tree has focus. The node whose text is "Main Identity's Contact"
+		/// Works only while the tree has focus. The root group's node, "General Contacts",
 		/// cannot be edited; it is matched by display text, so renaming it in the tree lifts the
 		/// block.
 		/// </summary>
@@ -1607,7 +1607,7 @@ namespace Melbevik.SmsPress
 				return;
 			}
 
-			if(treeView1.SelectedNode.Text=="Main Identity's Contact")
+			if(treeView1.SelectedNode.Text=="General Contacts")
 			{
 				App.Instance.UserInfo(this,"You are not allowed to modified main contact folder.");
 				return;

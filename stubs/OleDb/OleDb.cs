@@ -254,6 +254,11 @@ namespace System.Data.OleDb
 					markers++;
 					sql.Append('?');
 				}
+				else if (c == '@' && i + 1 < jet.Length && jet[i + 1] == '@')
+				{
+					sql.Append("@@");
+					i++;
+				}
 				else if (c == '@' && i + 1 < jet.Length && (char.IsLetter(jet[i + 1]) || jet[i + 1] == '_'))
 				{
 					while (i + 1 < jet.Length && (char.IsLetterOrDigit(jet[i + 1]) || jet[i + 1] == '_'))
