@@ -5,13 +5,15 @@ namespace Melbevik.SmsPress
 	using System;
 	using System.Windows.Forms;
 
+	using Melbevik.SmsPress.Rpc;
+
 	#endregion
 
 	/// <summary>
 	/// The main window: the folder tree, the documents of the selected folder and a preview of the
 	/// selected document.
 	/// </summary>
-	public class SmsPressForm : System.Windows.Forms.Form
+	public class SmsPressForm : System.Windows.Forms.Form, IInternetConnectionClient
 	{
 		#region Controls
 
@@ -19,6 +21,7 @@ namespace Melbevik.SmsPress
 		private System.Windows.Forms.MenuItem fileMenuItem;
 		private System.Windows.Forms.MenuItem newMessageMenuItem;
 		private System.Windows.Forms.MenuItem openMenuItem;
+		private System.Windows.Forms.MenuItem sendReceiveMenuItem;
 		private System.Windows.Forms.MenuItem fileSeparatorMenuItem1;
 		private System.Windows.Forms.MenuItem deleteMenuItem;
 		private System.Windows.Forms.MenuItem permanentlyDeleteMenuItem;
@@ -29,6 +32,10 @@ namespace Melbevik.SmsPress
 		private System.Windows.Forms.MenuItem addressBookMenuItem;
 		private System.Windows.Forms.MenuItem messageTemplatesMenuItem;
 		private System.Windows.Forms.MenuItem signatureMenuItem;
+		private System.Windows.Forms.MenuItem toolsSeparatorMenuItem;
+		private System.Windows.Forms.MenuItem checkMessageCreditsMenuItem;
+		private System.Windows.Forms.MenuItem buyMessageCreditsMenuItem;
+		private System.Windows.Forms.MenuItem productActivationMenuItem;
 		private System.Windows.Forms.MenuItem helpMenuItem;
 		private System.Windows.Forms.MenuItem aboutMenuItem;
 		private System.Windows.Forms.TreeView foldersTreeView;
@@ -99,6 +106,7 @@ namespace Melbevik.SmsPress
 			this.fileMenuItem = new System.Windows.Forms.MenuItem();
 			this.newMessageMenuItem = new System.Windows.Forms.MenuItem();
 			this.openMenuItem = new System.Windows.Forms.MenuItem();
+			this.sendReceiveMenuItem = new System.Windows.Forms.MenuItem();
 			this.fileSeparatorMenuItem1 = new System.Windows.Forms.MenuItem();
 			this.deleteMenuItem = new System.Windows.Forms.MenuItem();
 			this.permanentlyDeleteMenuItem = new System.Windows.Forms.MenuItem();
@@ -109,6 +117,10 @@ namespace Melbevik.SmsPress
 			this.addressBookMenuItem = new System.Windows.Forms.MenuItem();
 			this.messageTemplatesMenuItem = new System.Windows.Forms.MenuItem();
 			this.signatureMenuItem = new System.Windows.Forms.MenuItem();
+			this.toolsSeparatorMenuItem = new System.Windows.Forms.MenuItem();
+			this.checkMessageCreditsMenuItem = new System.Windows.Forms.MenuItem();
+			this.buyMessageCreditsMenuItem = new System.Windows.Forms.MenuItem();
+			this.productActivationMenuItem = new System.Windows.Forms.MenuItem();
 			this.helpMenuItem = new System.Windows.Forms.MenuItem();
 			this.aboutMenuItem = new System.Windows.Forms.MenuItem();
 			this.foldersTreeView = new System.Windows.Forms.TreeView();
@@ -147,6 +159,7 @@ namespace Melbevik.SmsPress
 			this.fileMenuItem.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
 				this.newMessageMenuItem,
 				this.openMenuItem,
+				this.sendReceiveMenuItem,
 				this.fileSeparatorMenuItem1,
 				this.deleteMenuItem,
 				this.permanentlyDeleteMenuItem,
@@ -169,39 +182,46 @@ namespace Melbevik.SmsPress
 			this.openMenuItem.Text = "&Open";
 			this.openMenuItem.Click += new System.EventHandler(this.openMenuItem_Click);
 			//
+			// sendReceiveMenuItem
+			//
+			this.sendReceiveMenuItem.Index = 2;
+			this.sendReceiveMenuItem.Shortcut = System.Windows.Forms.Shortcut.F5;
+			this.sendReceiveMenuItem.Text = "Send/&Receive";
+			this.sendReceiveMenuItem.Click += new System.EventHandler(this.sendReceiveMenuItem_Click);
+			//
 			// fileSeparatorMenuItem1
 			//
-			this.fileSeparatorMenuItem1.Index = 2;
+			this.fileSeparatorMenuItem1.Index = 3;
 			this.fileSeparatorMenuItem1.Text = "-";
 			//
 			// deleteMenuItem
 			//
-			this.deleteMenuItem.Index = 3;
+			this.deleteMenuItem.Index = 4;
 			this.deleteMenuItem.Shortcut = System.Windows.Forms.Shortcut.Del;
 			this.deleteMenuItem.Text = "&Delete";
 			this.deleteMenuItem.Click += new System.EventHandler(this.deleteMenuItem_Click);
 			//
 			// permanentlyDeleteMenuItem
 			//
-			this.permanentlyDeleteMenuItem.Index = 4;
+			this.permanentlyDeleteMenuItem.Index = 5;
 			this.permanentlyDeleteMenuItem.Shortcut = System.Windows.Forms.Shortcut.ShiftDel;
 			this.permanentlyDeleteMenuItem.Text = "&Permanently Delete";
 			this.permanentlyDeleteMenuItem.Click += new System.EventHandler(this.permanentlyDeleteMenuItem_Click);
 			//
 			// emptyDeletedItemsMenuItem
 			//
-			this.emptyDeletedItemsMenuItem.Index = 5;
+			this.emptyDeletedItemsMenuItem.Index = 6;
 			this.emptyDeletedItemsMenuItem.Text = "Empty Deleted &Items";
 			this.emptyDeletedItemsMenuItem.Click += new System.EventHandler(this.emptyDeletedItemsMenuItem_Click);
 			//
 			// fileSeparatorMenuItem2
 			//
-			this.fileSeparatorMenuItem2.Index = 6;
+			this.fileSeparatorMenuItem2.Index = 7;
 			this.fileSeparatorMenuItem2.Text = "-";
 			//
 			// exitMenuItem
 			//
-			this.exitMenuItem.Index = 7;
+			this.exitMenuItem.Index = 8;
 			this.exitMenuItem.Text = "E&xit";
 			this.exitMenuItem.Click += new System.EventHandler(this.exitMenuItem_Click);
 			//
@@ -211,7 +231,11 @@ namespace Melbevik.SmsPress
 			this.toolsMenuItem.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
 				this.addressBookMenuItem,
 				this.messageTemplatesMenuItem,
-				this.signatureMenuItem});
+				this.signatureMenuItem,
+				this.toolsSeparatorMenuItem,
+				this.checkMessageCreditsMenuItem,
+				this.buyMessageCreditsMenuItem,
+				this.productActivationMenuItem});
 			this.toolsMenuItem.Text = "&Tools";
 			//
 			// addressBookMenuItem
@@ -232,6 +256,29 @@ namespace Melbevik.SmsPress
 			this.signatureMenuItem.Index = 2;
 			this.signatureMenuItem.Text = "&Signature...";
 			this.signatureMenuItem.Click += new System.EventHandler(this.signatureMenuItem_Click);
+			//
+			// toolsSeparatorMenuItem
+			//
+			this.toolsSeparatorMenuItem.Index = 3;
+			this.toolsSeparatorMenuItem.Text = "-";
+			//
+			// checkMessageCreditsMenuItem
+			//
+			this.checkMessageCreditsMenuItem.Index = 4;
+			this.checkMessageCreditsMenuItem.Text = "&Check Message Credits";
+			this.checkMessageCreditsMenuItem.Click += new System.EventHandler(this.checkMessageCreditsMenuItem_Click);
+			//
+			// buyMessageCreditsMenuItem
+			//
+			this.buyMessageCreditsMenuItem.Index = 5;
+			this.buyMessageCreditsMenuItem.Text = "&Buy Message Credits...";
+			this.buyMessageCreditsMenuItem.Click += new System.EventHandler(this.buyMessageCreditsMenuItem_Click);
+			//
+			// productActivationMenuItem
+			//
+			this.productActivationMenuItem.Index = 6;
+			this.productActivationMenuItem.Text = "Product &Activation...";
+			this.productActivationMenuItem.Click += new System.EventHandler(this.productActivationMenuItem_Click);
 			//
 			// helpMenuItem
 			//
@@ -392,6 +439,15 @@ namespace Melbevik.SmsPress
 		}
 		#endregion
 
+		#region IInternetConnectionClient interface implementation
+
+		public IWin32Window IInternetConnectionClient_Owner
+		{
+			get { return this; }
+		}
+
+		#endregion
+
 		#region Folder and document display
 
 		/// <summary>
@@ -468,6 +524,11 @@ namespace Melbevik.SmsPress
 			foldersTreeView.SelectedNode = foldersTreeView.Nodes[0];
 
 			MessageMTSender.Instance.Initialize();
+
+			if (!App.Instance.User.IsProductActivated)
+			{
+				App.Instance.DoProductActivation(this, true);
+			}
 		}
 
 		private void SmsPressForm_Closed(object sender, System.EventArgs e)
@@ -501,6 +562,14 @@ namespace Melbevik.SmsPress
 		private void openMenuItem_Click(object sender, System.EventArgs e)
 		{
 			OpenSelectedMessage();
+		}
+
+		private void sendReceiveMenuItem_Click(object sender, System.EventArgs e)
+		{
+			if (App.Instance.CheckAndDoProductActivation(this))
+			{
+				MessageMTSender.Instance.Send();
+			}
 		}
 
 		private void deleteMenuItem_Click(object sender, System.EventArgs e)
@@ -548,6 +617,46 @@ namespace Melbevik.SmsPress
 				signature.Append = signatureDialog.Append;
 				signature.Save();
 			}
+		}
+
+		private void checkMessageCreditsMenuItem_Click(object sender, System.EventArgs e)
+		{
+			if (!App.Instance.CheckAndDoProductActivation(this))
+			{
+				return;
+			}
+			InternetConnection internetConnection = new InternetConnection(this);
+			try
+			{
+				RpcUserSmsMTCreditsGet call = new RpcUserSmsMTCreditsGet(this, internetConnection);
+				call.SetInputParameters(App.Instance.User.UserName, App.Instance.User.Password);
+				call.Invoke();
+
+				int smsMTCreditsRemaining;
+				call.GetOutputParameters(out smsMTCreditsRemaining);
+				App.Instance.UserInfo(this, "You have " + smsMTCreditsRemaining.ToString() + " message credits left.");
+			}
+			catch (Exception exception)
+			{
+				App.Instance.UserError(this, exception.Message);
+			}
+			finally
+			{
+				internetConnection.Close();
+			}
+		}
+
+		private void buyMessageCreditsMenuItem_Click(object sender, System.EventArgs e)
+		{
+			if (App.Instance.CheckAndDoProductActivation(this))
+			{
+				new BuyMessageCreditsDialog().ShowDialog(this);
+			}
+		}
+
+		private void productActivationMenuItem_Click(object sender, System.EventArgs e)
+		{
+			App.Instance.DoProductActivation(this, false);
 		}
 
 		private void aboutMenuItem_Click(object sender, System.EventArgs e)

@@ -98,10 +98,11 @@ namespace Melbevik.SmsPress
 				((WizardPageInfo)pages[i]).Panel.Visible = (i == index);
 			}
 
+			// Next and Finish share one place: the last page shows Finish, the others Next.
 			bool isLastPage = (index == pages.Count - 1);
 			backButton.Enabled = (index > 0);
-			nextButton.Enabled = !isLastPage;
-			finishButton.Enabled = isLastPage;
+			nextButton.Visible = nextButton.Enabled = !isLastPage;
+			finishButton.Visible = finishButton.Enabled = isLastPage;
 
 			WizardPageInfo page = ActivePage;
 			wizard.IWizard_OnPageActivated(page);
