@@ -17,12 +17,27 @@ namespace SmsPress.Tests
 
 		public static void Create()
 		{
-			Create(File.ReadAllText(Path.Combine(Folder, "SmsPress.sql")));
+			Create(File.ReadAllText(System.IO.Path.Combine(Folder, "SmsPress.sql")));
+		}
+
+		public static readonly string Path = System.IO.Path.Combine(Folder, "SmsPress.db");
+
+		/// <summary>
+		/// Runs SQL on the database directly, past the program's own data access.
+		/// </summary>
+		public static object Scalar(string sql)
+		{
+			using (SqliteConnection connection = new SqliteConnection("Data Source=" + Path))
+			using (SqliteCommand command = new SqliteCommand(sql, connection))
+			{
+				connection.Open();
+				return command.ExecuteScalar();
+			}
 		}
 
 		public static void Create(string script)
 		{
-			string path = Path.Combine(Folder, "SmsPress.db");
+			string path = Path;
 			foreach (string file in new[] { path, path + "-wal", path + "-shm" })
 			{
 				File.Delete(file);
@@ -45,7 +60,13 @@ namespace SmsPress.Tests
 		{
 			Create();
 			SmsPressForm form = new SmsPressForm();
+			// The tree's selection and the list's selected items need the controls' handles.
+			IntPtr handle = form.Handle;
+			handle = Control<TreeView>(form, "foldersTreeView").Handle;
+			handle = Control<ListView>(form, "documentsListView").Handle;
 			App.Instance.Initialize(form);
+			App.Instance.UpdateDatabase();
+			MergeFieldManager.Instance.Initialize();
 			FolderManager.Instance.Initialize(form, Control<TreeView>(form, "foldersTreeView"), Control<ListView>(form, "documentsListView"));
 			FolderManager.Instance.LoadAllFolders();
 			Control<ListView>(form, "documentsListView").ListViewItemSorter = new MessageMTListViewSorter();
@@ -54,7 +75,7 @@ namespace SmsPress.Tests
 
 		public static T Control<T>(Form form, string name)
 		{
-			return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+			return Ui.Field<T>(form, name);
 		}
 	}
 }

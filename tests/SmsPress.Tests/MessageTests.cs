@@ -1,0 +1,168 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Melbevik.SmsPress;
+using Xunit;
+
+namespace SmsPress.Tests
+{
+	[Collection("Database")]
+	public class MessageTests
+	{
+		private readonly SmsPressForm form = TestDatabase.Start();
+
+		private ListView List
+		{
+			get { return TestDatabase.Control<ListView>(form, "documentsListView"); }
+		}
+
+		/// <summary>
+		/// Shows a fixed folder as the tree's selection does.
+		/// </summary>
+		private Folder Show(Folder.FolderType type)
+		{
+			Folder folder = FolderManager.Instance.GetFixedFolder(type);
+			TestDatabase.Control<TreeView>(form, "foldersTreeView").SelectedNode = folder.Node;
+			form.LoadFolderDocuments(folder);
+			return folder;
+		}
+
+		private static EditMessageForm Editor(MessageMTDocument doc)
+		{
+			EditMessageForm editor = new EditMessageForm();
+			editor.MessageDoc = doc;
+			Ui.Call(editor, "editMessageForm_Load");
+			return editor;
+		}
+
+		private static void Type(EditMessageForm editor, string from, string to, string content)
+		{
+			Ui.Field<TextBox>(editor, "fromTextBox").Text = from;
+			Ui.Field<TextBox>(editor, "toTextBox").Text = to;
+			Ui.Field<RichTextBox>(editor, "contentTextBox").Text = content;
+		}
+
+		private MessageMTDocument SelectFirst()
+		{
+			List.Items[0].Selected = true;
+			return (MessageMTDocument)((DocumentListViewItem)List.Items[0]).Document;
+		}
+
+		[Fact]
+		public void DraftWithTypedNumbersMergeFieldAndDeliveryIsListedPreviewedAndReopensTheSame()
+		{
+			Show(Folder.FolderType.Drafts);
+			EditMessageForm editor = Editor(null);
+			Type(editor, "Alice", "447700900123;447700900456", "Hello ");
+			RichTextBox content = Ui.Field<RichTextBox>(editor, "contentTextBox");
+			content.SelectionStart = content.Text.Length;
+			MergeFieldManager.Instance.InsertMergeFieldIntoRichTextBox(content, new SelectMergeFieldDialog().SelectedMergeField);
+
+			DateTime when = new DateTime(2027, 1, 2, 9, 30, 0);
+			DeliverAfterDialog delivery = new DeliverAfterDialog();
+			delivery.DeliverAfter = editor.MessageDoc.DeliverAfter;
+			Ui.Field<RadioButton>(delivery, "afterRadioButton").Checked = true;
+			Ui.Field<DateTimePicker>(delivery, "dateTimePicker").Value = when;
+			Ui.Call(delivery, "okButton_Click");
+			Assert.False(editor.MessageDoc.DeliverAfter.DateTimeSet);
+			editor.MessageDoc.DeliverAfter.DateTime = delivery.DeliverAfter.DateTime;
+			Ui.Call(editor, "OnSave");
+
+			Show(Folder.FolderType.Drafts);
+			Assert.Single(List.Items);
+			ListViewItem item = List.Items[0];
+			Assert.Equal("Alice", item.Text);
+			Assert.Contains("447700900123", item.SubItems[1].Text);
+			Assert.Contains("447700900456", item.SubItems[1].Text);
+			Assert.Equal("Draft", item.SubItems[3].Text);
+
+			MessageMTDocument doc = SelectFirst();
+			form.UpdatePreviewPanel();
+			Assert.Equal("Alice", TestDatabase.Control<Label>(form, "fromLabel").Text);
+			Assert.Equal("Hello {First Name}", TestDatabase.Control<RichTextBox>(form, "previewRichTextBox").Text);
+
+			EditMessageForm reopened = Editor(doc);
+			Assert.Equal("447700900123; 447700900456", Ui.Field<TextBox>(reopened, "toTextBox").Text);
+			Assert.Equal("Hello {First Name}", Ui.Field<RichTextBox>(reopened, "contentTextBox").Text);
+			Assert.Equal("After 09:30:00, 02-Jan-2027", Ui.Field<TextBox>(reopened, "deliverTextBox").Text);
+		}
+
+		[Fact]
+		public void SendRefusesAnEmptyTextAndADisallowedSenderWithTheCodesMessages()
+		{
+			EditMessageForm editor = Editor(null);
+			Type(editor, "Alice", "447700900123", "");
+			Assert.Equal(new[] { new ContentZeroLengthException().Message },
+				Ui.Answering("OK", () => Ui.Call(editor, "OnSend")));
+
+			Type(editor, "Al#ce!", "447700900123", "Hello");
+			Assert.Equal(new[] { new OriginatorInvalidException().Message },
+				Ui.Answering("OK", () => Ui.Call(editor, "OnSend")));
+
+			Show(Folder.FolderType.Outbox);
+			Assert.Empty(List.Items);
+		}
+
+		[Fact]
+		public void SentMessageWaitsInTheOutboxIsDeletedToDeletedItemsAndEmptiedAway()
+		{
+			EditMessageForm editor = Editor(null);
+			Type(editor, "Alice", "447700900123", "Hello");
+			Ui.Call(editor, "OnSend");
+
+			Show(Folder.FolderType.Outbox);
+			Assert.Equal(MessageMTStatus.StatusType.SendPending, SelectFirst().Status);
+			Assert.Equal("Send Pending", List.Items[0].SubItems[3].Text);
+
+			Assert.True(FolderManager.Instance.DeleteDocuments(false));
+			Assert.Empty(List.Items);
+			DeletedItemsFolder deletedItems = (DeletedItemsFolder)Show(Folder.FolderType.DeletedItems);
+			Assert.Single(List.Items);
+
+			Ui.Answering("Yes", () => deletedItems.Empty(List));
+			Show(Folder.FolderType.DeletedItems);
+			Assert.Empty(List.Items);
+		}
+
+		[Fact]
+		public void TemplateIsCreatedListedEditedUsedAndDeleted()
+		{
+			MessageMTTemplate template = new MessageMTTemplate();
+			template.Name = "Meeting";
+			template.Originator = new Originator("Office");
+			template.Content = new Content("See you at nine");
+			template.Save();
+			Assert.Equal(new[] { "Meeting" },
+				MessageMTTemplate.LoadAllForSelection().Cast<MessageMTTemplate>().Select(t => t.Name).ToArray());
+
+			template.Name = "Meeting 2";
+			template.Save();
+			MessageMTTemplate used = MessageMTTemplate.LoadByID(template.ID);
+			Assert.Equal("Meeting 2", used.Name);
+			Assert.Equal("Office", used.Originator.Text);
+			Assert.Equal("See you at nine", used.Content.Text);
+
+			template.Delete();
+			Assert.False(MessageMTTemplate.MessageTemplatesExist);
+		}
+
+		[Fact]
+		public void SignatureSetToAppendStartsEveryNewMessage()
+		{
+			Signature signature = new Signature();
+			signature.SignatureText = "Regards, Alice";
+			signature.Append = true;
+			signature.Save();
+
+			Assert.Equal("\nRegards, Alice", Ui.Field<RichTextBox>(Editor(null), "contentTextBox").Text);
+			Assert.Equal("\nRegards, Alice", Ui.Field<RichTextBox>(Editor(null), "contentTextBox").Text);
+		}
+
+		[Fact]
+		public void TypedNumberMayStartWithAPlusButNotHoldLetters()
+		{
+			Msisdn.Validate("+447700900123");
+			Assert.Throws<MsisdnFormatException>(() => Msisdn.Validate("44770090abc"));
+		}
+	}
+}
