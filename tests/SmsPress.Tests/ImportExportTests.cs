@@ -1,0 +1,127 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Melbevik.SmsPress;
+using Xunit;
+
+namespace SmsPress.Tests
+{
+	[Collection("Database")]
+	public class ImportExportTests : IDisposable
+	{
+		private readonly SmsPressForm main = TestDatabase.Start();
+		private readonly frmAddressBook book = new frmAddressBook();
+		private readonly string file = Path.Combine(TestDatabase.Folder, "contacts.csv");
+
+		public ImportExportTests()
+		{
+			ContactRecipient ann = new ContactRecipient();
+			ann.FirstName = "Ann";
+			ann.LastName = "Lee";
+			ann.Msisdn = new Msisdn("447700900001");
+			ann.Save();
+			book.Show();
+		}
+
+		public void Dispose()
+		{
+			book.Close();
+		}
+
+		/// <summary>
+		/// File > Import... in the address book, through every step of the wizard into a new group;
+		/// returns the rows the wizard marked as in error.
+		/// </summary>
+		private ArrayList Import(string delimiter, string duplicates)
+		{
+			File.WriteAllLines(file, new[] {
+				"First Name,Last Name,Mobile Number",
+				"Carl,Ash,447700900011",
+				"Dan,Bad,44770abcde",
+				"Eve,Dup,447700900001",
+				"Fay,Ok,447700900012" }.Select(line => line.Replace(",", delimiter)));
+			ArrayList errorRows = null;
+			Ui.WhileShown(() => Ui.Call(book, "menuItem13_Click"), form =>
+			{
+				Ui.Answering(new[] { "Yes", "OK" }, () =>
+				{
+					Ui.Field<TextBox>(form, "tbFilePath").Text = file;
+					Ui.Field<RadioButton>(form, delimiter == ";" ? "rbSemicolon" : "rbComma").Checked = true;
+					Ui.Call(form, "btnNext_Click");
+					Ui.Call(form, "btnNext_Click");
+					Ui.Call(form, "btnNext_Click");
+					Ui.Field<RadioButton>(form, "rbNewGroup").Checked = true;
+					Ui.Field<TextBox>(form, "tbGroup").Text = "Imported";
+					Ui.Call(form, "btnNext_Click");
+					errorRows = new ArrayList(Ui.Field<ArrayList>(form, "ErrorRows"));
+					Ui.Field<RadioButton>(form, duplicates).Checked = true;
+					Ui.Call(form, "btnNext_Click");
+				});
+				return true;
+			});
+			return errorRows;
+		}
+
+		private static string[] Names(string where)
+		{
+			string names = (string)TestDatabase.Scalar(
+				"SELECT group_concat(First_Name, ',') FROM (SELECT First_Name FROM T_CONTACT WHERE Deleted = 0 " + where + " ORDER BY First_Name)");
+			return names.Split(',');
+		}
+
+		private static string[] GroupMembers(string group)
+		{
+			return Names("AND ID IN (SELECT Contact_Id FROM T_GroupContacts gc JOIN T_Group g ON g.Group_Id = gc.Group_Id WHERE g.GroupName = '" + group + "')");
+		}
+
+		[Fact]
+		public void ImportMarksAndSkipsTheInvalidRowIgnoresTheDuplicateAndFillsTheNewGroup()
+		{
+			ArrayList errorRows = Import(",", "rbIgnore");
+
+			Assert.Equal(new[] { "1|0", "2|1" }, errorRows.Cast<string>().OrderBy(row => row).ToArray());
+			Assert.Equal(new[] { "Ann", "Carl", "Fay" }, Names(""));
+			Assert.Equal(new[] { "Carl", "Fay" }, GroupMembers("Imported"));
+		}
+
+		[Fact]
+		public void ImportOfASemicolonFileUpdatesTheDuplicateWhenAsked()
+		{
+			Import(";", "rbUpdate");
+
+			Assert.Equal(new[] { "Carl", "Eve", "Fay" }, Names(""));
+			Assert.Equal("Dup", TestDatabase.Scalar("SELECT Last_Name FROM T_CONTACT WHERE MSISDN = '447700900001'"));
+			Assert.Equal(new[] { "Carl", "Eve", "Fay" }, GroupMembers("Imported"));
+		}
+
+		[Fact]
+		public void ExportWritesTheChosenFieldsOfEachContact()
+		{
+			Import(",", "rbIgnore");
+			File.Delete(file);
+
+			Ui.WhileShown(() => Ui.Call(book, "menuItem14_Click"), form =>
+			{
+				Ui.Field<TextBox>(form, "tbFilePath").Text = file;
+				CheckedListBox fields = Ui.Field<CheckedListBox>(form, "lstCbFieldName");
+				foreach (string field in new[] { "First Name", "Last Name", "Mobile No", "Group Name" })
+				{
+					fields.SetItemChecked(fields.Items.IndexOf(field), true);
+				}
+				Ui.Answering("OK", () =>
+				{
+					Ui.Call(form, "btnNext_Click");
+					Ui.Call(form, "btnNext_Click");
+				});
+				return true;
+			});
+
+			string[] lines = File.ReadAllLines(file);
+			Assert.Equal("First_Name,Last_Name,msisdn,GroupName", lines[0]);
+			Assert.Equal(new[] { "Ann,Lee,447700900001,", "Carl,Ash,447700900011,Imported", "Fay,Ok,447700900012,Imported" },
+				lines.Skip(1).OrderBy(line => line).ToArray());
+		}
+	}
+}
