@@ -31,7 +31,7 @@ namespace Melbevik.SmsPress
 			this.finishButton = finishButton;
 		}
 
-		public WizardPageInfo ActivePage
+		private WizardPageInfo ActivePage
 		{
 			get { return (WizardPageInfo)pages[activePageIndex]; }
 		}

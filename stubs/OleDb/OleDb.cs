@@ -3,7 +3,6 @@
 // Jet dialect of the program's SQL: "..." string literals, ? and @Name markers bound by position,
 // SELECT TOP n, SELECT @@IDENTITY and the Jet DDL of App.UpdateDatabase; integers read back as
 // Int32 and Yes/No columns as Boolean.
-using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -25,7 +24,7 @@ namespace System.Data.OleDb
 		public static readonly Guid Tables = new Guid("c8b52229-5cf3-11ce-ade5-00aa0044773d");
 	}
 
-	public sealed class OleDbConnection : IDisposable
+	public sealed class OleDbConnection
 	{
 		private readonly SqliteConnection connection;
 
@@ -54,11 +53,6 @@ namespace System.Data.OleDb
 		public void Close()
 		{
 			connection.Close();
-		}
-
-		public void Dispose()
-		{
-			Close();
 		}
 
 		/// <summary>
@@ -90,17 +84,15 @@ namespace System.Data.OleDb
 		public OleDbParameter(string name, OleDbType type, int size)
 		{
 			ParameterName = name;
-			OleDbType = type;
 			Size = size;
 		}
 
 		public string ParameterName { get; set; }
-		public OleDbType OleDbType { get; set; }
 		public int Size { get; set; }
 		public object Value { get; set; }
 	}
 
-	public sealed class OleDbParameterCollection : IEnumerable
+	public sealed class OleDbParameterCollection
 	{
 		private readonly List<OleDbParameter> parameters = new List<OleDbParameter>();
 
@@ -135,11 +127,6 @@ namespace System.Data.OleDb
 		public void Clear()
 		{
 			parameters.Clear();
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return parameters.GetEnumerator();
 		}
 	}
 
@@ -316,7 +303,7 @@ namespace System.Data.OleDb
 		}
 	}
 
-	public sealed class OleDbDataReader : IDisposable
+	public sealed class OleDbDataReader
 	{
 		private readonly SqliteDataReader reader;
 		private readonly OleDbConnection closeWith;
@@ -354,11 +341,6 @@ namespace System.Data.OleDb
 			{
 				closeWith.Close();
 			}
-		}
-
-		public void Dispose()
-		{
-			Close();
 		}
 
 		public string GetName(int index)
