@@ -298,12 +298,12 @@ namespace Melbevik.SmsPress
 		#region Protected Methods
 
 		/// <summary>
-		/// Each text parameter is declared as VarWChar with size 15. Null, empty or whitespace-only
-		/// text is stored as NULL, not as an empty string.
+		/// Each text parameter is declared as VarWChar. Null, empty or whitespace-only text is
+		/// stored as NULL, not as an empty string.
 		/// </summary>
 		private void AddTextFieldParamToCommand(OleDbCommand command, string paramName, string textField)
 		{
-			command.Parameters.Add(new System.Data.OleDb.OleDbParameter(paramName, System.Data.OleDb.OleDbType.VarWChar, 15));
+			command.Parameters.Add(new System.Data.OleDb.OleDbParameter(paramName, System.Data.OleDb.OleDbType.VarWChar));
 			if(textField != null && textField.Trim().Length > 0)
 			{
 				command.Parameters[paramName].Value = textField;

@@ -185,7 +185,7 @@ namespace Melbevik.SmsPress
 		
 		private void AddTextFieldParamToCommand(OleDbCommand command, string paramName, string textField)
 		{
-			command.Parameters.Add(new System.Data.OleDb.OleDbParameter(paramName, System.Data.OleDb.OleDbType.VarWChar, 15));
+			command.Parameters.Add(new System.Data.OleDb.OleDbParameter(paramName, System.Data.OleDb.OleDbType.VarWChar));
 			if(textField != null && textField.Trim().Length > 0)
 			{
 				command.Parameters[paramName].Value = textField;

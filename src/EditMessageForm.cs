@@ -704,7 +704,7 @@ namespace Melbevik.SmsPress
 			// 
 			// contentTextBox
 			// 
-			this.contentTextBox.Dock = System.Windows.Forms.DockStyle.Bottom;
+			this.contentTextBox.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.contentTextBox.Font = new System.Drawing.Font("Courier New", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			this.contentTextBox.Location = new System.Drawing.Point(0, 131);
 			this.contentTextBox.MaxLength = App.Instance.SmsMaxLength;

@@ -614,6 +614,10 @@ namespace Melbevik.SmsPress
 
 		private void OnMessageMTTemplateSelected()
 		{
+			// Removing the selected item (OnEdit, OnDelete) raises this with no selection.
+			if (this.templateNameComboBox.SelectedIndex == -1)
+				return;
+
 			int templateID = int.Parse(ComboBoxUtils.Instance.GetSelectedObjectDataText(this.templateNameComboBox));
 			this.template = MessageMTTemplate.LoadByID(templateID);
 

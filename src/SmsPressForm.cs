@@ -595,7 +595,7 @@ namespace Melbevik.SmsPress
 
 		private void addressBookMenuItem_Click(object sender, System.EventArgs e)
 		{
-			new frmAddressBook().ShowDialog(this);
+			new frmAddressBook().Show(this);
 		}
 
 		private void messageTemplatesMenuItem_Click(object sender, System.EventArgs e)

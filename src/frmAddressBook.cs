@@ -907,7 +907,7 @@ namespace Melbevik.SmsPress
 
 		private void menuItem7_Click(object sender, System.EventArgs e)
 		{
-			Common.ShowGroupForm();
+			OnEditGroup();
 		}
 
 		private void menuItem40_Click(object sender, System.EventArgs e)
@@ -1547,6 +1547,11 @@ namespace Melbevik.SmsPress
 
 		private void treeView1_AfterSelect(object sender, System.Windows.Forms.TreeViewEventArgs e)
 		{
+			// Removing the selected node (DeleteGroup) raises AfterSelect with no node.
+			if(e.Node == null)
+			{
+				return;
+			}
 			if(treeView1.SelectedNode==treeView1.TopNode)
 			{
 				this.TCMenu_EditGroup.Enabled = false;

@@ -135,7 +135,6 @@ namespace Melbevik.SmsPress
 			this.rbOther.Size = new System.Drawing.Size(60, 20);
 			this.rbOther.Text = "Other";
 			this.rbOther.CheckedChanged += new System.EventHandler(this.rbOther_CheckedChanged);
-			this.rbOther.Click += new System.EventHandler(this.rbComma_Click);
 			//
 			// tbDelimiter
 			//

@@ -1,8 +1,8 @@
 // Stand-in for System.Data.OleDb and the Jet engine, which do not exist here: the classes and
 // members the program calls, handing the work to SQLite (Mono.Data.Sqlite). It translates the
 // Jet dialect of the program's SQL: "..." string literals, ? and @Name markers bound by position,
-// SELECT TOP n, SELECT @@IDENTITY and the Jet DDL of App.UpdateDatabase; integers read back as
-// Int32 and Yes/No columns as Boolean.
+// SELECT TOP n, SELECT @@IDENTITY, RIGHT JOIN and the Jet DDL of App.UpdateDatabase; integers
+// read back as Int32 and Yes/No columns as Boolean. A reader and a writer share the file (WAL).
 using System.Collections.Generic;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -32,7 +32,7 @@ namespace System.Data.OleDb
 		{
 			Match match = Regex.Match(connectionString, @"data source\s*=\s*([^;]+)", RegexOptions.IgnoreCase);
 			string path = match.Groups[1].Value.Trim().Replace('\\', '/');
-			connection = new SqliteConnection("Data Source=" + path + ";Version=3");
+			connection = new SqliteConnection("Data Source=" + path + ";Version=3;Journal Mode=Wal");
 		}
 
 		internal SqliteConnection Sqlite
@@ -227,14 +227,21 @@ namespace System.Data.OleDb
 				char c = jet[i];
 				if (c == '\'' || c == '"')
 				{
-					int end = jet.IndexOf(c, i + 1);
-					if (end < 0)
+					// A doubled quote inside a literal stands for one quote.
+					StringBuilder literal = new StringBuilder();
+					for (i++; i < jet.Length; i++)
 					{
-						end = jet.Length;
+						if (jet[i] == c)
+						{
+							if (i + 1 == jet.Length || jet[i + 1] != c)
+							{
+								break;
+							}
+							i++;
+						}
+						literal.Append(jet[i]);
 					}
-					string literal = jet.Substring(i + 1, Math.Max(0, end - i - 1));
-					sql.Append('\'').Append(c == '"' ? literal.Replace("'", "''") : literal).Append('\'');
-					i = end;
+					sql.Append('\'').Append(literal.Replace("'", "''")).Append('\'');
 				}
 				else if (c == '?')
 				{
@@ -267,6 +274,10 @@ namespace System.Data.OleDb
 		{
 			const RegexOptions Options = RegexOptions.IgnoreCase;
 			sql = Regex.Replace(sql, @"@@IDENTITY", "last_insert_rowid()", Options);
+			// Jet gives a RIGHT JOIN's rows in the order of its preserved side: it becomes that
+			// side's LEFT JOIN.
+			sql = Regex.Replace(sql, @"\bFROM\s+(?<left>\w+)\s+RIGHT\s+(?:OUTER\s+)?JOIN\s+(?<right>\((?>[^()]+|\((?<d>)|\)(?<-d>))*(?(d)(?!))\)|\w+)\s+ON\s+(?<on>.+?)(?=\s+(?:WHERE|GROUP|ORDER)\b|$)",
+				"FROM ${right} LEFT JOIN ${left} ON ${on}", Options | RegexOptions.Singleline);
 			Match top = Regex.Match(sql, @"^SELECT\s+TOP\s+(\d+)\s+", Options);
 			if (top.Success)
 			{

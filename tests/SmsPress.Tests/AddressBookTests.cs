@@ -10,11 +10,11 @@ namespace SmsPress.Tests
 	public class AddressBookTests : IDisposable
 	{
 		private readonly SmsPressForm main = TestDatabase.Start();
-		private readonly frmAddressBook book = new frmAddressBook();
+		private readonly frmAddressBook book;
 
 		public AddressBookTests()
 		{
-			book.Show();
+			book = TestDatabase.OpenAddressBook(main);
 		}
 
 		public void Dispose()
@@ -48,11 +48,11 @@ namespace SmsPress.Tests
 		/// <summary>
 		/// New Contact in the address book, with the contact form filled in and OK pressed.
 		/// </summary>
-		private void AddContact(string firstName, string lastName, string mobile)
+		private void AddContact(string firstName, string lastName, string mobile, string email = "")
 		{
 			Ui.WhileShown(() => Ui.Call(book, "OnNewContact"), form =>
 			{
-				Fill((frmContactDetails)form, firstName, lastName, mobile, "");
+				Fill((frmContactDetails)form, firstName, lastName, mobile, email);
 				Ui.Call(form, "btnOK_Click");
 				return true;
 			});
@@ -69,9 +69,10 @@ namespace SmsPress.Tests
 		[Fact]
 		public void ContactIsAddedWithItsInternationalNumberEditedAndDeleted()
 		{
-			AddContact("John", "Smith", "07700900123");
+			AddContact("John", "Smith", "07700900123", "john.smith@example-company.co.uk");
 			Assert.Equal(new[] { "John Smith" }, Texts(Contacts));
 			Assert.Equal("447700900123", Contacts.Items[0].SubItems[2].Text);
+			Assert.Equal("john.smith@example-company.co.uk", TestDatabase.Scalar("SELECT Email FROM T_CONTACT"));
 
 			Select(Contacts, "John Smith");
 			Ui.WhileShown(() => Ui.Call(book, "Edit_Contact"), form =>
@@ -98,16 +99,16 @@ namespace SmsPress.Tests
 			Fill(form, "John", "Smith", "07700abc", "");
 			Assert.Equal(new[] { "Please enter valid Mobile number." }, Ui.Answering("OK", () => Ui.Call(form, "btnOK_Click")));
 			Assert.Equal(DialogResult.None, form.DialogResult);
-			Assert.True(Common.IsValidEmail("john.smith@example.co.uk"));
 		}
 
 		[Fact]
 		public void GroupOfTwoIsShownRenamedTrimmedAndDeletedKeepingItsContacts()
 		{
+			const string Renamed = "Team \"A\" Morning Customers";
 			AddContact("Ann", "Lee", "07700900001");
 			AddContact("Bob", "Ray", "07700900002");
 
-			Ui.WhileShown(() => Ui.Call(book, "OnEditGroup"), form =>
+			Ui.WhileShown(() => Ui.Call(book, "menuItem7_Click"), form =>
 			{
 				Select(Ui.Field<ListView>(form, "lstResults"), "Ann Lee", "Bob Ray");
 				Ui.Call(form, "btnTo_Click");
@@ -124,15 +125,22 @@ namespace SmsPress.Tests
 				ListView members = Ui.Field<ListView>(form, "lstSelected");
 				Select(members, members.Items.Cast<ListViewItem>().Single(item => item.Text.Contains("Bob")).Text);
 				Ui.Call(form, "btnRemove_Click");
-				Ui.Field<TextBox>(form, "tbGroup").Text = "Team B";
+				Ui.Field<TextBox>(form, "tbGroup").Text = Renamed;
 				Ui.Answering("OK", () => Ui.Call(form, "button1_Click"));
 				return true;
 			});
-			Groups.SelectedNode = Groups.Nodes[0].Nodes.Cast<TreeNode>().Single(node => node.Text == "Team B");
+			Assert.True(book.Visible);
+			Groups.SelectedNode = Groups.Nodes[0].Nodes.Cast<TreeNode>().Single(node => node.Text == Renamed);
 			Assert.Equal(new[] { "Ann Lee" }, Texts(Contacts));
 
-			Ui.Answering(new[] { "Yes", "OK" }, () => Ui.Call(book, "DeleteGroup"));
-			Assert.DoesNotContain(Groups.Nodes[0].Nodes.Cast<TreeNode>(), node => node.Text == "Team B");
+			// A right-click on the group, Delete in its menu and Yes, then the button comes up.
+			TreeNode group = Groups.SelectedNode;
+			Groups.SelectedNode = Groups.Nodes[0];
+			MouseEventArgs rightClick = new MouseEventArgs(MouseButtons.Right, 1, group.Bounds.X + 2, group.Bounds.Y + 2, 0);
+			Ui.Call(Groups, "OnMouseDown", rightClick);
+			Ui.Answering(new[] { "Yes", "OK" }, () => Ui.Call(book, "menuItem46_Click"));
+			Ui.Call(Groups, "OnMouseUp", rightClick);
+			Assert.DoesNotContain(Groups.Nodes[0].Nodes.Cast<TreeNode>(), node => node.Text == Renamed);
 			Assert.Equal(2L, Convert.ToInt64(TestDatabase.Scalar("SELECT COUNT(*) FROM T_CONTACT WHERE Deleted = 0")));
 		}
 

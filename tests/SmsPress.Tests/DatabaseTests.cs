@@ -31,7 +31,7 @@ namespace SmsPress.Tests
 			contact.Msisdn = new Msisdn("447700900123");
 			contact.Email = "ann@example.com";
 			contact.Save();
-			Assert.Equal("ann@example.com", TestDatabase.Scalar("SELECT Email FROM T_CONTACT WHERE ID = " + contact.ID));
+			Assert.Equal("ann@example.com", TestDatabase.Scalar("SELECT Email FROM T_CONTACT WHERE ID = ?", contact.ID));
 			TestDatabase.Scalar("INSERT INTO T_MESSAGE_MT_RECIPIENT VALUES (1, 1, 1)");
 			TestDatabase.Scalar("INSERT INTO T_MESSAGE_MT_RECIPIENT VALUES (1, 1, 2)");
 

@@ -23,7 +23,6 @@ namespace SmsPress.Tests
 			Assert.Equal(5, FolderManager.Instance.GetFixedFolder(Folder.FolderType.SentItems).ID);
 
 			tree.SelectedNode = root.Nodes[1];
-			form.LoadFolderDocuments(((FolderTreeNode)root.Nodes[1]).Folder);
 			Assert.Equal(new[] { "From", "To", "Sent", "Status" },
 				list.Columns.Cast<ColumnHeader>().Select(c => c.Text).ToArray());
 			Assert.Empty(list.Items);

@@ -12,7 +12,7 @@ namespace SmsPress.Tests
 	public class ImportExportTests : IDisposable
 	{
 		private readonly SmsPressForm main = TestDatabase.Start();
-		private readonly frmAddressBook book = new frmAddressBook();
+		private readonly frmAddressBook book;
 		private readonly string file = Path.Combine(TestDatabase.Folder, "contacts.csv");
 
 		public ImportExportTests()
@@ -22,7 +22,7 @@ namespace SmsPress.Tests
 			ann.LastName = "Lee";
 			ann.Msisdn = new Msisdn("447700900001");
 			ann.Save();
-			book.Show();
+			book = TestDatabase.OpenAddressBook(main);
 		}
 
 		public void Dispose()
@@ -31,29 +31,35 @@ namespace SmsPress.Tests
 		}
 
 		/// <summary>
-		/// File > Import... in the address book, through every step of the wizard into a new group;
-		/// returns the rows the wizard marked as in error.
+		/// File > Import... in the address book, through every step of the wizard; the delimiter is
+		/// Comma or typed as Other, and the groups are a new one or taken from the file's Groups
+		/// column. Returns the rows the wizard marked as in error.
 		/// </summary>
-		private ArrayList Import(string delimiter, string duplicates)
+		private ArrayList Import(string delimiter, string groups, string duplicates)
 		{
 			File.WriteAllLines(file, new[] {
-				"First Name,Last Name,Mobile Number",
-				"Carl,Ash,447700900011",
-				"Dan,Bad,44770abcde",
-				"Eve,Dup,447700900001",
-				"Fay,Ok,447700900012" }.Select(line => line.Replace(",", delimiter)));
+				"First Name,Last Name,Mobile Number,Groups",
+				"Carl,Ash,447700900011,Friends",
+				"Dan,Bad,44770abcde,Friends",
+				"Eve,O\"Hara,447700900001,Friends|Work",
+				"Fay,Ok,447700900012,Work" }.Select(line => line.Replace(",", delimiter)));
 			ArrayList errorRows = null;
 			Ui.WhileShown(() => Ui.Call(book, "menuItem13_Click"), form =>
 			{
 				Ui.Answering(new[] { "Yes", "OK" }, () =>
 				{
 					Ui.Field<TextBox>(form, "tbFilePath").Text = file;
-					Ui.Field<RadioButton>(form, delimiter == ";" ? "rbSemicolon" : "rbComma").Checked = true;
+					if (delimiter != ",")
+					{
+						Ui.Field<RadioButton>(form, "rbOther").PerformClick();
+						Ui.Field<TextBox>(form, "tbDelimiter").Text = delimiter;
+					}
 					Ui.Call(form, "btnNext_Click");
 					Ui.Call(form, "btnNext_Click");
 					Ui.Call(form, "btnNext_Click");
-					Ui.Field<RadioButton>(form, "rbNewGroup").Checked = true;
+					Ui.Field<RadioButton>(form, groups).Checked = true;
 					Ui.Field<TextBox>(form, "tbGroup").Text = "Imported";
+					Ui.Field<ComboBox>(form, "lstFileGroup").SelectedItem = "Groups";
 					Ui.Call(form, "btnNext_Click");
 					errorRows = new ArrayList(Ui.Field<ArrayList>(form, "ErrorRows"));
 					Ui.Field<RadioButton>(form, duplicates).Checked = true;
@@ -64,22 +70,22 @@ namespace SmsPress.Tests
 			return errorRows;
 		}
 
-		private static string[] Names(string where)
+		private static string[] Names(string where, params object[] values)
 		{
 			string names = (string)TestDatabase.Scalar(
-				"SELECT group_concat(First_Name, ',') FROM (SELECT First_Name FROM T_CONTACT WHERE Deleted = 0 " + where + " ORDER BY First_Name)");
+				"SELECT group_concat(First_Name, ',') FROM (SELECT First_Name FROM T_CONTACT WHERE Deleted = 0 " + where + " ORDER BY First_Name)", values);
 			return names.Split(',');
 		}
 
 		private static string[] GroupMembers(string group)
 		{
-			return Names("AND ID IN (SELECT Contact_Id FROM T_GroupContacts gc JOIN T_Group g ON g.Group_Id = gc.Group_Id WHERE g.GroupName = '" + group + "')");
+			return Names("AND ID IN (SELECT Contact_Id FROM T_GroupContacts gc JOIN T_Group g ON g.Group_Id = gc.Group_Id WHERE g.GroupName = ?)", group);
 		}
 
 		[Fact]
 		public void ImportMarksAndSkipsTheInvalidRowIgnoresTheDuplicateAndFillsTheNewGroup()
 		{
-			ArrayList errorRows = Import(",", "rbIgnore");
+			ArrayList errorRows = Import(",", "rbNewGroup", "rbIgnore");
 
 			Assert.Equal(new[] { "1|0", "2|1" }, errorRows.Cast<string>().OrderBy(row => row).ToArray());
 			Assert.Equal(new[] { "Ann", "Carl", "Fay" }, Names(""));
@@ -87,19 +93,20 @@ namespace SmsPress.Tests
 		}
 
 		[Fact]
-		public void ImportOfASemicolonFileUpdatesTheDuplicateWhenAsked()
+		public void ImportOfAFileWithAnotherDelimiterUpdatesTheDuplicateAndTakesTheGroupsFromAColumn()
 		{
-			Import(";", "rbUpdate");
+			Import(":", "rbPickGroup", "rbUpdate");
 
 			Assert.Equal(new[] { "Carl", "Eve", "Fay" }, Names(""));
-			Assert.Equal("Dup", TestDatabase.Scalar("SELECT Last_Name FROM T_CONTACT WHERE MSISDN = '447700900001'"));
-			Assert.Equal(new[] { "Carl", "Eve", "Fay" }, GroupMembers("Imported"));
+			Assert.Equal("O\"Hara", TestDatabase.Scalar("SELECT Last_Name FROM T_CONTACT WHERE MSISDN = '447700900001'"));
+			Assert.Equal(new[] { "Carl", "Eve" }, GroupMembers("Friends"));
+			Assert.Equal(new[] { "Eve", "Fay" }, GroupMembers("Work"));
 		}
 
 		[Fact]
-		public void ExportWritesTheChosenFieldsOfEachContact()
+		public void ExportWritesTheChosenFieldsOfEachContactOnOneLineWithAllItsGroups()
 		{
-			Import(",", "rbIgnore");
+			Import(":", "rbPickGroup", "rbUpdate");
 			File.Delete(file);
 
 			Ui.WhileShown(() => Ui.Call(book, "menuItem14_Click"), form =>
@@ -118,10 +125,11 @@ namespace SmsPress.Tests
 				return true;
 			});
 
-			string[] lines = File.ReadAllLines(file);
-			Assert.Equal("First_Name,Last_Name,msisdn,GroupName", lines[0]);
-			Assert.Equal(new[] { "Ann,Lee,447700900001,", "Carl,Ash,447700900011,Imported", "Fay,Ok,447700900012,Imported" },
-				lines.Skip(1).OrderBy(line => line).ToArray());
+			Assert.Equal(new[] {
+				"First_Name,Last_Name,msisdn,GroupName",
+				"Eve,O\"Hara,447700900001,Friends|Work",
+				"Carl,Ash,447700900011,Friends",
+				"Fay,Ok,447700900012,Work" }, File.ReadAllLines(file));
 		}
 	}
 }

@@ -31,7 +31,7 @@ namespace SmsPress.Tests
 		{
 			EditMessageForm editor = new EditMessageForm();
 			editor.MessageDoc = doc;
-			Ui.Call(editor, "editMessageForm_Load");
+			editor.Show();
 			return editor;
 		}
 
@@ -49,23 +49,28 @@ namespace SmsPress.Tests
 		}
 
 		[Fact]
-		public void DraftWithTypedNumbersMergeFieldAndDeliveryIsListedPreviewedAndReopensTheSame()
+		public void DraftWithUkNumbersMergeFieldAndDeliveryIsListedPreviewedAndReopensTheSame()
 		{
 			Show(Folder.FolderType.Drafts);
 			EditMessageForm editor = Editor(null);
-			Type(editor, "Alice", "447700900123;447700900456", "Hello ");
+			CheckBox ukFormat = Ui.Field<CheckBox>(editor, "cbUKFormate");
+			Assert.True(ukFormat.Parent.Bottom <= Ui.Field<StatusBar>(editor, "statusBar").Top);
+			Type(editor, "Alice", "07700900123;07700900456", "Hello ");
+			ukFormat.Checked = true;
 			RichTextBox content = Ui.Field<RichTextBox>(editor, "contentTextBox");
 			content.SelectionStart = content.Text.Length;
-			MergeFieldManager.Instance.InsertMergeFieldIntoRichTextBox(content, new SelectMergeFieldDialog().SelectedMergeField);
-
-			DateTime when = new DateTime(2027, 1, 2, 9, 30, 0);
-			DeliverAfterDialog delivery = new DeliverAfterDialog();
-			delivery.DeliverAfter = editor.MessageDoc.DeliverAfter;
-			Ui.Field<RadioButton>(delivery, "afterRadioButton").Checked = true;
-			Ui.Field<DateTimePicker>(delivery, "dateTimePicker").Value = when;
-			Ui.Call(delivery, "okButton_Click");
-			Assert.False(editor.MessageDoc.DeliverAfter.DateTimeSet);
-			editor.MessageDoc.DeliverAfter.DateTime = delivery.DeliverAfter.DateTime;
+			Ui.WhileShown(() => Ui.Call(editor, "OnInsertMergeField"), dialog =>
+			{
+				Ui.Field<Button>(dialog, "okButton").PerformClick();
+				return true;
+			});
+			Ui.WhileShown(() => Ui.Call(editor, "OnDelivery"), dialog =>
+			{
+				Ui.Field<RadioButton>(dialog, "afterRadioButton").Checked = true;
+				Ui.Field<DateTimePicker>(dialog, "dateTimePicker").Value = new DateTime(2027, 1, 2, 9, 30, 0);
+				Ui.Field<Button>(dialog, "okButton").PerformClick();
+				return true;
+			});
 			Ui.Call(editor, "OnSave");
 
 			Show(Folder.FolderType.Drafts);
@@ -77,7 +82,6 @@ namespace SmsPress.Tests
 			Assert.Equal("Draft", item.SubItems[3].Text);
 
 			MessageMTDocument doc = SelectFirst();
-			form.UpdatePreviewPanel();
 			Assert.Equal("Alice", TestDatabase.Control<Label>(form, "fromLabel").Text);
 			Assert.Equal("Hello {First Name}", TestDatabase.Control<RichTextBox>(form, "previewRichTextBox").Text);
 
@@ -124,25 +128,56 @@ namespace SmsPress.Tests
 			Assert.Empty(List.Items);
 		}
 
-		[Fact]
-		public void TemplateIsCreatedListedEditedUsedAndDeleted()
+		/// <summary>
+		/// Tools > Message Templates, with the action run while its dialog is open.
+		/// </summary>
+		private void Templates(Action<Form> action)
 		{
-			MessageMTTemplate template = new MessageMTTemplate();
-			template.Name = "Meeting";
-			template.Originator = new Originator("Office");
-			template.Content = new Content("See you at nine");
-			template.Save();
-			Assert.Equal(new[] { "Meeting" },
-				MessageMTTemplate.LoadAllForSelection().Cast<MessageMTTemplate>().Select(t => t.Name).ToArray());
+			Ui.WhileShown(() => Ui.Call(form, "messageTemplatesMenuItem_Click"), templates =>
+			{
+				action(templates);
+				templates.Close();
+				return true;
+			});
+		}
 
-			template.Name = "Meeting 2";
-			template.Save();
-			MessageMTTemplate used = MessageMTTemplate.LoadByID(template.ID);
-			Assert.Equal("Meeting 2", used.Name);
-			Assert.Equal("Office", used.Originator.Text);
-			Assert.Equal("See you at nine", used.Content.Text);
+		private static void EditTemplate(Form templates, string command, string name)
+		{
+			Ui.WhileShown(() => Ui.Call(templates, command), dialog =>
+			{
+				Ui.Field<TextBox>(dialog, "templateNameTextBox").Text = name;
+				Ui.Field<TextBox>(dialog, "fromTextBox").Text = "Office";
+				Ui.Field<RichTextBox>(dialog, "contentTextBox").Text = "See you at nine";
+				Ui.Call(dialog, "okButton_Click");
+				return true;
+			});
+		}
 
-			template.Delete();
+		[Fact]
+		public void TemplateIsCreatedEditedUsedInTheEditorAndDeleted()
+		{
+			Templates(templates =>
+			{
+				EditTemplate(templates, "newButton_Click", "Meeting");
+				EditTemplate(templates, "editButton_Click", "Meeting 2");
+				Assert.Equal("Meeting 2", Ui.Field<ComboBox>(templates, "templateNameComboBox").Text);
+			});
+
+			EditMessageForm editor = Editor(null);
+			Ui.WhileShown(() => Ui.Call(editor, "OnUseMessageTemplate"), dialog =>
+			{
+				Ui.Answering("Yes", () => Ui.Call(dialog, "okButton_Click"));
+				return true;
+			});
+			Assert.Equal("Office", Ui.Field<TextBox>(editor, "fromTextBox").Text);
+			Assert.Equal("See you at nine", Ui.Field<RichTextBox>(editor, "contentTextBox").Text);
+
+			Templates(templates =>
+			{
+				Ui.Answering("Yes", () => Ui.Call(templates, "deleteButton_Click"));
+				Assert.Empty(Ui.Field<ComboBox>(templates, "templateNameComboBox").Items);
+				Assert.True(templates.Visible);
+			});
 			Assert.False(MessageMTTemplate.MessageTemplatesExist);
 		}
 
@@ -154,7 +189,6 @@ namespace SmsPress.Tests
 			signature.Append = true;
 			signature.Save();
 
-			Assert.Equal("\nRegards, Alice", Ui.Field<RichTextBox>(Editor(null), "contentTextBox").Text);
 			Assert.Equal("\nRegards, Alice", Ui.Field<RichTextBox>(Editor(null), "contentTextBox").Text);
 		}
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Mono.Data.Sqlite;
@@ -23,13 +24,19 @@ namespace SmsPress.Tests
 		public static readonly string Path = System.IO.Path.Combine(Folder, "SmsPress.db");
 
 		/// <summary>
-		/// Runs SQL on the database directly, past the program's own data access.
+		/// Runs SQL on the database directly, past the program's own data access; the values are
+		/// bound to its ? markers in order. It keeps the WAL journal that the program's
+		/// connections share.
 		/// </summary>
-		public static object Scalar(string sql)
+		public static object Scalar(string sql, params object[] values)
 		{
-			using (SqliteConnection connection = new SqliteConnection("Data Source=" + Path))
+			using (SqliteConnection connection = new SqliteConnection("Data Source=" + Path + ";Journal Mode=Wal"))
 			using (SqliteCommand command = new SqliteCommand(sql, connection))
 			{
+				foreach (object value in values)
+				{
+					command.Parameters.Add(new SqliteParameter { Value = value });
+				}
 				connection.Open();
 				return command.ExecuteScalar();
 			}
@@ -53,24 +60,35 @@ namespace SmsPress.Tests
 		}
 
 		/// <summary>
-		/// A fresh database and the main window's start sequence on the window's own controls; the
-		/// window is not shown, so the sender's thread and the activation prompt stay out.
+		/// A fresh database and the main window's own Load, whose activation wizard is left as a
+		/// user would (Cancel, then Yes); the sender's thread is then stopped as the window's
+		/// Closed handler does.
 		/// </summary>
 		public static SmsPressForm Start()
 		{
 			Create();
 			SmsPressForm form = new SmsPressForm();
-			// The tree's selection and the list's selected items need the controls' handles.
-			IntPtr handle = form.Handle;
-			handle = Control<TreeView>(form, "foldersTreeView").Handle;
-			handle = Control<ListView>(form, "documentsListView").Handle;
-			App.Instance.Initialize(form);
-			App.Instance.UpdateDatabase();
-			MergeFieldManager.Instance.Initialize();
-			FolderManager.Instance.Initialize(form, Control<TreeView>(form, "foldersTreeView"), Control<ListView>(form, "documentsListView"));
-			FolderManager.Instance.LoadAllFolders();
-			Control<ListView>(form, "documentsListView").ListViewItemSorter = new MessageMTListViewSorter();
+			Ui.WhileShown(() => form.Show(), wizard =>
+			{
+				Ui.Answering("Yes", () => wizard.Close());
+				return true;
+			});
+			Ui.Call(form, "SmsPressForm_Closed");
 			return form;
+		}
+
+		/// <summary>
+		/// Tools > Address Book in the main window. The book is a window of its own: one shown as a
+		/// modal dialog is closed again, so none is found.
+		/// </summary>
+		public static frmAddressBook OpenAddressBook(SmsPressForm main)
+		{
+			Ui.WhileShown(() => Ui.Call(main, "addressBookMenuItem_Click"), book =>
+			{
+				book.Close();
+				return true;
+			});
+			return Application.OpenForms.OfType<frmAddressBook>().Single();
 		}
 
 		public static T Control<T>(Form form, string name)

@@ -28,16 +28,17 @@ namespace SmsPress.Tests
 		}
 
 		/// <summary>
-		/// Calls a handler or method of the form; an event handler gets (null, EventArgs.Empty).
+		/// Calls a handler or method of the form or control with the arguments given; without
+		/// them an event handler gets (null, EventArgs.Empty).
 		/// </summary>
-		public static object Call(object target, string name)
+		public static object Call(object target, string name, params object[] arguments)
 		{
 			for (Type type = target.GetType(); type != null; type = type.BaseType)
 			{
 				MethodInfo method = type.GetMethod(name, Members | BindingFlags.DeclaredOnly);
 				if (method != null)
 				{
-					object[] args = method.GetParameters().Length == 2 ? new object[] { null, EventArgs.Empty } : new object[0];
+					object[] args = arguments.Length > 0 || method.GetParameters().Length != 2 ? arguments : new object[] { null, EventArgs.Empty };
 					try
 					{
 						return method.Invoke(target, args);
