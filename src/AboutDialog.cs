@@ -10,13 +10,36 @@ namespace Melbevik.SmsPress
 		private System.Windows.Forms.Label nameLabel;
 		private System.Windows.Forms.Label versionLabel;
 		private System.Windows.Forms.Button okButton;
+		/// <summary>
+		/// Required designer variable.
+		/// </summary>
+		private System.ComponentModel.Container components = null;
 
 		public AboutDialog()
 		{
 			InitializeComponent();
 		}
 
+		/// <summary>
+		/// Clean up any resources being used.
+		/// </summary>
+		protected override void Dispose( bool disposing )
+		{
+			if( disposing )
+			{
+				if(components != null)
+				{
+					components.Dispose();
+				}
+			}
+			base.Dispose( disposing );
+		}
+
 		#region Windows Form Designer generated code
+		/// <summary>
+		/// Required method for Designer support - do not modify
+		/// the contents of this method with the code editor.
+		/// </summary>
 		private void InitializeComponent()
 		{
 			this.nameLabel = new System.Windows.Forms.Label();
@@ -30,6 +53,7 @@ namespace Melbevik.SmsPress
 			this.nameLabel.Location = new System.Drawing.Point(12, 12);
 			this.nameLabel.Name = "nameLabel";
 			this.nameLabel.Size = new System.Drawing.Size(260, 20);
+			this.nameLabel.TabIndex = 0;
 			this.nameLabel.Text = App.Name;
 			//
 			// versionLabel
@@ -37,6 +61,7 @@ namespace Melbevik.SmsPress
 			this.versionLabel.Location = new System.Drawing.Point(12, 36);
 			this.versionLabel.Name = "versionLabel";
 			this.versionLabel.Size = new System.Drawing.Size(260, 20);
+			this.versionLabel.TabIndex = 1;
 			this.versionLabel.Text = "Version " + App.VersionString;
 			//
 			// okButton
@@ -45,6 +70,7 @@ namespace Melbevik.SmsPress
 			this.okButton.Location = new System.Drawing.Point(197, 68);
 			this.okButton.Name = "okButton";
 			this.okButton.Size = new System.Drawing.Size(75, 23);
+			this.okButton.TabIndex = 2;
 			this.okButton.Text = "OK";
 			//
 			// AboutDialog

@@ -4,8 +4,8 @@ namespace Melbevik.SmsPress
 	using System.Windows.Forms;
 
 	/// <summary>
-	/// Lets the user send a message as soon as possible or after a chosen date and time. It works
-	/// on a copy of the time it is given, so Cancel leaves the caller's time as it was.
+	/// Lets the user send a message as soon as possible or after a chosen date and time; OK sets
+	/// the time it is given.
 	/// </summary>
 	public class DeliverAfterDialog : System.Windows.Forms.Form
 	{
@@ -14,8 +14,12 @@ namespace Melbevik.SmsPress
 		private System.Windows.Forms.DateTimePicker dateTimePicker;
 		private System.Windows.Forms.Button okButton;
 		private System.Windows.Forms.Button cancelButton;
+		/// <summary>
+		/// Required designer variable.
+		/// </summary>
+		private System.ComponentModel.Container components = null;
 
-		private SmsDateTime deliverAfter = new DeliverAfterSmsDateTime();
+		private SmsDateTime deliverAfter;
 
 		public DeliverAfterDialog()
 		{
@@ -27,18 +31,33 @@ namespace Melbevik.SmsPress
 			get { return deliverAfter; }
 			set
 			{
-				deliverAfter = new DeliverAfterSmsDateTime();
-				if (value.DateTimeSet)
-				{
-					deliverAfter.DateTime = value.DateTime;
-				}
+				deliverAfter = value;
 				afterRadioButton.Checked = deliverAfter.DateTimeSet;
 				asSoonAsPossibleRadioButton.Checked = !deliverAfter.DateTimeSet;
 				dateTimePicker.Value = deliverAfter.DateTimeSet ? deliverAfter.DateTime : DateTime.Now;
 			}
 		}
 
+		/// <summary>
+		/// Clean up any resources being used.
+		/// </summary>
+		protected override void Dispose( bool disposing )
+		{
+			if( disposing )
+			{
+				if(components != null)
+				{
+					components.Dispose();
+				}
+			}
+			base.Dispose( disposing );
+		}
+
 		#region Windows Form Designer generated code
+		/// <summary>
+		/// Required method for Designer support - do not modify
+		/// the contents of this method with the code editor.
+		/// </summary>
 		private void InitializeComponent()
 		{
 			this.asSoonAsPossibleRadioButton = new System.Windows.Forms.RadioButton();
@@ -54,6 +73,7 @@ namespace Melbevik.SmsPress
 			this.asSoonAsPossibleRadioButton.Location = new System.Drawing.Point(12, 12);
 			this.asSoonAsPossibleRadioButton.Name = "asSoonAsPossibleRadioButton";
 			this.asSoonAsPossibleRadioButton.Size = new System.Drawing.Size(260, 20);
+			this.asSoonAsPossibleRadioButton.TabIndex = 0;
 			this.asSoonAsPossibleRadioButton.Text = "Deliver as &soon as possible";
 			//
 			// afterRadioButton
@@ -61,6 +81,7 @@ namespace Melbevik.SmsPress
 			this.afterRadioButton.Location = new System.Drawing.Point(12, 38);
 			this.afterRadioButton.Name = "afterRadioButton";
 			this.afterRadioButton.Size = new System.Drawing.Size(260, 20);
+			this.afterRadioButton.TabIndex = 1;
 			this.afterRadioButton.Text = "Deliver &after:";
 			this.afterRadioButton.CheckedChanged += new System.EventHandler(this.afterRadioButton_CheckedChanged);
 			//
@@ -72,12 +93,14 @@ namespace Melbevik.SmsPress
 			this.dateTimePicker.Location = new System.Drawing.Point(30, 62);
 			this.dateTimePicker.Name = "dateTimePicker";
 			this.dateTimePicker.Size = new System.Drawing.Size(180, 20);
+			this.dateTimePicker.TabIndex = 2;
 			//
 			// okButton
 			//
 			this.okButton.Location = new System.Drawing.Point(116, 98);
 			this.okButton.Name = "okButton";
 			this.okButton.Size = new System.Drawing.Size(75, 23);
+			this.okButton.TabIndex = 3;
 			this.okButton.Text = "OK";
 			this.okButton.Click += new System.EventHandler(this.okButton_Click);
 			//
@@ -87,6 +110,7 @@ namespace Melbevik.SmsPress
 			this.cancelButton.Location = new System.Drawing.Point(197, 98);
 			this.cancelButton.Name = "cancelButton";
 			this.cancelButton.Size = new System.Drawing.Size(75, 23);
+			this.cancelButton.TabIndex = 4;
 			this.cancelButton.Text = "Cancel";
 			//
 			// DeliverAfterDialog

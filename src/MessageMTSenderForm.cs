@@ -28,6 +28,10 @@ namespace Melbevik.SmsPress
 		private System.Windows.Forms.Label activityLabel;
 		private System.Windows.Forms.Button stopButton;
 		private System.Windows.Forms.Button closeButton;
+		/// <summary>
+		/// Required designer variable.
+		/// </summary>
+		private System.ComponentModel.Container components = null;
 
 		public MessageMTSender MessageMTSender
 		{
@@ -46,7 +50,26 @@ namespace Melbevik.SmsPress
 			onFatalErrorDelegate = new OnFatalErrorDelegate(OnFatalError);
 		}
 
+		/// <summary>
+		/// Clean up any resources being used.
+		/// </summary>
+		protected override void Dispose( bool disposing )
+		{
+			if( disposing )
+			{
+				if(components != null)
+				{
+					components.Dispose();
+				}
+			}
+			base.Dispose( disposing );
+		}
+
 		#region Windows Form Designer generated code
+		/// <summary>
+		/// Required method for Designer support - do not modify
+		/// the contents of this method with the code editor.
+		/// </summary>
 		private void InitializeComponent()
 		{
 			this.progressBar = new System.Windows.Forms.ProgressBar();
@@ -61,24 +84,28 @@ namespace Melbevik.SmsPress
 			this.actionLabel.Location = new System.Drawing.Point(12, 12);
 			this.actionLabel.Name = "actionLabel";
 			this.actionLabel.Size = new System.Drawing.Size(376, 20);
+			this.actionLabel.TabIndex = 1;
 			//
 			// progressBar
 			//
 			this.progressBar.Location = new System.Drawing.Point(12, 36);
 			this.progressBar.Name = "progressBar";
 			this.progressBar.Size = new System.Drawing.Size(376, 20);
+			this.progressBar.TabIndex = 0;
 			//
 			// activityLabel
 			//
 			this.activityLabel.Location = new System.Drawing.Point(12, 62);
 			this.activityLabel.Name = "activityLabel";
 			this.activityLabel.Size = new System.Drawing.Size(376, 36);
+			this.activityLabel.TabIndex = 2;
 			//
 			// stopButton
 			//
 			this.stopButton.Location = new System.Drawing.Point(232, 104);
 			this.stopButton.Name = "stopButton";
 			this.stopButton.Size = new System.Drawing.Size(75, 23);
+			this.stopButton.TabIndex = 3;
 			this.stopButton.Text = "&Stop";
 			this.stopButton.Click += new System.EventHandler(this.stopButton_Click);
 			//
@@ -87,6 +114,7 @@ namespace Melbevik.SmsPress
 			this.closeButton.Location = new System.Drawing.Point(313, 104);
 			this.closeButton.Name = "closeButton";
 			this.closeButton.Size = new System.Drawing.Size(75, 23);
+			this.closeButton.TabIndex = 4;
 			this.closeButton.Text = "&Close";
 			this.closeButton.Click += new System.EventHandler(this.closeButton_Click);
 			//

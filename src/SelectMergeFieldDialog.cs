@@ -11,6 +11,10 @@ namespace Melbevik.SmsPress
 		private System.Windows.Forms.ComboBox mergeFieldComboBox;
 		private System.Windows.Forms.Button okButton;
 		private System.Windows.Forms.Button cancelButton;
+		/// <summary>
+		/// Required designer variable.
+		/// </summary>
+		private System.ComponentModel.Container components = null;
 
 		public SelectMergeFieldDialog()
 		{
@@ -19,19 +23,31 @@ namespace Melbevik.SmsPress
 			MergeFieldManager.Instance.AddMergeFieldsToComboBox(this.mergeFieldComboBox);
 		}
 
-		/// <summary>
-		/// The chosen merge field, or null when none is selected.
-		/// </summary>
 		public MergeField SelectedMergeField
 		{
-			get
+			get { return ((MergeFieldComboBoxItem)this.mergeFieldComboBox.SelectedItem).MergeField; }
+		}
+
+		/// <summary>
+		/// Clean up any resources being used.
+		/// </summary>
+		protected override void Dispose( bool disposing )
+		{
+			if( disposing )
 			{
-				MergeFieldComboBoxItem item = this.mergeFieldComboBox.SelectedItem as MergeFieldComboBoxItem;
-				return (item == null) ? null : item.MergeField;
+				if(components != null)
+				{
+					components.Dispose();
+				}
 			}
+			base.Dispose( disposing );
 		}
 
 		#region Windows Form Designer generated code
+		/// <summary>
+		/// Required method for Designer support - do not modify
+		/// the contents of this method with the code editor.
+		/// </summary>
 		private void InitializeComponent()
 		{
 			this.mergeFieldLabel = new System.Windows.Forms.Label();
@@ -45,6 +61,7 @@ namespace Melbevik.SmsPress
 			this.mergeFieldLabel.Location = new System.Drawing.Point(12, 12);
 			this.mergeFieldLabel.Name = "mergeFieldLabel";
 			this.mergeFieldLabel.Size = new System.Drawing.Size(260, 16);
+			this.mergeFieldLabel.TabIndex = 0;
 			this.mergeFieldLabel.Text = "&Merge field:";
 			//
 			// mergeFieldComboBox
@@ -53,6 +70,7 @@ namespace Melbevik.SmsPress
 			this.mergeFieldComboBox.Location = new System.Drawing.Point(12, 32);
 			this.mergeFieldComboBox.Name = "mergeFieldComboBox";
 			this.mergeFieldComboBox.Size = new System.Drawing.Size(260, 21);
+			this.mergeFieldComboBox.TabIndex = 1;
 			//
 			// okButton
 			//
@@ -60,6 +78,7 @@ namespace Melbevik.SmsPress
 			this.okButton.Location = new System.Drawing.Point(116, 68);
 			this.okButton.Name = "okButton";
 			this.okButton.Size = new System.Drawing.Size(75, 23);
+			this.okButton.TabIndex = 2;
 			this.okButton.Text = "OK";
 			//
 			// cancelButton
@@ -68,6 +87,7 @@ namespace Melbevik.SmsPress
 			this.cancelButton.Location = new System.Drawing.Point(197, 68);
 			this.cancelButton.Name = "cancelButton";
 			this.cancelButton.Size = new System.Drawing.Size(75, 23);
+			this.cancelButton.TabIndex = 3;
 			this.cancelButton.Text = "Cancel";
 			//
 			// SelectMergeFieldDialog

@@ -12,6 +12,10 @@ namespace Melbevik.SmsPress
 		private System.Windows.Forms.CheckBox appendCheckBox;
 		private System.Windows.Forms.Button okButton;
 		private System.Windows.Forms.Button cancelButton;
+		/// <summary>
+		/// Required designer variable.
+		/// </summary>
+		private System.ComponentModel.Container components = null;
 
 		public SignatureDialog()
 		{
@@ -30,7 +34,26 @@ namespace Melbevik.SmsPress
 			set { appendCheckBox.Checked = value; }
 		}
 
+		/// <summary>
+		/// Clean up any resources being used.
+		/// </summary>
+		protected override void Dispose( bool disposing )
+		{
+			if( disposing )
+			{
+				if(components != null)
+				{
+					components.Dispose();
+				}
+			}
+			base.Dispose( disposing );
+		}
+
 		#region Windows Form Designer generated code
+		/// <summary>
+		/// Required method for Designer support - do not modify
+		/// the contents of this method with the code editor.
+		/// </summary>
 		private void InitializeComponent()
 		{
 			this.signatureLabel = new System.Windows.Forms.Label();
@@ -45,6 +68,7 @@ namespace Melbevik.SmsPress
 			this.signatureLabel.Location = new System.Drawing.Point(12, 12);
 			this.signatureLabel.Name = "signatureLabel";
 			this.signatureLabel.Size = new System.Drawing.Size(300, 16);
+			this.signatureLabel.TabIndex = 0;
 			this.signatureLabel.Text = "&Signature:";
 			//
 			// signatureTextBox
@@ -53,12 +77,14 @@ namespace Melbevik.SmsPress
 			this.signatureTextBox.MaxLength = 50;
 			this.signatureTextBox.Name = "signatureTextBox";
 			this.signatureTextBox.Size = new System.Drawing.Size(300, 20);
+			this.signatureTextBox.TabIndex = 1;
 			//
 			// appendCheckBox
 			//
 			this.appendCheckBox.Location = new System.Drawing.Point(12, 60);
 			this.appendCheckBox.Name = "appendCheckBox";
 			this.appendCheckBox.Size = new System.Drawing.Size(300, 20);
+			this.appendCheckBox.TabIndex = 2;
 			this.appendCheckBox.Text = "&Add the signature to every new message";
 			//
 			// okButton
@@ -67,6 +93,7 @@ namespace Melbevik.SmsPress
 			this.okButton.Location = new System.Drawing.Point(156, 92);
 			this.okButton.Name = "okButton";
 			this.okButton.Size = new System.Drawing.Size(75, 23);
+			this.okButton.TabIndex = 3;
 			this.okButton.Text = "OK";
 			//
 			// cancelButton
@@ -75,6 +102,7 @@ namespace Melbevik.SmsPress
 			this.cancelButton.Location = new System.Drawing.Point(237, 92);
 			this.cancelButton.Name = "cancelButton";
 			this.cancelButton.Size = new System.Drawing.Size(75, 23);
+			this.cancelButton.TabIndex = 4;
 			this.cancelButton.Text = "Cancel";
 			//
 			// SignatureDialog

@@ -308,6 +308,7 @@ namespace Melbevik.SmsPress
 			this.foldersTreeView.ImageList = this.foldersImageList;
 			this.foldersTreeView.Name = "foldersTreeView";
 			this.foldersTreeView.Size = new System.Drawing.Size(180, 451);
+			this.foldersTreeView.TabIndex = 0;
 			this.foldersTreeView.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.foldersTreeView_AfterSelect);
 			//
 			// foldersSplitter
@@ -315,6 +316,7 @@ namespace Melbevik.SmsPress
 			this.foldersSplitter.Location = new System.Drawing.Point(180, 0);
 			this.foldersSplitter.Name = "foldersSplitter";
 			this.foldersSplitter.Size = new System.Drawing.Size(3, 451);
+			this.foldersSplitter.TabIndex = 1;
 			//
 			// documentsListView
 			//
@@ -324,16 +326,17 @@ namespace Melbevik.SmsPress
 			this.documentsListView.MultiSelect = true;
 			this.documentsListView.Name = "documentsListView";
 			this.documentsListView.SmallImageList = this.documentsImageList;
+			this.documentsListView.TabIndex = 2;
 			this.documentsListView.View = System.Windows.Forms.View.Details;
 			this.documentsListView.SelectedIndexChanged += new System.EventHandler(this.documentsListView_SelectedIndexChanged);
 			this.documentsListView.DoubleClick += new System.EventHandler(this.openMenuItem_Click);
-			this.documentsListView.KeyDown += new System.Windows.Forms.KeyEventHandler(this.documentsListView_KeyDown);
 			//
 			// previewSplitter
 			//
 			this.previewSplitter.Dock = System.Windows.Forms.DockStyle.Bottom;
 			this.previewSplitter.Name = "previewSplitter";
 			this.previewSplitter.Size = new System.Drawing.Size(617, 3);
+			this.previewSplitter.TabIndex = 3;
 			//
 			// previewPanel
 			//
@@ -343,6 +346,7 @@ namespace Melbevik.SmsPress
 			this.previewPanel.Dock = System.Windows.Forms.DockStyle.Bottom;
 			this.previewPanel.Name = "previewPanel";
 			this.previewPanel.Size = new System.Drawing.Size(617, 200);
+			this.previewPanel.TabIndex = 4;
 			//
 			// previewHeaderPanel
 			//
@@ -353,12 +357,14 @@ namespace Melbevik.SmsPress
 			this.previewHeaderPanel.Dock = System.Windows.Forms.DockStyle.Top;
 			this.previewHeaderPanel.Name = "previewHeaderPanel";
 			this.previewHeaderPanel.Size = new System.Drawing.Size(617, 44);
+			this.previewHeaderPanel.TabIndex = 0;
 			//
 			// fromCaptionLabel
 			//
 			this.fromCaptionLabel.Location = new System.Drawing.Point(4, 4);
 			this.fromCaptionLabel.Name = "fromCaptionLabel";
 			this.fromCaptionLabel.Size = new System.Drawing.Size(40, 16);
+			this.fromCaptionLabel.TabIndex = 0;
 			this.fromCaptionLabel.Text = "From:";
 			//
 			// fromLabel
@@ -367,12 +373,14 @@ namespace Melbevik.SmsPress
 			this.fromLabel.Location = new System.Drawing.Point(48, 4);
 			this.fromLabel.Name = "fromLabel";
 			this.fromLabel.Size = new System.Drawing.Size(560, 16);
+			this.fromLabel.TabIndex = 1;
 			//
 			// toCaptionLabel
 			//
 			this.toCaptionLabel.Location = new System.Drawing.Point(4, 24);
 			this.toCaptionLabel.Name = "toCaptionLabel";
 			this.toCaptionLabel.Size = new System.Drawing.Size(40, 16);
+			this.toCaptionLabel.TabIndex = 2;
 			this.toCaptionLabel.Text = "To:";
 			//
 			// toLabel
@@ -381,6 +389,7 @@ namespace Melbevik.SmsPress
 			this.toLabel.Location = new System.Drawing.Point(48, 24);
 			this.toLabel.Name = "toLabel";
 			this.toLabel.Size = new System.Drawing.Size(560, 16);
+			this.toLabel.TabIndex = 3;
 			//
 			// errorPanel
 			//
@@ -389,6 +398,7 @@ namespace Melbevik.SmsPress
 			this.errorPanel.Dock = System.Windows.Forms.DockStyle.Top;
 			this.errorPanel.Name = "errorPanel";
 			this.errorPanel.Size = new System.Drawing.Size(617, 24);
+			this.errorPanel.TabIndex = 1;
 			this.errorPanel.Visible = false;
 			//
 			// errorLabel
@@ -396,6 +406,7 @@ namespace Melbevik.SmsPress
 			this.errorLabel.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.errorLabel.ForeColor = System.Drawing.Color.DarkRed;
 			this.errorLabel.Name = "errorLabel";
+			this.errorLabel.TabIndex = 0;
 			this.errorLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			//
 			// previewRichTextBox
@@ -403,6 +414,7 @@ namespace Melbevik.SmsPress
 			this.previewRichTextBox.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.previewRichTextBox.Name = "previewRichTextBox";
 			this.previewRichTextBox.ReadOnly = true;
+			this.previewRichTextBox.TabIndex = 2;
 			//
 			// statusBar
 			//
@@ -411,6 +423,7 @@ namespace Melbevik.SmsPress
 				this.documentCountStatusBarPanel});
 			this.statusBar.ShowPanels = true;
 			this.statusBar.Size = new System.Drawing.Size(800, 22);
+			this.statusBar.TabIndex = 5;
 			//
 			// documentCountStatusBarPanel
 			//
@@ -450,6 +463,8 @@ namespace Melbevik.SmsPress
 
 		#region Folder and document display
 
+		private delegate void LoadFolderDocumentsDelegate(Folder folder);
+
 		/// <summary>
 		/// Shows the folder's documents; the sender's worker thread calls it too.
 		/// </summary>
@@ -457,7 +472,7 @@ namespace Melbevik.SmsPress
 		{
 			if (InvokeRequired)
 			{
-				Invoke(new Action<Folder>(LoadFolderDocuments), new object[] { folder });
+				Invoke(new LoadFolderDocumentsDelegate(LoadFolderDocuments), new object[] { folder });
 				return;
 			}
 			documentsListView.Items.Clear();
@@ -544,14 +559,6 @@ namespace Melbevik.SmsPress
 		private void documentsListView_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			UpdatePreviewPanel();
-		}
-
-		private void documentsListView_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
-		{
-			if (e.KeyCode == Keys.Enter)
-			{
-				OpenSelectedMessage();
-			}
 		}
 
 		private void newMessageMenuItem_Click(object sender, System.EventArgs e)

@@ -6,7 +6,6 @@ namespace Melbevik.SmsPress
 		/// <summary>
 		/// Required method for Designer support - do not modify
 		/// the contents of this method with the code editor.
-		/// The member picker of the base form's group mode sits below and to the left.
 		/// </summary>
 		private void InitializeComponent()
 		{
@@ -35,13 +34,17 @@ namespace Melbevik.SmsPress
 			this.groupBox5.Controls.Add(this.label1);
 			this.groupBox5.Controls.Add(this.tbGroup);
 			this.groupBox5.Location = new System.Drawing.Point(600, 29);
+			this.groupBox5.Name = "groupBox5";
 			this.groupBox5.Size = new System.Drawing.Size(209, 55);
+			this.groupBox5.TabIndex = 0;
 			this.groupBox5.Text = "Group";
 			//
 			// label1
 			//
 			this.label1.Location = new System.Drawing.Point(8, 24);
+			this.label1.Name = "label1";
 			this.label1.Size = new System.Drawing.Size(44, 16);
+			this.label1.TabIndex = 0;
 			this.label1.Text = "&Name:";
 			//
 			// tbGroup
@@ -50,18 +53,23 @@ namespace Melbevik.SmsPress
 			this.tbGroup.MaxLength = 50;
 			this.tbGroup.Name = "tbGroup";
 			this.tbGroup.Size = new System.Drawing.Size(144, 20);
+			this.tbGroup.TabIndex = 1;
 			//
 			// groupBox2
 			//
 			this.groupBox2.Controls.Add(this.label2);
 			this.groupBox2.Location = new System.Drawing.Point(600, 91);
+			this.groupBox2.Name = "groupBox2";
 			this.groupBox2.Size = new System.Drawing.Size(209, 55);
+			this.groupBox2.TabIndex = 1;
 			this.groupBox2.Text = "Members";
 			//
 			// label2
 			//
 			this.label2.Location = new System.Drawing.Point(8, 24);
+			this.label2.Name = "label2";
 			this.label2.Size = new System.Drawing.Size(60, 16);
+			this.label2.TabIndex = 0;
 			this.label2.Text = "Contacts:";
 			//
 			// lblMemberCount
@@ -69,19 +77,23 @@ namespace Melbevik.SmsPress
 			this.lblMemberCount.Location = new System.Drawing.Point(672, 115);
 			this.lblMemberCount.Name = "lblMemberCount";
 			this.lblMemberCount.Size = new System.Drawing.Size(120, 16);
+			this.lblMemberCount.TabIndex = 2;
 			//
 			// panel2
 			//
 			this.panel2.Controls.Add(this.button1);
 			this.panel2.Controls.Add(this.button2);
 			this.panel2.Location = new System.Drawing.Point(640, 500);
+			this.panel2.Name = "panel2";
 			this.panel2.Size = new System.Drawing.Size(176, 30);
+			this.panel2.TabIndex = 3;
 			//
 			// button1
 			//
 			this.button1.Location = new System.Drawing.Point(4, 4);
 			this.button1.Name = "button1";
 			this.button1.Size = new System.Drawing.Size(82, 23);
+			this.button1.TabIndex = 0;
 			this.button1.Text = "&Save";
 			this.button1.Click += new System.EventHandler(this.button1_Click);
 			//
@@ -90,6 +102,7 @@ namespace Melbevik.SmsPress
 			this.button2.Location = new System.Drawing.Point(90, 4);
 			this.button2.Name = "button2";
 			this.button2.Size = new System.Drawing.Size(82, 23);
+			this.button2.TabIndex = 1;
 			this.button2.Text = "Cancel";
 			this.button2.Click += new System.EventHandler(this.button2_Click);
 			//

@@ -6,8 +6,6 @@ namespace Melbevik.SmsPress
 		/// <summary>
 		/// Required method for Designer support - do not modify
 		/// the contents of this method with the code editor.
-		/// SetPanel places each step's panel at the right of the picture; the delimiter, colour and
-		/// action boxes sit above the preview grid.
 		/// </summary>
 		private void InitializeComponent()
 		{
@@ -65,21 +63,27 @@ namespace Melbevik.SmsPress
 			//
 			this.pictureBox1.BackColor = System.Drawing.SystemColors.ControlDark;
 			this.pictureBox1.Location = new System.Drawing.Point(0, 0);
+			this.pictureBox1.Name = "pictureBox1";
 			this.pictureBox1.Size = new System.Drawing.Size(132, 244);
+			this.pictureBox1.TabIndex = 0;
 			//
 			// label1
 			//
 			this.label1.BackColor = System.Drawing.SystemColors.ControlDark;
 			this.label1.Font = new System.Drawing.Font(System.Drawing.SystemFonts.DefaultFont, System.Drawing.FontStyle.Bold);
 			this.label1.Location = new System.Drawing.Point(8, 12);
+			this.label1.Name = "label1";
 			this.label1.Size = new System.Drawing.Size(116, 20);
+			this.label1.TabIndex = 1;
 			this.label1.Text = "Import Wizard";
 			//
 			// label2
 			//
 			this.label2.BackColor = System.Drawing.SystemColors.ControlDark;
 			this.label2.Location = new System.Drawing.Point(8, 40);
+			this.label2.Name = "label2";
 			this.label2.Size = new System.Drawing.Size(116, 60);
+			this.label2.TabIndex = 2;
 			this.label2.Text = "Import contacts from a CSV file into the address book.";
 			//
 			// gbDelimiter
@@ -91,7 +95,9 @@ namespace Melbevik.SmsPress
 			this.gbDelimiter.Controls.Add(this.rbOther);
 			this.gbDelimiter.Controls.Add(this.tbDelimiter);
 			this.gbDelimiter.Location = new System.Drawing.Point(142, 10);
+			this.gbDelimiter.Name = "gbDelimiter";
 			this.gbDelimiter.Size = new System.Drawing.Size(440, 48);
+			this.gbDelimiter.TabIndex = 3;
 			this.gbDelimiter.Text = "Delimiter";
 			this.gbDelimiter.Visible = false;
 			//
@@ -101,6 +107,7 @@ namespace Melbevik.SmsPress
 			this.rbComma.Location = new System.Drawing.Point(8, 18);
 			this.rbComma.Name = "rbComma";
 			this.rbComma.Size = new System.Drawing.Size(72, 20);
+			this.rbComma.TabIndex = 0;
 			this.rbComma.Text = "Comma";
 			this.rbComma.Click += new System.EventHandler(this.rbComma_Click);
 			//
@@ -109,6 +116,7 @@ namespace Melbevik.SmsPress
 			this.rbTab.Location = new System.Drawing.Point(82, 18);
 			this.rbTab.Name = "rbTab";
 			this.rbTab.Size = new System.Drawing.Size(52, 20);
+			this.rbTab.TabIndex = 1;
 			this.rbTab.Text = "Tab";
 			this.rbTab.Click += new System.EventHandler(this.rbComma_Click);
 			//
@@ -117,6 +125,7 @@ namespace Melbevik.SmsPress
 			this.rbSpace.Location = new System.Drawing.Point(136, 18);
 			this.rbSpace.Name = "rbSpace";
 			this.rbSpace.Size = new System.Drawing.Size(64, 20);
+			this.rbSpace.TabIndex = 2;
 			this.rbSpace.Text = "Space";
 			this.rbSpace.Click += new System.EventHandler(this.rbComma_Click);
 			//
@@ -125,6 +134,7 @@ namespace Melbevik.SmsPress
 			this.rbSemicolon.Location = new System.Drawing.Point(202, 18);
 			this.rbSemicolon.Name = "rbSemicolon";
 			this.rbSemicolon.Size = new System.Drawing.Size(86, 20);
+			this.rbSemicolon.TabIndex = 3;
 			this.rbSemicolon.Text = "Semicolon";
 			this.rbSemicolon.Click += new System.EventHandler(this.rbComma_Click);
 			//
@@ -133,6 +143,7 @@ namespace Melbevik.SmsPress
 			this.rbOther.Location = new System.Drawing.Point(290, 18);
 			this.rbOther.Name = "rbOther";
 			this.rbOther.Size = new System.Drawing.Size(60, 20);
+			this.rbOther.TabIndex = 4;
 			this.rbOther.Text = "Other";
 			this.rbOther.CheckedChanged += new System.EventHandler(this.rbOther_CheckedChanged);
 			//
@@ -143,12 +154,15 @@ namespace Melbevik.SmsPress
 			this.tbDelimiter.MaxLength = 1;
 			this.tbDelimiter.Name = "tbDelimiter";
 			this.tbDelimiter.Size = new System.Drawing.Size(24, 20);
+			this.tbDelimiter.TabIndex = 5;
 			this.tbDelimiter.KeyUp += new System.Windows.Forms.KeyEventHandler(this.tbDelimiter_KeyUp);
 			//
 			// lblDelimiter
 			//
 			this.lblDelimiter.Location = new System.Drawing.Point(142, 64);
+			this.lblDelimiter.Name = "lblDelimiter";
 			this.lblDelimiter.Size = new System.Drawing.Size(440, 40);
+			this.lblDelimiter.TabIndex = 4;
 			this.lblDelimiter.Text = "Choose the character that separates the values in the file. The preview below shows the file's lines split by it.";
 			this.lblDelimiter.Visible = false;
 			//
@@ -159,22 +173,28 @@ namespace Melbevik.SmsPress
 			this.gbAction.Controls.Add(this.label9);
 			this.gbAction.Controls.Add(this.rbYes);
 			this.gbAction.Controls.Add(this.rbNo);
+			this.gbAction.Name = "gbAction";
 			this.gbAction.Size = new System.Drawing.Size(440, 72);
+			this.gbAction.TabIndex = 5;
 			this.gbAction.Text = "Action";
 			this.gbAction.Visible = false;
 			//
 			// label8
 			//
 			this.label8.Location = new System.Drawing.Point(8, 20);
-			this.label8.Size = new System.Drawing.Size(200, 16);
+			this.label8.Name = "label8";
+			this.label8.Size = new System.Drawing.Size(250, 16);
+			this.label8.TabIndex = 0;
 			this.label8.Text = "Mobile number already in the address book:";
 			//
 			// panel1
 			//
 			this.panel1.Controls.Add(this.rbIgnore);
 			this.panel1.Controls.Add(this.rbUpdate);
-			this.panel1.Location = new System.Drawing.Point(212, 16);
-			this.panel1.Size = new System.Drawing.Size(220, 22);
+			this.panel1.Location = new System.Drawing.Point(262, 16);
+			this.panel1.Name = "panel1";
+			this.panel1.Size = new System.Drawing.Size(170, 22);
+			this.panel1.TabIndex = 1;
 			//
 			// rbIgnore
 			//
@@ -182,6 +202,7 @@ namespace Melbevik.SmsPress
 			this.rbIgnore.Location = new System.Drawing.Point(0, 2);
 			this.rbIgnore.Name = "rbIgnore";
 			this.rbIgnore.Size = new System.Drawing.Size(70, 18);
+			this.rbIgnore.TabIndex = 0;
 			this.rbIgnore.Text = "Ignore";
 			//
 			// rbUpdate
@@ -189,27 +210,32 @@ namespace Melbevik.SmsPress
 			this.rbUpdate.Location = new System.Drawing.Point(80, 2);
 			this.rbUpdate.Name = "rbUpdate";
 			this.rbUpdate.Size = new System.Drawing.Size(70, 18);
+			this.rbUpdate.TabIndex = 1;
 			this.rbUpdate.Text = "Update";
 			//
 			// label9
 			//
 			this.label9.Location = new System.Drawing.Point(8, 46);
-			this.label9.Size = new System.Drawing.Size(200, 16);
+			this.label9.Name = "label9";
+			this.label9.Size = new System.Drawing.Size(250, 16);
+			this.label9.TabIndex = 2;
 			this.label9.Text = "Import values that are too long, cut short:";
 			//
 			// rbYes
 			//
 			this.rbYes.Checked = true;
-			this.rbYes.Location = new System.Drawing.Point(212, 44);
+			this.rbYes.Location = new System.Drawing.Point(262, 44);
 			this.rbYes.Name = "rbYes";
 			this.rbYes.Size = new System.Drawing.Size(70, 18);
+			this.rbYes.TabIndex = 3;
 			this.rbYes.Text = "Yes";
 			//
 			// rbNo
 			//
-			this.rbNo.Location = new System.Drawing.Point(292, 44);
+			this.rbNo.Location = new System.Drawing.Point(342, 44);
 			this.rbNo.Name = "rbNo";
 			this.rbNo.Size = new System.Drawing.Size(70, 18);
+			this.rbNo.TabIndex = 4;
 			this.rbNo.Text = "No";
 			//
 			// gbColor
@@ -220,43 +246,57 @@ namespace Melbevik.SmsPress
 			this.gbColor.Controls.Add(this.label5);
 			this.gbColor.Controls.Add(this.label6);
 			this.gbColor.Controls.Add(this.label7);
+			this.gbColor.Name = "gbColor";
 			this.gbColor.Size = new System.Drawing.Size(440, 24);
+			this.gbColor.TabIndex = 6;
 			this.gbColor.Visible = false;
 			//
 			// lblRowInError
 			//
 			this.lblRowInError.BackColor = System.Drawing.Color.LightPink;
 			this.lblRowInError.Location = new System.Drawing.Point(4, 6);
+			this.lblRowInError.Name = "lblRowInError";
 			this.lblRowInError.Size = new System.Drawing.Size(14, 14);
+			this.lblRowInError.TabIndex = 0;
 			//
 			// label4
 			//
 			this.label4.Location = new System.Drawing.Point(22, 6);
+			this.label4.Name = "label4";
 			this.label4.Size = new System.Drawing.Size(110, 14);
+			this.label4.TabIndex = 1;
 			this.label4.Text = "Invalid, skipped";
 			//
 			// lblDuplicateCEll
 			//
 			this.lblDuplicateCEll.BackColor = System.Drawing.Color.LightBlue;
 			this.lblDuplicateCEll.Location = new System.Drawing.Point(136, 6);
+			this.lblDuplicateCEll.Name = "lblDuplicateCEll";
 			this.lblDuplicateCEll.Size = new System.Drawing.Size(14, 14);
+			this.lblDuplicateCEll.TabIndex = 2;
 			//
 			// label5
 			//
 			this.label5.Location = new System.Drawing.Point(154, 6);
+			this.label5.Name = "label5";
 			this.label5.Size = new System.Drawing.Size(120, 14);
+			this.label5.TabIndex = 3;
 			this.label5.Text = "Mobile number exists";
 			//
 			// label6
 			//
 			this.label6.BackColor = System.Drawing.Color.Lavender;
 			this.label6.Location = new System.Drawing.Point(280, 6);
+			this.label6.Name = "label6";
 			this.label6.Size = new System.Drawing.Size(14, 14);
+			this.label6.TabIndex = 4;
 			//
 			// label7
 			//
 			this.label7.Location = new System.Drawing.Point(298, 6);
+			this.label7.Name = "label7";
 			this.label7.Size = new System.Drawing.Size(136, 14);
+			this.label7.TabIndex = 5;
 			this.label7.Text = "Value too long";
 			//
 			// panelBrowse
@@ -264,12 +304,16 @@ namespace Melbevik.SmsPress
 			this.panelBrowse.Controls.Add(this.label3);
 			this.panelBrowse.Controls.Add(this.tbFilePath);
 			this.panelBrowse.Controls.Add(this.btnBrowse);
+			this.panelBrowse.Name = "panelBrowse";
 			this.panelBrowse.Size = new System.Drawing.Size(440, 220);
+			this.panelBrowse.TabIndex = 7;
 			//
 			// label3
 			//
 			this.label3.Location = new System.Drawing.Point(0, 4);
+			this.label3.Name = "label3";
 			this.label3.Size = new System.Drawing.Size(430, 16);
+			this.label3.TabIndex = 0;
 			this.label3.Text = "Choose the CSV file that holds the contacts. Its first line names the columns.";
 			//
 			// tbFilePath
@@ -277,19 +321,23 @@ namespace Melbevik.SmsPress
 			this.tbFilePath.Location = new System.Drawing.Point(0, 28);
 			this.tbFilePath.Name = "tbFilePath";
 			this.tbFilePath.Size = new System.Drawing.Size(340, 20);
+			this.tbFilePath.TabIndex = 1;
 			//
 			// btnBrowse
 			//
 			this.btnBrowse.Location = new System.Drawing.Point(348, 26);
 			this.btnBrowse.Name = "btnBrowse";
 			this.btnBrowse.Size = new System.Drawing.Size(82, 23);
+			this.btnBrowse.TabIndex = 2;
 			this.btnBrowse.Text = "B&rowse...";
 			this.btnBrowse.Click += new System.EventHandler(this.btnBrowse_Click);
 			//
 			// panelCSVDataShow
 			//
 			this.panelCSVDataShow.Controls.Add(this.DgCSVFile);
+			this.panelCSVDataShow.Name = "panelCSVDataShow";
 			this.panelCSVDataShow.Size = new System.Drawing.Size(440, 226);
+			this.panelCSVDataShow.TabIndex = 8;
 			//
 			// DgCSVFile
 			//
@@ -298,11 +346,14 @@ namespace Melbevik.SmsPress
 			this.DgCSVFile.Name = "DgCSVFile";
 			this.DgCSVFile.ReadOnly = true;
 			this.DgCSVFile.Size = new System.Drawing.Size(440, 126);
+			this.DgCSVFile.TabIndex = 0;
 			//
 			// panelMapping
 			//
 			this.panelMapping.Controls.Add(this.dataGridFields);
+			this.panelMapping.Name = "panelMapping";
 			this.panelMapping.Size = new System.Drawing.Size(440, 220);
+			this.panelMapping.TabIndex = 9;
 			//
 			// dataGridFields
 			//
@@ -310,6 +361,7 @@ namespace Melbevik.SmsPress
 			this.dataGridFields.DataMember = "";
 			this.dataGridFields.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.dataGridFields.Name = "dataGridFields";
+			this.dataGridFields.TabIndex = 0;
 			//
 			// panelFinish
 			//
@@ -320,7 +372,9 @@ namespace Melbevik.SmsPress
 			this.panelFinish.Controls.Add(this.tbGroup);
 			this.panelFinish.Controls.Add(this.rbPickGroup);
 			this.panelFinish.Controls.Add(this.lstFileGroup);
+			this.panelFinish.Name = "panelFinish";
 			this.panelFinish.Size = new System.Drawing.Size(440, 220);
+			this.panelFinish.TabIndex = 10;
 			//
 			// rbContact
 			//
@@ -328,6 +382,7 @@ namespace Melbevik.SmsPress
 			this.rbContact.Location = new System.Drawing.Point(0, 4);
 			this.rbContact.Name = "rbContact";
 			this.rbContact.Size = new System.Drawing.Size(300, 20);
+			this.rbContact.TabIndex = 0;
 			this.rbContact.Text = "Add the contacts to the address book only";
 			this.rbContact.CheckedChanged += new System.EventHandler(this.rbContact_CheckedChanged);
 			//
@@ -336,6 +391,7 @@ namespace Melbevik.SmsPress
 			this.rbGroup.Location = new System.Drawing.Point(0, 34);
 			this.rbGroup.Name = "rbGroup";
 			this.rbGroup.Size = new System.Drawing.Size(180, 20);
+			this.rbGroup.TabIndex = 1;
 			this.rbGroup.Text = "Add them to the group:";
 			this.rbGroup.CheckedChanged += new System.EventHandler(this.radioButton2_CheckedChanged);
 			//
@@ -346,12 +402,14 @@ namespace Melbevik.SmsPress
 			this.lstGroup.Location = new System.Drawing.Point(190, 33);
 			this.lstGroup.Name = "lstGroup";
 			this.lstGroup.Size = new System.Drawing.Size(240, 21);
+			this.lstGroup.TabIndex = 2;
 			//
 			// rbNewGroup
 			//
 			this.rbNewGroup.Location = new System.Drawing.Point(0, 64);
 			this.rbNewGroup.Name = "rbNewGroup";
 			this.rbNewGroup.Size = new System.Drawing.Size(180, 20);
+			this.rbNewGroup.TabIndex = 3;
 			this.rbNewGroup.Text = "Add them to a new group:";
 			this.rbNewGroup.CheckedChanged += new System.EventHandler(this.radiobtnBackt_CheckedChanged);
 			//
@@ -362,12 +420,14 @@ namespace Melbevik.SmsPress
 			this.tbGroup.MaxLength = 50;
 			this.tbGroup.Name = "tbGroup";
 			this.tbGroup.Size = new System.Drawing.Size(240, 20);
+			this.tbGroup.TabIndex = 4;
 			//
 			// rbPickGroup
 			//
 			this.rbPickGroup.Location = new System.Drawing.Point(0, 94);
 			this.rbPickGroup.Name = "rbPickGroup";
 			this.rbPickGroup.Size = new System.Drawing.Size(180, 20);
+			this.rbPickGroup.TabIndex = 5;
 			this.rbPickGroup.Text = "Take the groups from column:";
 			this.rbPickGroup.CheckedChanged += new System.EventHandler(this.radiobtnNext_CheckedChanged);
 			//
@@ -378,17 +438,21 @@ namespace Melbevik.SmsPress
 			this.lstFileGroup.Location = new System.Drawing.Point(190, 93);
 			this.lstFileGroup.Name = "lstFileGroup";
 			this.lstFileGroup.Size = new System.Drawing.Size(240, 21);
+			this.lstFileGroup.TabIndex = 6;
 			//
 			// groupBox1
 			//
 			this.groupBox1.Location = new System.Drawing.Point(0, 244);
+			this.groupBox1.Name = "groupBox1";
 			this.groupBox1.Size = new System.Drawing.Size(600, 4);
+			this.groupBox1.TabIndex = 11;
 			//
 			// btnBack
 			//
 			this.btnBack.Location = new System.Drawing.Point(330, 256);
 			this.btnBack.Name = "btnBack";
 			this.btnBack.Size = new System.Drawing.Size(82, 23);
+			this.btnBack.TabIndex = 12;
 			this.btnBack.Text = "< Back";
 			this.btnBack.Click += new System.EventHandler(this.btnBack_Click);
 			//
@@ -398,6 +462,7 @@ namespace Melbevik.SmsPress
 			this.btnNext.Location = new System.Drawing.Point(414, 256);
 			this.btnNext.Name = "btnNext";
 			this.btnNext.Size = new System.Drawing.Size(82, 23);
+			this.btnNext.TabIndex = 13;
 			this.btnNext.Text = "Next >";
 			this.btnNext.Click += new System.EventHandler(this.btnNext_Click);
 			//
@@ -406,6 +471,7 @@ namespace Melbevik.SmsPress
 			this.btnCancel.Location = new System.Drawing.Point(506, 256);
 			this.btnCancel.Name = "btnCancel";
 			this.btnCancel.Size = new System.Drawing.Size(82, 23);
+			this.btnCancel.TabIndex = 14;
 			this.btnCancel.Text = "Cancel";
 			this.btnCancel.Click += new System.EventHandler(this.button5_Click);
 			//
