@@ -1547,7 +1547,8 @@ namespace Melbevik.SmsPress
 
 		private void treeView1_AfterSelect(object sender, System.Windows.Forms.TreeViewEventArgs e)
 		{
-			// Removing the selected node (DeleteGroup) raises AfterSelect with no node.
+			// After DeleteGroup removes the right-clicked node, the button's release raises
+			// AfterSelect with no node.
 			if(e.Node == null)
 			{
 				return;

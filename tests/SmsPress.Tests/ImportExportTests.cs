@@ -98,7 +98,7 @@ namespace SmsPress.Tests
 			Import(":", "rbPickGroup", "rbUpdate");
 
 			Assert.Equal(new[] { "Carl", "Eve", "Fay" }, Names(""));
-			Assert.Equal("O\"Hara", TestDatabase.Scalar("SELECT Last_Name FROM T_CONTACT WHERE MSISDN = '447700900001'"));
+			Assert.Equal("O\"Hara", TestDatabase.Scalar("SELECT Last_Name FROM T_CONTACT WHERE MSISDN = ?", "447700900001"));
 			Assert.Equal(new[] { "Carl", "Eve" }, GroupMembers("Friends"));
 			Assert.Equal(new[] { "Eve", "Fay" }, GroupMembers("Work"));
 		}
