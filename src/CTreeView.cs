@@ -68,8 +68,11 @@ namespace Melbevik.SmsPress
 			oDr.Close();
 			oCon = null;
 			oHash=null;
-			// Only the first root node is expanded. This needs at least one root group.
-			oTv.Nodes[0].ExpandAll();
+			// Only the first root node is expanded, when there is one.
+			if(oTv.Nodes.Count > 0)
+			{
+				oTv.Nodes[0].ExpandAll();
+			}
 		}
 
 		public void Initialize()

@@ -190,7 +190,7 @@ namespace Melbevik.SmsPress
 		{
 			foldersTreeView.BeginUpdate();
 			foldersTreeView.Nodes.Clear();
-			// Passing null loads only the top level, that is, groups whose parent id is 0.
+			// Passing null starts at the top level, that is, groups whose parent id is 0.
 			LoadFolderTree( null );
 			foldersTreeView.EndUpdate();
 		}
@@ -217,6 +217,13 @@ namespace Melbevik.SmsPress
 			else
 			{
 				folderList = LoadChildFolders( 0 );	// Load top-level folders.
+
+				foreach ( Folder rootFolder in folderList )
+				{
+					foldersTreeView.Nodes.Add( rootFolder.Node );
+
+					LoadFolderTree( rootFolder );
+				}
 			}
 		}
 
@@ -244,8 +251,8 @@ namespace Melbevik.SmsPress
 				int id = reader.GetInt32( 0 );
 				int parentid = reader.GetInt32( 1 );
 				string groupName = reader.GetString( 2 );
-				// Each row is added as a top-level text node, while childList stays empty.
-				foldersTreeView.Nodes.Add( groupName );
+				// A group with parent id 0 is a root; every other group is a custom folder.
+				childList.Add( CreateFolder( id, parentid == 0 ? Folder.FolderType.Root : Folder.FolderType.Custom, parentid, groupName ) );
 			}
 			
 			//Clean up.

@@ -157,6 +157,11 @@ namespace Melbevik.SmsPress
             string sSql = "";
 
             Save();
+            // A group that Save did not store has no ID, so it gets no links.
+            if (ID == 0)
+            {
+                return;
+            }
             //Delete old contacts and group list
             sSql = "Delete From T_GroupContacts where Group_Id=" + ID;
             ObjConn = new OLEDBHandler(DatabaseManager.Instance.ConnectionString);
@@ -196,7 +201,7 @@ namespace Melbevik.SmsPress
 		public override void Save()
 		{
 		    //Save groups
-            if(name.Trim().Length==0)
+            if(name == null || name.Trim().Length==0)
             {               
                 return ;
             }
@@ -289,15 +294,12 @@ namespace Melbevik.SmsPress
 		}
        
         /// <summary>
-        /// Cut to 15 characters to match the size of the name parameter, so the lookup matches how
-        /// names are stored.
+        /// Names are stored whole, so the lookup uses the whole name.
         /// </summary>
         public bool IsGroupExist(string GroupName)
         {
             if (GroupName.Trim().Length == 0)
             { return false; }
-            if (GroupName.Length > 15)
-            { GroupName = GroupName.Substring(0, 15); }
             string sRefSql;
 
             OleDbDataAdapter oCmd;
@@ -314,8 +316,9 @@ namespace Melbevik.SmsPress
                 // creating it.
                 return true;
             }
-            // Fills the shared data set. The "Group" table keeps its rows from earlier calls on
-            // this object.
+            // The shared data set is emptied first, so rows from earlier calls on this object do
+            // not count.
+            ObjDataSet.Clear();
             oCmd.Fill(ObjDataSet, "Group");
             if (ObjDataSet.Tables["Group"].Rows.Count >= 1)
             {
@@ -334,8 +337,6 @@ namespace Melbevik.SmsPress
             int GroupId = 0;
             if (GroupName.Trim().Length == 0)
             { return false; }
-            if (GroupName.Length > 15)
-            { GroupName = GroupName.Substring(0, 15); }
 
             OleDbDataAdapter oCmd;
 

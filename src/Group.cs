@@ -119,11 +119,13 @@ namespace Melbevik.SmsPress
 				MessageBox.Show("Error in getting Group detail.\n" + Exp.Message,"SMS Press");
 				return false;
 			}
-			// The shared ObjDataSet keeps its "Group" table between calls, so rows from an earlier
-			// lookup on this instance also count as "already exists".
+			// The shared ObjDataSet is emptied first, so rows from an earlier lookup on this
+			// instance do not count as "already exists".
+			this.ObjDataSet.Clear();
 			da.Fill(this.ObjDataSet,"Group");
 			if(this.ObjDataSet.Tables["Group"].Rows.Count >=1)
 			{
+				myConn.Close();
 				MessageBox.Show("GRoup " + GroupName.Trim() + " already exist. Pleae try some other group name","SMS Press");
 				return false;
 			}
@@ -162,8 +164,7 @@ namespace Melbevik.SmsPress
 					{
 						try
 						{
-							// Rows[0] is the first row in the "Group" table, which on a reused
-							// instance may come from an earlier fill rather than the new group.
+							// Rows[0] is the new group, the only row in the emptied "Group" table.
 							qry= "Insert Into T_GroupContacts(Group_Id,Contact_Id) values(" + this.ObjDataSet.Tables["Group"].Rows[0]["Group_id"] + "," + ContactId[i] + ")";
 							objCmd.CommandText=qry;
 							objCmd.ExecuteNonQuery();
@@ -405,6 +406,7 @@ namespace Melbevik.SmsPress
 				MessageBox.Show("Error in getting Group detail","Error");
 				return true;
 			}
+			this.ObjDataSet.Clear();
 			da.Fill(this.ObjDataSet,"Group");
 			if(this.ObjDataSet.Tables["Group"].Rows.Count >=1)
 			{

@@ -39,8 +39,7 @@ namespace Melbevik.SmsPress
 		public static void Validate(string text)
 		{
 			string Reg=@"^\+";
-			// Strips at most one leading character so a number like +447700900123 is checked as
-			// digits only.
+			// Strips one leading plus so a number like +447700900123 is checked as digits only.
 			text = Regex.Replace(text, Reg, "");
 			// Match regular expression
 			Match m = Regex.Match(text, MatchRegEx);
