@@ -11,11 +11,11 @@ namespace Melbevik.SmsPress
 	public class Content
 	{
         /// <summary>
-        /// Matches only text that is made up entirely of the allowed GSM characters and has at
-        /// least one of them.
+        /// Matches only text that is made up entirely of the allowed GSM characters; text of
+        /// merge fields alone is empty once they are stripped.
         /// </summary>
         private static readonly string ContentValidationString =
-            "^[" + App.Instance.GSM0338Characters + "]+$";
+            "^[" + App.Instance.GSM0338Characters + "]*$";
         private static readonly Color IllegalCharacterHighlightColor = Color.Red;
         private static readonly Color DefaultCharacterColor = Color.Black;
 

@@ -98,7 +98,7 @@ namespace Melbevik.SmsPress
 				if (Node.IsSelected)
 				{
 					listView.BeginUpdate();
-					listView.Clear();
+					listView.Items.Clear();
 					listView.EndUpdate();
                     OnFolderDocumentCountChanged(listView);
 				}

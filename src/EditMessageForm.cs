@@ -1414,7 +1414,11 @@ namespace Melbevik.SmsPress
 				// prompt user to save it if modified
 				DialogResult result = App.Instance.UserYesNoCancel(this, "Do you want to save changes?");
 				if(result == DialogResult.Yes)
+				{
 					OnSave();
+					// A save that failed keeps the form open with its edits.
+					e.Cancel = Modified;
+				}
 				else if(result == DialogResult.Cancel)
 					e.Cancel = true;
 			}
@@ -1562,20 +1566,20 @@ namespace Melbevik.SmsPress
 										IsAlreadyPresent=true;
 									}
 								}
-
-								// Also looks at later typed entries for the same number. When one
-								// is found, this occurrence is skipped and the later one is kept.
-								for(int j = i;j < sArray.Length;j++)
-								{
-									if(i != j && strNo == sArray[j].Trim())
-									{
-										App.Instance.UserInfo(this,"Removing mobile number " + strNo + " from To edit box.\nThis number is already included as \"" + sArray[j] + "\"");
-										IsAlreadyPresent=true;
-									}
-								}
 								if(IsAlreadyPresent == true)
 								{
 									break;
+								}
+							}
+
+							// Also looks at later typed entries for the same number. When one is
+							// found, this occurrence is skipped and the later one is kept.
+							for(int j = i;j < sArray.Length;j++)
+							{
+								if(i != j && strNo == sArray[j].Trim())
+								{
+									App.Instance.UserInfo(this,"Removing mobile number " + strNo + " from To edit box.\nThis number is already included as \"" + sArray[j] + "\"");
+									IsAlreadyPresent=true;
 								}
 							}
 							if(IsAlreadyPresent == true)
@@ -1704,7 +1708,7 @@ namespace Melbevik.SmsPress
 		/// </summary>
 		private void contentTextBox_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
 		{
-			if(e.KeyChar != Convert.ToChar(Keys.Delete))
+			if(e.KeyChar != (char)127)
 			{
 				if(e.KeyChar != Convert.ToChar(Keys.Back))
 				{

@@ -560,6 +560,7 @@ namespace Melbevik.SmsPress
 				MergeField mergeField = selectMFDialog.SelectedMergeField;
 				MergeFieldManager.Instance.InsertMergeFieldIntoRichTextBox(this.contentTextBox, mergeField);
 			}
+			selectMFDialog.Dispose();
 		}
 
 
@@ -662,6 +663,7 @@ namespace Melbevik.SmsPress
 						this.templateNameComboBox.Items.Add(cbo);
 						this.templateNameComboBox.SelectedItem = cbo;
 					}
+					changeMessageMTTemplateDialog.Dispose();
 				}
 			}
 		}
@@ -711,6 +713,7 @@ namespace Melbevik.SmsPress
 
 				this.CheckTemplateCountAndUpdateControls();
 			}
+			changeMessageMTTemplateDialog.Dispose();
 		}
 		#endregion
 
@@ -957,7 +960,7 @@ namespace Melbevik.SmsPress
 		{
 			// Except for the two keys compared here, typed characters are refused once the raw
 			// Text.Length reaches the limit. This differs from the SMS length shown in the labels.
-			if (e.KeyChar != Convert.ToChar(Keys.Delete) &&
+			if (e.KeyChar != (char)127 &&
 				e.KeyChar != Convert.ToChar(Keys.Back) &&
 				this.contentTextBox.Text.Length >= App.Instance.SmsMaxLength)
 			{

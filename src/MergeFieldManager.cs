@@ -179,6 +179,7 @@ namespace Melbevik.SmsPress {
 			// Check if content length exceeds maximum
 			if (textBox.Text.Trim().Length + displayRepresentationLength > App.Instance.SmsMaxLength) {
 				App.Instance.UserWarning(null, " character count cannot exceed " + App.Instance.SmsMaxLength);
+				textBox.ResumeLayout();
 				return;
 			}
 			
@@ -217,16 +218,12 @@ namespace Melbevik.SmsPress {
 				bool caretAfterMergeField = false;
 
 				if (selStart < contents.Length) {
-					// Position 0 counts as "before a field" even without a delimiter, so the start
-					// search begins at the caret itself.
-					if (contents.Substring(selStart, 1) == MergeFieldManager.MergeFieldDisplayLeftDelimiter || selStart == 0) {
+					if (contents.Substring(selStart, 1) == MergeFieldManager.MergeFieldDisplayLeftDelimiter) {
 						caretBeforeMergeField = true;
 					}
 				}
 				if (caretBeforeMergeField == false && selStart > 0) {
-					// Caret at the end of the text counts as "after a field", so the end is taken
-					// as the character just before the caret.
-					if (contents.Substring(selStart-1, 1) == MergeFieldManager.MergeFieldDisplayRightDelimiter || selStart == contents.Length) {
+					if (contents.Substring(selStart-1, 1) == MergeFieldManager.MergeFieldDisplayRightDelimiter) {
 						caretAfterMergeField = true;
 					}
 				}
@@ -268,11 +265,9 @@ namespace Melbevik.SmsPress {
 					textBox.SelectionFont = textBox.Font;
 					textBox.SelectionColor = textBox.ForeColor;
 					textBox.SelectedText = "";
-				
-					// ResumeLayout runs only on this path; an early exit or an exception leaves
-					// layout suspended.
-					textBox.ResumeLayout();
 				}
+				// An exception still leaves layout suspended.
+				textBox.ResumeLayout();
 			} catch (Exception) {
 			}
 		}

@@ -65,7 +65,7 @@ namespace Melbevik.SmsPress {
 			// A "string.Empty" will be treated as DBNull when writing to the database.
 			set {
 				// Remove new-line characters
-				if (null != value) value = Regex.Replace(value, @"(\n)+", " ");
+				if (null != value) value = Regex.Replace(value, @"(\r|\n)+", " ");
 				this.sendFailureDescription = value; 
 			}
 		}
