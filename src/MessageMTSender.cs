@@ -403,23 +403,32 @@ namespace Melbevik.SmsPress
 
 		private void SenderForm_OnStop()
 		{
-			senderForm.Invoke(
-				senderForm.onStopDelegate,
-				new object[] {});
+			if(IsSenderFormValid)
+			{
+				senderForm.Invoke(
+					senderForm.onStopDelegate,
+					new object[] {});
+			}
 		}
 
 		private void SenderForm_OnMessageFailed()
 		{
-			senderForm.Invoke(
-				senderForm.onMessageFailedDelegate,
-				new object[] {IsStopped});
+			if(IsSenderFormValid)
+			{
+				senderForm.Invoke(
+					senderForm.onMessageFailedDelegate,
+					new object[] {IsStopped});
+			}
 		}	
 
 		private void SenderForm_OnFatalError(string errorDescription)
 		{
-			senderForm.Invoke(
-				senderForm.onFatalErrorDelegate,
-				new object[] {errorDescription});
+			if(IsSenderFormValid)
+			{
+				senderForm.Invoke(
+					senderForm.onFatalErrorDelegate,
+					new object[] {errorDescription});
+			}
 		}
 	}
 }

@@ -22,7 +22,7 @@ namespace Melbevik.SmsPress
 			
 			try
 			{
-				iStream = new IsolatedStorageFileStream(configFile,FileMode.Open, FileAccess.ReadWrite);
+				iStream = new IsolatedStorageFileStream(configFile,FileMode.Open, FileAccess.ReadWrite, store);
 			}
 			catch(System.IO.FileNotFoundException)
 			{
@@ -44,7 +44,7 @@ namespace Melbevik.SmsPress
 			IsolatedStorageFileStream iStream = null;
 			
 			iStream = new IsolatedStorageFileStream(@"./" + configFile, 
-				FileMode.Open, FileAccess.Write, store);
+				FileMode.Create, FileAccess.Write, store);
 			XmlTextWriter writer = new XmlTextWriter(iStream,Encoding.ASCII);
 			
 			writer.WriteStartDocument();
@@ -71,7 +71,7 @@ namespace Melbevik.SmsPress
 			
 			
 			 iStream = new IsolatedStorageFileStream(@"./" + configFile, 
-				FileMode.OpenOrCreate, FileAccess.ReadWrite, isoStore);
+				FileMode.Create, FileAccess.ReadWrite, isoStore);
 			XmlTextWriter writer = new XmlTextWriter(iStream,Encoding.ASCII);
 			
 			writer.WriteStartDocument();
@@ -83,8 +83,9 @@ namespace Melbevik.SmsPress
 			writer.Flush();
 			writer.Close();
 
-			//Must reposition stream to its beginning, so it can be read properly
-			iStream.Position = 0;
+			//Closing the writer closed the stream, so it is opened again to be read from its beginning
+			iStream = new IsolatedStorageFileStream(@"./" + configFile, 
+				FileMode.Open, FileAccess.ReadWrite, isoStore);
 			return iStream;
 		}
 

@@ -387,7 +387,7 @@ namespace Melbevik.SmsPress.Rpc
 				case "ErrPspParameters":
 				case "ErrPspDuplicate":
 				case "ErrPspMerchantNonExistent":
-				case "PspMerchantCurrencyInvalid":
+				case "ErrPspMerchantCurrencyInvalid":
 				case "ErrPspSecurityCodeInvalid":
 				case "ErrPspTransactionTimeout":
 				case "ErrPspKeyInvalid":

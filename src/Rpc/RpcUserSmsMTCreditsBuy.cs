@@ -136,9 +136,8 @@ namespace Melbevik.SmsPress.Rpc
 			this.smsMTCreditsBought = int.Parse( element.InnerText );
 
 			element = ( XmlElement ) smsMTCreditsOrderConfirmation.GetElementsByTagName( "Amount" )[ 0 ];
-			// decimal.Parse uses the current culture. For example, "12.50" is read as 1250 where
-			// the comma is the decimal separator, or is rejected.
-			this.orderAmount = decimal.Parse( element.InnerText );
+			// The amount is read with a dot as its decimal separator, whatever the user's culture.
+			this.orderAmount = decimal.Parse( element.InnerText, System.Globalization.CultureInfo.InvariantCulture );
 		}
 	}
 }

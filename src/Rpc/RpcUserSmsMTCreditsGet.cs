@@ -106,7 +106,7 @@ namespace Melbevik.SmsPress.Rpc
 				// ToString.
 				string code = codeElt.InnerText;
 				XmlElement amountElt = ( XmlElement ) billingOrderLineElt.GetElementsByTagName( "Amount" )[ 0 ];
-				decimal amount = decimal.Parse( amountElt.InnerText );
+				decimal amount = decimal.Parse( amountElt.InnerText, System.Globalization.CultureInfo.InvariantCulture );
 
 				SmsMTCreditsProduct product = new SmsMTCreditsProduct( name, quantity, code, amount );
 				productList.Add( product );
