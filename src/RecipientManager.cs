@@ -172,6 +172,8 @@ namespace Melbevik.SmsPress
 			}
 			catch(Exception exception)
 			{
+				connection.Close();
+				recipientsListView.EndUpdate();
 				MessageBox.Show(exception.Message);
 			}
 		}

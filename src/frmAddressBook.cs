@@ -149,15 +149,11 @@ namespace Melbevik.SmsPress
 		}
 
 		/// <summary>
-		/// Only the designer layout is built here and forSms is recorded; the tree, ContactManager
-		/// and recipientManager setup happens in the parameterless constructor alone.
+		/// The parameterless constructor builds the layout, the tree, ContactManager and
+		/// recipientManager; forSms is recorded here.
 		/// </summary>
-		public frmAddressBook(bool sms) : base()
+		public frmAddressBook(bool sms) : this()
 		{
-			//
-			// Required for Windows Form Designer support
-			//
-			InitializeComponent();
 			forSms = sms;
 		}
 
@@ -1253,9 +1249,8 @@ namespace Melbevik.SmsPress
 			{
 				DistributionRecipient recipient = new DistributionRecipient(int.Parse(treeView1.SelectedNode.Tag.ToString()));
 				recipient.Delete();
-				// The node is removed from the root's children by its own Index, so this expects
-				// the selected group to be a first-level node.
-				this.treeView1.Nodes[0].Nodes.RemoveAt(treeView1.SelectedNode.Index);
+				// The node is removed from its own parent, at whatever level it is.
+				this.treeView1.SelectedNode.Remove();
 				this.treeView1.Refresh();
 				App.Instance.UserInfo(this, "Group Deleted successfully.");
 				recipient = null;
@@ -1553,7 +1548,7 @@ namespace Melbevik.SmsPress
 			{
 				return;
 			}
-			if(treeView1.SelectedNode==treeView1.TopNode)
+			if(treeView1.SelectedNode==treeView1.Nodes[0])
 			{
 				this.TCMenu_EditGroup.Enabled = false;
 				this.TCMenu_GroupDelete.Enabled = false;
@@ -1670,17 +1665,25 @@ namespace Melbevik.SmsPress
 				}
 				else
 				{
-					// The sub-group is matched to a tree node by display text, and the first node
-					// with that name is the one deleted. The confirmation is asked only when a
-					// name matches.
+					// The sub-group must have a tree node of the same name, and the confirmation is
+					// asked only then; the row's own group is the one deleted.
 					foreach(TreeNode node in treeView1.Nodes[0].Nodes)
 					{
 						if((node.Text == recipientsListView.SelectedItems[0].Text) && (App.Instance.UserYesNo(this, "Are you sure you want to delete selected contacts?") == DialogResult.Yes))
 						{
-							DistributionRecipient recipient = new DistributionRecipient(int.Parse(node.Tag.ToString()));
+							DistributionRecipient recipient = new DistributionRecipient(item.Recipient.ID);
 							recipient.Delete();
-							recipientManager.LoadRecipients(int.Parse(treeView1.SelectedNode.Tag.ToString()));
-							ShowGroup(int.Parse(treeView1.SelectedNode.Tag.ToString()));
+							// Editing a sub-group rebuilds the tree with no selection; the full
+							// list is shown then.
+							if(treeView1.SelectedNode != null)
+							{
+								recipientManager.LoadRecipients(int.Parse(treeView1.SelectedNode.Tag.ToString()));
+								ShowGroup(int.Parse(treeView1.SelectedNode.Tag.ToString()));
+							}
+							else
+							{
+								recipientManager.LoadRecipients(0);
+							}
 							recipientsListView.Refresh();
 							break;
 						}

@@ -190,9 +190,9 @@ namespace Melbevik.SmsPress
 			{
                 // A UK number must be exactly 11 characters starting with 07. The 0 becomes 44, so
                 // 07123456789 is stored as 447123456789.
-                if (tbMobile.Text.StartsWith("07") && tbMobile.Text.Length == 11)
+                if (tbMobile.Text.Trim().StartsWith("07") && tbMobile.Text.Trim().Length == 11)
                 {
-                    strMsisdn = "44" + tbMobile.Text.Substring(1, tbMobile.Text.Length - 1);
+                    strMsisdn = "44" + tbMobile.Text.Trim().Substring(1, tbMobile.Text.Trim().Length - 1);
                 }
                 else
                 {
@@ -204,7 +204,7 @@ namespace Melbevik.SmsPress
 			{
 				// The digit checks above ensure at least one character, so Substring does not
 				// throw here.
-				if(tbMobile.Text.Substring(0,1)=="0")
+				if(tbMobile.Text.Trim().Substring(0,1)=="0")
 				{
 					App.Instance.UserError(this,"Mobile number "+ tbMobile.Text +" is not valid.\nInternational numbers cannot start with 0.");
 					return;

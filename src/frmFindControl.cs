@@ -917,6 +917,7 @@ namespace Melbevik.SmsPress
 				}
 				this.IsAddressBookUpdated=true;
 			}
+			frm.Dispose();
 			lstResults.Refresh();
 			CheckForSelected();
 		}
@@ -1225,7 +1226,7 @@ namespace Melbevik.SmsPress
 				}
 				btnRemove.Visible=true;
 			}
-			if (this.purpose == "") 
+			if (this.purpose != "group" && this.purpose != "addto") 
 			{
 				if(lstResults.Items.Count <= 0) 
 				{
