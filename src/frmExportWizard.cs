@@ -184,10 +184,10 @@ namespace Melbevik.SmsPress
 							strQuery = strQuery + ",GroupName";
 							// If fields other than the group are checked, the outer joins keep
 							// contacts that have no group, and the null check allows their missing
-							// group row.
+							// group row. Ordering by ID keeps each contact's rows together.
 							if(lstCbFieldName.CheckedIndices.Count > 1)
 							{
-								strQuery = strQuery + " FROM T_Group RIGHT Outer  JOIN (T_Contact LEFT Outer JOIN T_GroupContacts ON T_Contact.ID = T_GroupContacts.Contact_id) ON T_Group.Group_Id = T_GroupContacts.Group_Id where T_Contact.Deleted=0 and (T_Group.Deleted=0 or T_Group.Deleted is null)";
+								strQuery = strQuery + " FROM T_Group RIGHT Outer  JOIN (T_Contact LEFT Outer JOIN T_GroupContacts ON T_Contact.ID = T_GroupContacts.Contact_id) ON T_Group.Group_Id = T_GroupContacts.Group_Id where T_Contact.Deleted=0 and (T_Group.Deleted=0 or T_Group.Deleted is null) order by T_Contact.ID";
 							}
 							else
 							{
@@ -211,6 +211,7 @@ namespace Melbevik.SmsPress
 						{
 							App.Instance.UserError(this,"Error when trying to access contacts from database.\n");
 							this.Close();
+							return;
 						}
 
 						// FileMode.Create overwrites a file that already exists at this path.

@@ -643,22 +643,21 @@ namespace Melbevik.SmsPress
 
 		private void GetDataBaseColumnName()
 		{
-			if(DatabaseFieldName.Count <= 0)
+			// The mapping may have changed since the last pass, so both lists are built again.
+			DatabaseFieldName.Clear();
+			CSVFileColumnNo.Clear();
+			for(int rid=0; rid<11;rid++)
 			{
-				DatabaseFieldName.Clear();
-				for(int rid=0; rid<11;rid++)
+				string textfieldname=dataGridFields[rid,3].ToString();
+				if(textfieldname !="")
 				{
-					string textfieldname=dataGridFields[rid,3].ToString();
-					if(textfieldname !="")
+					DatabaseFieldName.Add(Common.GetDatabaseFieldName(rid));
+					for(int ix=0;ix < this.FileDataTable.Columns.Count;ix++)
 					{
-						DatabaseFieldName.Add(Common.GetDatabaseFieldName(rid));
-						for(int ix=0;ix < this.FileDataTable.Columns.Count;ix++)
+						if(textfieldname.ToString()==this.FileDataTable.Columns[ix].ColumnName)
 						{
-							if(textfieldname.ToString()==this.FileDataTable.Columns[ix].ColumnName)
-							{
-								CSVFileColumnNo.Add(ix);
-								break;
-							}
+							CSVFileColumnNo.Add(ix);
+							break;
 						}
 					}
 				}
