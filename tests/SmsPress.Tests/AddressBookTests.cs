@@ -66,6 +66,26 @@ namespace SmsPress.Tests
 			}
 		}
 
+		/// <summary>
+		/// File > New Group, with the members picked from the results and OK pressed.
+		/// </summary>
+		private void NewGroup(string name, params string[] members)
+		{
+			Ui.WhileShown(() => Ui.Call(book, "menuItem7_Click"), form =>
+			{
+				Select(Ui.Field<ListView>(form, "lstResults"), members);
+				Ui.Call(form, "btnTo_Click");
+				Ui.Field<TextBox>(form, "tbGroup").Text = name;
+				Ui.Answering(new[] { "Yes", "OK" }, () => Ui.Call(form, "button1_Click"));
+				return true;
+			});
+		}
+
+		private TreeNode Group(string name)
+		{
+			return Groups.Nodes[0].Nodes.Cast<TreeNode>().Single(node => node.Text == name);
+		}
+
 		[Fact]
 		public void ContactIsAddedWithItsInternationalNumberEditedAndDeleted()
 		{
@@ -108,15 +128,8 @@ namespace SmsPress.Tests
 			AddContact("Ann", "Lee", "07700900001");
 			AddContact("Bob", "Ray", "07700900002");
 
-			Ui.WhileShown(() => Ui.Call(book, "menuItem7_Click"), form =>
-			{
-				Select(Ui.Field<ListView>(form, "lstResults"), "Ann Lee", "Bob Ray");
-				Ui.Call(form, "btnTo_Click");
-				Ui.Field<TextBox>(form, "tbGroup").Text = "Team";
-				Ui.Answering("OK", () => Ui.Call(form, "button1_Click"));
-				return true;
-			});
-			Groups.SelectedNode = Groups.Nodes[0].Nodes.Cast<TreeNode>().Single(node => node.Text == "Team");
+			NewGroup("Team", "Ann Lee", "Bob Ray");
+			Groups.SelectedNode = Group("Team");
 			Assert.Equal(new[] { "Ann Lee", "Bob Ray" }, Texts(Contacts));
 
 			Groups.Focus();
@@ -130,7 +143,7 @@ namespace SmsPress.Tests
 				return true;
 			});
 			Assert.True(book.Visible);
-			Groups.SelectedNode = Groups.Nodes[0].Nodes.Cast<TreeNode>().Single(node => node.Text == Renamed);
+			Groups.SelectedNode = Group(Renamed);
 			Assert.Equal(new[] { "Ann Lee" }, Texts(Contacts));
 
 			// A right-click on the group, Delete in its menu and Yes, then the button comes up.
@@ -142,6 +155,53 @@ namespace SmsPress.Tests
 			Ui.Call(Groups, "OnMouseUp", rightClick);
 			Assert.DoesNotContain(Groups.Nodes[0].Nodes.Cast<TreeNode>(), node => node.Text == Renamed);
 			Assert.Equal(2L, Convert.ToInt64(TestDatabase.Scalar("SELECT COUNT(*) FROM T_CONTACT WHERE Deleted = 0")));
+		}
+
+		[Fact]
+		public void SubGroupRowIsEditedThenDeletedFromItsParentsList()
+		{
+			AddContact("Ann", "Lee", "07700900001");
+			NewGroup("Team", "Ann Lee");
+			NewGroup("Club", "Team");
+			Groups.SelectedNode = Group("Club");
+			Assert.Equal(new[] { "Team" }, Texts(Contacts));
+
+			Select(Contacts, "Team");
+			Ui.WhileShown(() => Ui.Call(book, "Edit_Contact"), form =>
+			{
+				Assert.Equal(new[] { "Ann Lee" }, Texts(Ui.Field<ListView>(form, "lstSelected")));
+				Ui.Answering("OK", () => Ui.Call(form, "button1_Click"));
+				return true;
+			});
+			Select(Contacts, "Team");
+			Ui.Answering("Yes", () => Ui.Call(book, "DoDelete"));
+			Assert.Equal(1L, Convert.ToInt64(TestDatabase.Scalar("SELECT Deleted FROM T_Group WHERE GroupName = ?", "Team")));
+			Assert.Empty(Contacts.Items);
+		}
+
+		[Fact]
+		public void GroupsLoadAsAFolderTreeUnderTheRoot()
+		{
+			NewGroup("Team");
+			ContactManager.Instance.LoadAllFolders();
+			FolderTreeNode root = (FolderTreeNode)Groups.Nodes.Cast<TreeNode>().Single();
+			Assert.Equal("General Contacts", root.Folder.Name);
+			Assert.Equal("Team", ContactManager.Instance.GetFixedFolder(Folder.FolderType.Custom).Name);
+		}
+
+		[Fact]
+		public void BookOpenedForSmsAndFindInBrowseModeListTheContacts()
+		{
+			AddContact("Ann", "Lee", "07700900001");
+			frmAddressBook forSms = new frmAddressBook(true);
+			forSms.Show();
+			Assert.Equal(new[] { "Ann Lee" }, Texts(Ui.Field<ListView>(forSms, "recipientsListView")));
+			forSms.Close();
+
+			frmFindControl browse = new frmFindControl("browse");
+			browse.Show();
+			Assert.True(Ui.Field<Button>(browse, "btnDelete").Enabled);
+			browse.Close();
 		}
 
 		[Fact]

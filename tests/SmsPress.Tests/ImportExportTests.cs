@@ -33,16 +33,17 @@ namespace SmsPress.Tests
 		/// <summary>
 		/// File > Import... in the address book, through every step of the wizard; the delimiter is
 		/// Comma or typed as Other, and the groups are a new one or taken from the file's Groups
-		/// column. Returns the rows the wizard marked as in error.
+		/// column. A remap, when given, is made after going back from the check to the mapping.
+		/// Returns the rows the wizard marked as in error.
 		/// </summary>
-		private ArrayList Import(string delimiter, string groups, string duplicates)
+		private ArrayList Import(string delimiter, string groups, string duplicates, Action<Form> remap = null)
 		{
 			File.WriteAllLines(file, new[] {
 				"First Name,Last Name,Mobile Number,Groups",
 				"Carl,Ash,447700900011,Friends",
 				"Dan,Bad,44770abcde,Friends",
-				"Eve,O\"Hara,447700900001,Friends|Work",
-				"Fay,Ok,447700900012,Work" }.Select(line => line.Replace(",", delimiter)));
+				"Eve,O\"Hara,447700900001,Friends|Night Shift Workers",
+				"Fay,Ok,447700900012,Night Shift Workers" }.Select(line => line.Replace(",", delimiter)));
 			ArrayList errorRows = null;
 			Ui.WhileShown(() => Ui.Call(book, "menuItem13_Click"), form =>
 			{
@@ -61,6 +62,14 @@ namespace SmsPress.Tests
 					Ui.Field<TextBox>(form, "tbGroup").Text = "Imported";
 					Ui.Field<ComboBox>(form, "lstFileGroup").SelectedItem = "Groups";
 					Ui.Call(form, "btnNext_Click");
+					if (remap != null)
+					{
+						Ui.Call(form, "btnBack_Click");
+						Ui.Call(form, "btnBack_Click");
+						remap(form);
+						Ui.Call(form, "btnNext_Click");
+						Ui.Call(form, "btnNext_Click");
+					}
 					errorRows = new ArrayList(Ui.Field<ArrayList>(form, "ErrorRows"));
 					Ui.Field<RadioButton>(form, duplicates).Checked = true;
 					Ui.Call(form, "btnNext_Click");
@@ -100,7 +109,23 @@ namespace SmsPress.Tests
 			Assert.Equal(new[] { "Carl", "Eve", "Fay" }, Names(""));
 			Assert.Equal("O\"Hara", TestDatabase.Scalar("SELECT Last_Name FROM T_CONTACT WHERE MSISDN = ?", "447700900001"));
 			Assert.Equal(new[] { "Carl", "Eve" }, GroupMembers("Friends"));
-			Assert.Equal(new[] { "Eve", "Fay" }, GroupMembers("Work"));
+			Assert.Equal(new[] { "Eve", "Fay" }, GroupMembers("Night Shift Workers"));
+		}
+
+		[Fact]
+		public void ImportTakesTheMappingAsChangedAfterGoingBack()
+		{
+			Import(",", "rbNewGroup", "rbIgnore", form => Ui.Field<DataGrid>(form, "dataGridFields")[2, 3] = "Last Name");
+
+			Assert.Equal("Ash", TestDatabase.Scalar("SELECT Nick_Name FROM T_CONTACT WHERE First_Name = ?", "Carl"));
+		}
+
+		[Fact]
+		public void GroupLookupOnOneObjectAnswersEachWholeNameAfresh()
+		{
+			DistributionRecipient groups = new DistributionRecipient();
+			Assert.True(groups.IsGroupExist("General Contacts"));
+			Assert.False(groups.IsGroupExist("Night Shift Workers"));
 		}
 
 		[Fact]
@@ -127,9 +152,9 @@ namespace SmsPress.Tests
 
 			Assert.Equal(new[] {
 				"First_Name,Last_Name,msisdn,GroupName",
-				"Eve,O\"Hara,447700900001,Friends|Work",
+				"Eve,O\"Hara,447700900001,Friends|Night Shift Workers",
 				"Carl,Ash,447700900011,Friends",
-				"Fay,Ok,447700900012,Work" }, File.ReadAllLines(file));
+				"Fay,Ok,447700900012,Night Shift Workers" }, File.ReadAllLines(file));
 		}
 	}
 }

@@ -92,6 +92,42 @@ namespace SmsPress.Tests
 		}
 
 		[Fact]
+		public void NumberTypedTwiceIsSavedOnceAndAFailedSaveOnCloseKeepsTheEditorOpen()
+		{
+			EditMessageForm editor = Editor(null);
+			Type(editor, "Alice", "447700900123;447700900123", "Hello");
+			Ui.Answering("OK", () => Ui.Call(editor, "OnSave"));
+			Assert.Equal(1L, Convert.ToInt64(TestDatabase.Scalar("SELECT COUNT(*) FROM T_MESSAGE_MT_RECIPIENT")));
+
+			Type(editor, "Alice", "07700900123", "Hello again");
+			Assert.Equal(new[] { "Do you want to save changes?", "Mobile Number 07700900123 is not valid.\n International numbers cannot start with 0" },
+				Ui.Answering(new[] { "Yes", "OK" }, () => editor.Close()));
+			Assert.True(editor.Visible);
+			Assert.Equal("Hello again", Ui.Field<RichTextBox>(editor, "contentTextBox").Text);
+		}
+
+		[Fact]
+		public void DeletingAMergeFieldLeavesThePlainTextBesideIt()
+		{
+			EditMessageForm editor = Editor(null);
+			RichTextBox content = Ui.Field<RichTextBox>(editor, "contentTextBox");
+			content.Text = "Hello ";
+			content.SelectionStart = content.Text.Length;
+			Ui.WhileShown(() => Ui.Call(editor, "OnInsertMergeField"), dialog =>
+			{
+				Ui.Field<Button>(dialog, "okButton").PerformClick();
+				return true;
+			});
+
+			content.SelectionStart = 0;
+			MergeFieldManager.Instance.DeleteMergeFieldFromRichTextBox(content);
+			Assert.Equal("Hello {First Name}", content.Text);
+			content.SelectionStart = "Hello ".Length;
+			MergeFieldManager.Instance.DeleteMergeFieldFromRichTextBox(content);
+			Assert.Equal("Hello ", content.Text);
+		}
+
+		[Fact]
 		public void SendRefusesAnEmptyTextAndADisallowedSenderWithTheCodesMessages()
 		{
 			EditMessageForm editor = Editor(null);
