@@ -266,7 +266,7 @@ namespace Melbevik.SmsPress {
 					textBox.SelectionColor = textBox.ForeColor;
 					textBox.SelectedText = "";
 				}
-				// An exception still leaves layout suspended.
+				// Layout resumes whether or not a field was deleted.
 				textBox.ResumeLayout();
 			} catch (Exception) {
 			}
