@@ -361,7 +361,7 @@ namespace Melbevik.SmsPress
 			myTables = localConnection.GetOleDbSchemaTable( System.Data.OleDb.OleDbSchemaGuid.Tables,new object[]{null, null, null, "TABLE"});
 			// The database needs updating when the group tables are missing.
 			
-			bool tableCountMismatched =true;
+			bool groupTablesMissing =true;
 			foreach(System.Data.DataRow myRow in myTables.Rows)
 			{
 				// Finding either group table counts as already upgraded, so the migration runs
@@ -369,13 +369,13 @@ namespace Melbevik.SmsPress
 				if(myRow["Table_Name"].ToString().ToLower() =="t_group" ||
 					myRow["Table_Name"].ToString().ToLower() =="t_groupcontacts" )
 				{
-					tableCountMismatched =false;
+					groupTablesMissing =false;
 					break;
 				}
 
 			}
 			localConnection.Close();
-			if(tableCountMismatched)
+			if(groupTablesMissing)
 			{
 				oLib.DBLibrary.DBHandler	dbHandler		= new oLib.DBLibrary.OLEDBHandler(Melbevik.SmsPress.DatabaseManager.Instance.ConnectionString);
 				// The recipient constraints are dropped before the layout changes. The primary key

@@ -42,10 +42,10 @@ namespace Melbevik.SmsPress
 		/// </summary>
 		public void Empty(ListView listView)
 		{
-            DialogResult Result;
-            Result = App.Instance.UserYesNo(App.Instance.SmsPressForm, "Are you sure you want to permanently delete\nall items in the Deleted Items folder?");
+            DialogResult result;
+            result = App.Instance.UserYesNo(App.Instance.SmsPressForm, "Are you sure you want to permanently delete\nall items in the Deleted Items folder?");
 
-            if (Result == DialogResult.Yes)
+            if (result == DialogResult.Yes)
             {
 				OleDbConnection dbConnection;
 				OleDbCommand dbCommand;

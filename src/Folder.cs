@@ -171,9 +171,9 @@ namespace Melbevik.SmsPress
 			if (docList.Count > 0)
 			{
 				// confirm
-				string lblMessage = "Are you sure you want to permanently delete the selected item(s)?";
-				string lblCaption = "SMS Press";
-				if (DialogResult.Yes == MessageBox.Show(lblMessage, lblCaption,
+				string message = "Are you sure you want to permanently delete the selected item(s)?";
+				string caption = "SMS Press";
+				if (DialogResult.Yes == MessageBox.Show(message, caption,
 					MessageBoxButtons.YesNo, MessageBoxIcon.Warning))
 				{
 					// Items leave the list view before their rows are deleted from the database.
