@@ -116,7 +116,7 @@ namespace Melbevik.SmsPress
 		private System.Windows.Forms.RadioButton rbTextMessage;
 		private System.Windows.Forms.Label label1;
 		private System.Windows.Forms.CheckBox cbSignature;
-		private System.Windows.Forms.CheckBox cbUKFormate;
+		private System.Windows.Forms.CheckBox cbUKFormat;
 
 		#region Constructor
 
@@ -241,7 +241,7 @@ namespace Melbevik.SmsPress
 			this.toolBarImageListNew = new System.Windows.Forms.ImageList(this.components);
 			this.toolBarImageList = new System.Windows.Forms.ImageList(this.components);
 			this.panel1 = new System.Windows.Forms.Panel();
-			this.cbUKFormate = new System.Windows.Forms.CheckBox();
+			this.cbUKFormat = new System.Windows.Forms.CheckBox();
 			this.cbSignature = new System.Windows.Forms.CheckBox();
 			this.rbFlashMessage = new System.Windows.Forms.RadioButton();
 			this.rbTextMessage = new System.Windows.Forms.RadioButton();
@@ -585,7 +585,7 @@ namespace Melbevik.SmsPress
 			// panel1
 			// 
 			this.panel1.Controls.AddRange(new System.Windows.Forms.Control[] {
-																				 this.cbUKFormate,
+																				 this.cbUKFormat,
 																				 this.cbSignature,
 																				 this.rbFlashMessage,
 																				 this.rbTextMessage,
@@ -602,13 +602,13 @@ namespace Melbevik.SmsPress
 			this.panel1.Size = new System.Drawing.Size(536, 90);
 			this.panel1.TabIndex = 12;
 			// 
-			// cbUKFormate
+			// cbUKFormat
 			// 
-			this.cbUKFormate.Location = new System.Drawing.Point(352, 64);
-			this.cbUKFormate.Name = "cbUKFormate";
-			this.cbUKFormate.Size = new System.Drawing.Size(80, 24);
-			this.cbUKFormate.TabIndex = 11;
-			this.cbUKFormate.Text = "UK Format";
+			this.cbUKFormat.Location = new System.Drawing.Point(352, 64);
+			this.cbUKFormat.Name = "cbUKFormat";
+			this.cbUKFormat.Size = new System.Drawing.Size(80, 24);
+			this.cbUKFormat.TabIndex = 11;
+			this.cbUKFormat.Text = "UK Format";
 			// 
 			// cbSignature
 			// 
@@ -769,7 +769,7 @@ namespace Melbevik.SmsPress
 		private bool IsToPresent()
 		{
 			// Either address-book recipients or any typed text counts as a recipient.
-			return (recipientsList.Count > 0) || ((toTextBox.Text.Trim().Length > 0) ? true : false);
+			return (recipientsList.Count > 0) || (toTextBox.Text.Trim().Length > 0);
 		}
 
 		void OnSend()
@@ -906,7 +906,7 @@ namespace Melbevik.SmsPress
 
 		void OnEditRecipients()
 		{
-			frmFindControl fcObj=new frmFindControl("addto");
+			frmFindControl findControlForm=new frmFindControl("addto");
 
 			RemoveManualToEntry();
 			// Typed numbers are checked before the dialog opens, so the dialog starts from the
@@ -916,18 +916,18 @@ namespace Melbevik.SmsPress
 				return;
 			}
 
-			fcObj.RecipientsList=recipientsList;
+			findControlForm.RecipientsList=recipientsList;
 
 
-			DialogResult addToReturn = fcObj.ShowDialog(this);
+			DialogResult addToReturn = findControlForm.ShowDialog(this);
 			if (addToReturn == DialogResult.OK)
 			{
 				// documentDisplay update now
 				recipientsList.Clear();
 				toTextBox.Text="";
-				if (fcObj.MessageRecipientsListView.Items.Count > 0)
+				if (findControlForm.MessageRecipientsListView.Items.Count > 0)
 				{
-					foreach (RecipientListViewItem recipientItem in fcObj.MessageRecipientsListView.Items)
+					foreach (RecipientListViewItem recipientItem in findControlForm.MessageRecipientsListView.Items)
 					{
 						if(recipientItem.Recipient.GetRecipientType() == 
 							Recipient.RecipientType.Distribution)
@@ -1252,37 +1252,37 @@ namespace Melbevik.SmsPress
 
 		#endregion
 
-		#region Event Handers
+		#region Event Handlers
 
 		private void editMessageForm_Load(object sender, System.EventArgs e)
 		{
-			Signature signObj=new Signature();
+			Signature signature=new Signature();
 			// With automatic signature on, new content starts with a newline and the signature,
 			// and the checkbox is hidden. For an existing document this text is replaced further
 			// down.
-			if(signObj.Append != true)
+			if(signature.Append != true)
 			{
 				cbSignature.Visible = true;
 			}
 			else
 			{
 				cbSignature.Visible = false;
-				contentTextBox.Text = "\n" +signObj.SignatureText;
+				contentTextBox.Text = "\n" +signature.SignatureText;
 
 			}
-			signObj=null;
+			signature=null;
 
 			#region "On form load populate before message from field"
 
 			DBHandler dbHandler=new OLEDBHandler(DatabaseManager.Instance.ConnectionString);
 			// The From box defaults to the originator of the row with the highest ID in
 			// T_Message_MT. An existing document overrides it below.
-			OleDbDataReader daRead=(OleDbDataReader)dbHandler.ExecSQL("Select Top 1 * From T_Message_MT Order by ID Desc");
-			if (daRead.Read())
+			OleDbDataReader dataReader=(OleDbDataReader)dbHandler.ExecSQL("Select Top 1 * From T_Message_MT Order by ID Desc");
+			if (dataReader.Read())
 			{
-				fromTextBox.Text=daRead.GetValue(daRead.GetOrdinal("Originator")).ToString();
+				fromTextBox.Text=dataReader.GetValue(dataReader.GetOrdinal("Originator")).ToString();
 			}
-			daRead.Close() ;
+			dataReader.Close() ;
 			dbHandler=null;
 
 			#endregion
@@ -1503,10 +1503,10 @@ namespace Melbevik.SmsPress
 		/// <summary>
 		/// Checks the numbers typed into the To box after the address-book names and adds each
 		/// valid one to recipientsList as a contact tagged "Manual". It returns false after showing
-		/// an error, and callers then abort the send, save or recipient dialog. IsSave is true for
+		/// an error, and callers then abort the send, save or recipient dialog. isSave is true for
 		/// send and save and false for the To... dialog.
 		/// </summary>
-		private bool CheckForManualEntry(string strTo,bool IsSave)
+		private bool CheckForManualEntry(string strTo,bool isSave)
 		{
 			// If the text is no longer than the address-book part, nothing was typed, so there is
 			// nothing to check.
@@ -1515,7 +1515,7 @@ namespace Melbevik.SmsPress
 				return true;
 			}
 
-			char[] cArray = new Char[1] {';'}; ;
+			char[] separators = new Char[1] {';'}; ;
 			string strEntry;
 			strEntry = "";
 			if(LengthOfAddressBookEntry == 0)
@@ -1535,23 +1535,23 @@ namespace Melbevik.SmsPress
 				strEntry = "";
 			}
 				
-			string[] sArray = strEntry.Split(cArray);
-			for(int i = 0; i < sArray.Length; i++)
+			string[] entries = strEntry.Split(separators);
+			for(int i = 0; i < entries.Length; i++)
 			{
 				try
 				{
-					if(sArray[i].ToString().Trim().Length >0 )
+					if(entries[i].Trim().Length >0 )
 					{
 						// An entry is accepted only if it has no non-digit characters and at least
 						// one digit from 1 to 9. Names and all-zero strings such as "000" are
 						// skipped silently, not reported.
-						Regex shp_reg = new Regex(@"[^0-9]");
-						Regex shp_reg1 = new Regex(@"0*[1-9][0-9]*");
-						string strNo = sArray[i];
+						Regex nonDigitRegex = new Regex(@"[^0-9]");
+						Regex nonZeroNumberRegex = new Regex(@"0*[1-9][0-9]*");
+						string strNo = entries[i];
 						strNo = strNo.Trim();
-						if(shp_reg.IsMatch(strNo) == false && shp_reg1.IsMatch(strNo) == true)
+						if(nonDigitRegex.IsMatch(strNo) == false && nonZeroNumberRegex.IsMatch(strNo) == true)
 						{
-							bool IsAlreadyPresent = false;
+							bool isAlreadyPresent = false;
 							foreach(Recipient item in recipientsList)
 							{
 								if(item.GetRecipientType() == Recipient.RecipientType.Contact)
@@ -1563,10 +1563,10 @@ namespace Melbevik.SmsPress
 									if(cRecipient.Msisdn.Text == strNo && cRecipient.CustomField5 != "Manual")
 									{
 										App.Instance.UserInfo(this,"Removing mobile number " + strNo + " from To edit box.\nThis number is already included as \"" + cRecipient.GetDisplayText() + "\"");
-										IsAlreadyPresent=true;
+										isAlreadyPresent=true;
 									}
 								}
-								if(IsAlreadyPresent == true)
+								if(isAlreadyPresent == true)
 								{
 									break;
 								}
@@ -1574,23 +1574,23 @@ namespace Melbevik.SmsPress
 
 							// Also looks at later typed entries for the same number. When one is
 							// found, this occurrence is skipped and the later one is kept.
-							for(int j = i;j < sArray.Length;j++)
+							for(int j = i;j < entries.Length;j++)
 							{
-								if(i != j && strNo == sArray[j].Trim())
+								if(i != j && strNo == entries[j].Trim())
 								{
-									App.Instance.UserInfo(this,"Removing mobile number " + strNo + " from To edit box.\nThis number is already included as \"" + sArray[j] + "\"");
-									IsAlreadyPresent=true;
+									App.Instance.UserInfo(this,"Removing mobile number " + strNo + " from To edit box.\nThis number is already included as \"" + entries[j] + "\"");
+									isAlreadyPresent=true;
 								}
 							}
-							if(IsAlreadyPresent == true)
+							if(isAlreadyPresent == true)
 							{
 								continue;
 							}
 								
-							ContactRecipient cRecipient1 = new ContactRecipient();
+							ContactRecipient manualRecipient = new ContactRecipient();
 							try
 							{
-								if(cbUKFormate.Checked == true)
+								if(cbUKFormat.Checked == true)
 								{
 									// UK format turns an 11-digit number starting with 07 into
 									// international form. For example, "07700900123" becomes
@@ -1601,7 +1601,7 @@ namespace Melbevik.SmsPress
 										strNo = "44" + strNo.Substring(1,strNo.Length-1);
 										// A converted UK number is always saved below, even when
 										// called from the To... dialog.
-										IsSave = true;
+										isSave = true;
 									}
 									else
 									{
@@ -1620,17 +1620,17 @@ namespace Melbevik.SmsPress
 									}
 								}
 
-								cRecipient1.Msisdn = new Msisdn(strNo);
-								cRecipient1.CustomField5 = "Manual";
+								manualRecipient.Msisdn = new Msisdn(strNo);
+								manualRecipient.CustomField5 = "Manual";
 								// The new contact is saved and then deleted again before it is
 								// added to the in-memory list.
-								if(IsSave == true)
+								if(isSave == true)
 								{
-									cRecipient1.Save();
-									cRecipient1.Delete();
+									manualRecipient.Save();
+									manualRecipient.Delete();
 								}
-								recipientsList.Add(cRecipient1);
-								cRecipient1 = null;
+								recipientsList.Add(manualRecipient);
+								manualRecipient = null;
 							}
 							catch (System.Exception ex)
 							{
@@ -1723,11 +1723,11 @@ namespace Melbevik.SmsPress
 
 		private void cbSignature_CheckedChanged(object sender, System.EventArgs e)
 		{
-			Signature signObj=new Signature();
+			Signature signature=new Signature();
             // Disabled after the first change, so the signature is appended only once.
             cbSignature.Enabled=false;
-			contentTextBox.Text = contentTextBox.Text + "\n" +signObj.SignatureText;
-			signObj = null;
+			contentTextBox.Text = contentTextBox.Text + "\n" +signature.SignatureText;
+			signature = null;
       }
 
 		/// <summary>

@@ -367,8 +367,8 @@ namespace Melbevik.SmsPress {
 		/// <param name="recipientsList">ArrayList of Recipient items.</param>
 		/// <returns>The concatenation.</returns>
 		public static string BuildRecipientsDisplayText(ArrayList recipientsList) {
-			System.Text.StringBuilder sbb1 = new System.Text.StringBuilder();
-			System.Text.StringBuilder sbb2 = new System.Text.StringBuilder();
+			System.Text.StringBuilder addressBookNames = new System.Text.StringBuilder();
+			System.Text.StringBuilder manualNumbers = new System.Text.StringBuilder();
 
 			// Loop through a message's recipient list
 			foreach(Recipient recipient in recipientsList) {
@@ -379,34 +379,34 @@ namespace Melbevik.SmsPress {
 					// Comparison ignores case and surrounding whitespace, so values such as "
 					// Manual " count too.
 					if(contactRecipient.CustomField5.Trim().ToLower() == "manual") {
-						if(sbb2.Length > 0) sbb2.Append("; ");
-						sbb2.Append(recipient.GetDisplayText());
+						if(manualNumbers.Length > 0) manualNumbers.Append("; ");
+						manualNumbers.Append(recipient.GetDisplayText());
 						
 					} else {
-						if(sbb1.Length > 0) sbb1.Append("; ");
-						sbb1.Append(recipient.GetDisplayText());
+						if(addressBookNames.Length > 0) addressBookNames.Append("; ");
+						addressBookNames.Append(recipient.GetDisplayText());
 					}
 				} else {
-					if(sbb1.Length > 0) sbb1.Append("; ");
-					sbb1.Append(recipient.GetDisplayText());
+					if(addressBookNames.Length > 0) addressBookNames.Append("; ");
+					addressBookNames.Append(recipient.GetDisplayText());
 				}
 			}
 
-			if(sbb2.Length > 0) {
-				if(sbb1.ToString().Length > 0) {
+			if(manualNumbers.Length > 0) {
+				if(addressBookNames.ToString().Length > 0) {
 					// Manual recipients come after the others, separated by ";" with no space
 					// after it.
-					return sbb1.ToString() + ";" + sbb2.ToString();	
+					return addressBookNames.ToString() + ";" + manualNumbers.ToString();	
 				} else {
-					return sbb2.ToString();
+					return manualNumbers.ToString();
 				}				
 			} else{
-				if(sbb1.ToString().Length > 0) {
+				if(addressBookNames.ToString().Length > 0) {
 					// When there are no manual recipients, a non-empty list ends with a trailing
 					// ";".
-					return sbb1.ToString() + ";";
+					return addressBookNames.ToString() + ";";
 				} else {
-					return sbb1.ToString();
+					return addressBookNames.ToString();
 				}				
 			}
 		}

@@ -17,21 +17,21 @@ namespace Melbevik.SmsPress {
 		public int Compare(object x, object y) {
 			MessageMTListViewItem lvi1 = (MessageMTListViewItem)x;
 			MessageMTListViewItem lvi2 = (MessageMTListViewItem)y;
-			MessageMTDocument obj1 = (MessageMTDocument)lvi1.Document;
-			MessageMTDocument obj2 = (MessageMTDocument)lvi2.Document;
-			SmsDateTime obj1SentDateTime = obj1.Sent;
-			SmsDateTime obj2SentDateTime = obj2.Sent;
-			SmsDateTime obj1ModifiedDateTime = obj1.Modified;
-			SmsDateTime obj2ModifiedDateTime = obj2.Modified;
+			MessageMTDocument doc1 = (MessageMTDocument)lvi1.Document;
+			MessageMTDocument doc2 = (MessageMTDocument)lvi2.Document;
+			SmsDateTime doc1SentDateTime = doc1.Sent;
+			SmsDateTime doc2SentDateTime = doc2.Sent;
+			SmsDateTime doc1ModifiedDateTime = doc1.Modified;
+			SmsDateTime doc2ModifiedDateTime = doc2.Modified;
 
 			// Sort by date sent if they are both set, otherwise sort by modified date
-			if (true == obj1SentDateTime.DateTimeSet && true == obj2SentDateTime.DateTimeSet) {
-				return CompareDateTimes(obj1SentDateTime, obj2SentDateTime);
-			} else if (false == obj1SentDateTime.DateTimeSet && false == obj2SentDateTime.DateTimeSet) {
-				return CompareDateTimes(obj1ModifiedDateTime, obj2ModifiedDateTime);
-			} else if (false == obj1SentDateTime.DateTimeSet) {
+			if (true == doc1SentDateTime.DateTimeSet && true == doc2SentDateTime.DateTimeSet) {
+				return CompareDateTimes(doc1SentDateTime, doc2SentDateTime);
+			} else if (false == doc1SentDateTime.DateTimeSet && false == doc2SentDateTime.DateTimeSet) {
+				return CompareDateTimes(doc1ModifiedDateTime, doc2ModifiedDateTime);
+			} else if (false == doc1SentDateTime.DateTimeSet) {
 				return -1;
-			} else if (false == obj2SentDateTime.DateTimeSet) {
+			} else if (false == doc2SentDateTime.DateTimeSet) {
 				return 1;
 			} else {
 				// Never reached, because the branches above cover every combination of the two

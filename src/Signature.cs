@@ -10,34 +10,34 @@ namespace Melbevik.SmsPress
 	/// </summary>
 	public class Signature
 	{
-		private string SignatureNote;
-		private bool IsAppend;
+		private string signatureNote;
+		private bool isAppend;
 
 		public string SignatureText
 		{
-			get{return SignatureNote;}
-			set{SignatureNote=value;}
+			get{return signatureNote;}
+			set{signatureNote=value;}
 		}
 
 		public bool Append
 		{
-			get{return IsAppend;}
-			set{IsAppend=value;}
+			get{return isAppend;}
+			set{isAppend=value;}
 		}
 
 		public Signature()
 		{
-			DBHandler Dbh = new OLEDBHandler(DatabaseManager.Instance.ConnectionString);
+			DBHandler dbHandler = new OLEDBHandler(DatabaseManager.Instance.ConnectionString);
 			DataSet myDataSet = new DataSet();
 			try
 			{
-				OleDbDataAdapter myadapter=(OleDbDataAdapter)Dbh.getSQLDataAdapter("Select * from T_Signature");
+				OleDbDataAdapter adapter=(OleDbDataAdapter)dbHandler.getSQLDataAdapter("Select * from T_Signature");
 
-				myadapter.Fill(myDataSet,"Signature");
+				adapter.Fill(myDataSet,"Signature");
 
 				if(myDataSet.Tables[0].Rows.Count>=1)
 				{
-					SignatureNote=myDataSet.Tables[0].Rows[0]["SignatureNote"].ToString();
+					signatureNote=myDataSet.Tables[0].Rows[0]["SignatureNote"].ToString();
 					Append=Convert.ToBoolean(myDataSet.Tables[0].Rows[0]["isAppend"]);
 				}
 			}
@@ -47,7 +47,7 @@ namespace Melbevik.SmsPress
 			}
 			finally
 			{
-				Dbh=null;
+				dbHandler=null;
 				myDataSet=null;
 			}
 		}
@@ -55,19 +55,19 @@ namespace Melbevik.SmsPress
 		public void Save()
 		{
 			string sql="";
-			DBHandler Dbh = new OLEDBHandler(DatabaseManager.Instance.ConnectionString);
-			if(SignatureNote.Length>50)
-				SignatureNote=SignatureNote.Substring(0,50);
+			DBHandler dbHandler = new OLEDBHandler(DatabaseManager.Instance.ConnectionString);
+			if(signatureNote.Length>50)
+				signatureNote=signatureNote.Substring(0,50);
 			try
 			{
 				
 				sql="Select * from T_Signature";	
-				OleDbDataReader myReader=(OleDbDataReader)Dbh.ExecSQL(sql);
+				OleDbDataReader myReader=(OleDbDataReader)dbHandler.ExecSQL(sql);
 				if(myReader.Read())
 				{
 					sql="Update  T_Signature Set SignatureNote=?,";
 
-					if(IsAppend)
+					if(isAppend)
 						sql+=" isAppend=1";
 					else
 						sql+=" isAppend=0";
@@ -80,7 +80,7 @@ namespace Melbevik.SmsPress
 					sql="Insert Into T_Signature(SignatureNote,IsAppend) values(";
 					sql=sql+"?,";
 
-					if(IsAppend)
+					if(isAppend)
 						sql+="1)";
 					else
 						sql+="0)";
@@ -95,7 +95,7 @@ namespace Melbevik.SmsPress
 			finally
 			{
 
-				Dbh=null;
+				dbHandler=null;
 			}
 		}
 
@@ -106,7 +106,7 @@ namespace Melbevik.SmsPress
 			try
 			{
 				OleDbCommand cmd = new OleDbCommand(sql, connection);
-				cmd.Parameters.AddWithValue("@SignatureNote", SignatureNote);
+				cmd.Parameters.AddWithValue("@SignatureNote", signatureNote);
 				cmd.ExecuteNonQuery();
 			}
 			finally

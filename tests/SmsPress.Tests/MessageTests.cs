@@ -53,7 +53,7 @@ namespace SmsPress.Tests
 		{
 			Show(Folder.FolderType.Drafts);
 			EditMessageForm editor = Editor(null);
-			CheckBox ukFormat = Ui.Field<CheckBox>(editor, "cbUKFormate");
+			CheckBox ukFormat = Ui.Field<CheckBox>(editor, "cbUKFormat");
 			Assert.True(ukFormat.Parent.Bottom <= Ui.Field<StatusBar>(editor, "statusBar").Top);
 			Type(editor, "Alice", "07700900123;07700900456", "Hello ");
 			ukFormat.Checked = true;
