@@ -22,13 +22,13 @@ namespace Melbevik.SmsPress
 			string strSql;
 			OleDbDataReader oDr;
 			Hashtable oHash = new Hashtable();			
-			DBHandler oCon = new OLEDBHandler(sConnString);
+			DBHandler dbHandler = new OLEDBHandler(sConnString);
 			oTv.Nodes.Clear();
 
 			// Ordering by group_id means a parent is only found if its ID is lower than its
 			// child's. Otherwise the lookup below returns null and an error message is shown.
 			strSql = "Select * From T_Group where deleted=0 order by group_id ";
-			oDr = (OleDbDataReader)oCon.ExecSQL(strSql);
+			oDr = (OleDbDataReader)dbHandler.ExecSQL(strSql);
 
 			while(oDr.Read())
 			{
@@ -66,7 +66,7 @@ namespace Melbevik.SmsPress
 				}//else
 			}//while
 			oDr.Close();
-			oCon = null;
+			dbHandler = null;
 			oHash=null;
 			// Only the first root node is expanded, when there is one.
 			if(oTv.Nodes.Count > 0)

@@ -16,13 +16,13 @@ namespace Melbevik.SmsPress
 		/// These fields are null until Initialize runs, and every member that uses the views
 		/// depends on them.
 		/// </summary>
-		private frmAddressBook			FrmAddressBook;
+		private frmAddressBook			addressBook;
 		private TreeView				foldersTreeView;
 		private ListView				documentsListView;
 
-		public frmAddressBook frmAddressBook
+		public frmAddressBook AddressBook
 		{
-			get{return FrmAddressBook;}
+			get{return addressBook;}
 		}
 		
 		
@@ -31,9 +31,9 @@ namespace Melbevik.SmsPress
 		{		
 		}
 		
-		public void Initialize( frmAddressBook FrmAddressBook, TreeView foldersTreeView, ListView documentsListView )
+		public void Initialize( frmAddressBook addressBook, TreeView foldersTreeView, ListView documentsListView )
 		{
-			this.FrmAddressBook				= FrmAddressBook;
+			this.addressBook				= addressBook;
 			this.foldersTreeView		= foldersTreeView;
 			this.documentsListView		= documentsListView;
 		}

@@ -28,7 +28,7 @@ namespace Melbevik.SmsPress
         }
 		#endregion
 		
-        oLib.DBLibrary.DBHandler ObjConn = new oLib.DBLibrary.OLEDBHandler(DatabaseManager.Instance.ConnectionString);
+        oLib.DBLibrary.DBHandler dbHandler = new oLib.DBLibrary.OLEDBHandler(DatabaseManager.Instance.ConnectionString);
         System.Data.DataSet ObjDataSet = new System.Data.DataSet();
         public System.Collections.ArrayList recipientList = new System.Collections.ArrayList();
         #region Constructors		
@@ -59,11 +59,11 @@ namespace Melbevik.SmsPress
         {
             //Get group details
             string strSql = "Select * from T_Group where Group_Id=" + ID;
-            ObjConn = new OLEDBHandler(DatabaseManager.Instance.ConnectionString);
+            dbHandler = new OLEDBHandler(DatabaseManager.Instance.ConnectionString);
 
-            OleDbDataAdapter ObjDataAdpt = (OleDbDataAdapter)ObjConn.getSQLDataAdapter(strSql);
-            ObjConn = null;
-            ObjDataAdpt.Fill(ObjDataSet, "GroupDetail");
+            OleDbDataAdapter adapter = (OleDbDataAdapter)dbHandler.getSQLDataAdapter(strSql);
+            dbHandler = null;
+            adapter.Fill(ObjDataSet, "GroupDetail");
 
             if (ObjDataSet.Tables["GroupDetail"].Rows.Count >= 1)
             {
@@ -73,8 +73,8 @@ namespace Melbevik.SmsPress
             
             //Get contacts
             strSql = "Select * from T_Contact where deleted=0 and id in( Select Contact_Id from T_GroupContacts Where deleted=0 and Group_id=" + ID + ")";
-            ObjConn = new OLEDBHandler(DatabaseManager.Instance.ConnectionString);
-            OleDbDataReader dr = (OleDbDataReader)ObjConn.ExecSQL(strSql);
+            dbHandler = new OLEDBHandler(DatabaseManager.Instance.ConnectionString);
+            OleDbDataReader dr = (OleDbDataReader)dbHandler.ExecSQL(strSql);
 
             Recipient recipient;
 
@@ -84,12 +84,12 @@ namespace Melbevik.SmsPress
                 recipientList.Add(recipient);
             }
             dr.Close();
-            ObjConn = null;
+            dbHandler = null;
 
             //Get Groups
             strSql = "Select T_group.Group_id,T_group.parentGroup_id,T_group.GroupName from T_Group Inner Join T_DistributionGroup On T_Group.Group_id = T_DistributionGroup.group_id Where T_group.deleted=0 and T_DistributionGroup.parentgroup_id=" + ID;
-            ObjConn = new OLEDBHandler(DatabaseManager.Instance.ConnectionString);
-            dr = (OleDbDataReader)ObjConn.ExecSQL(strSql);
+            dbHandler = new OLEDBHandler(DatabaseManager.Instance.ConnectionString);
+            dr = (OleDbDataReader)dbHandler.ExecSQL(strSql);
 
             Recipient rec;
 
@@ -99,7 +99,7 @@ namespace Melbevik.SmsPress
                 recipientList.Add(rec);
             }
             dr.Close();
-            ObjConn = null;
+            dbHandler = null;
         }
 
         /// <summary>
@@ -153,7 +153,7 @@ namespace Melbevik.SmsPress
         /// </summary>
         public void Save(ListView lstRecipients)
         {
-            DBHandler ObjConn = new OLEDBHandler(DatabaseManager.Instance.ConnectionString);
+            DBHandler dbHandler = new OLEDBHandler(DatabaseManager.Instance.ConnectionString);
             string sSql = "";
 
             Save();
@@ -164,11 +164,11 @@ namespace Melbevik.SmsPress
             }
             //Delete old contacts and group list
             sSql = "Delete From T_GroupContacts where Group_Id=" + ID;
-            ObjConn = new OLEDBHandler(DatabaseManager.Instance.ConnectionString);
-            ObjConn.ExecSQLNoRec(sSql);
+            dbHandler = new OLEDBHandler(DatabaseManager.Instance.ConnectionString);
+            dbHandler.ExecSQLNoRec(sSql);
 
             sSql = "Delete From T_DistributionGroup where parentGroup_Id=" + ID;
-            ObjConn.ExecSQLNoRec(sSql);
+            dbHandler.ExecSQLNoRec(sSql);
             
             
             foreach (ListViewItem lvwItem in lstRecipients.Items)
@@ -183,9 +183,9 @@ namespace Melbevik.SmsPress
                 else
                     sSql = "Insert Into T_DistributionGroup(parentGroup_Id,Group_Id) values(" + ID + "," + item.Recipient.ID + ")";
 
-                ObjConn.ExecSQLNoRec(sSql);
+                dbHandler.ExecSQLNoRec(sSql);
             }
-            ObjConn = null;
+            dbHandler = null;
         }
 		
 		private void AddTextFieldParamToCommand(OleDbCommand command, string paramName, string textField)
@@ -302,13 +302,13 @@ namespace Melbevik.SmsPress
             { return false; }
             string sRefSql;
 
-            OleDbDataAdapter oCmd;
+            OleDbDataAdapter adapter;
             try
             {
                 sRefSql = "select * from T_Group Where deleted=0 and GroupName=@GroupName";
                 OleDbCommand oSelect = new OleDbCommand(sRefSql, DatabaseManager.Instance.CreateOleDbConnection());
                 AddTextFieldParamToCommand(oSelect, "@GroupName", GroupName.Trim());
-                oCmd = new OleDbDataAdapter(oSelect);
+                adapter = new OleDbDataAdapter(oSelect);
             }
             catch (Exception)
             {
@@ -319,7 +319,7 @@ namespace Melbevik.SmsPress
             // The shared data set is emptied first, so rows from earlier calls on this object do
             // not count.
             ObjDataSet.Clear();
-            oCmd.Fill(ObjDataSet, "Group");
+            adapter.Fill(ObjDataSet, "Group");
             if (ObjDataSet.Tables["Group"].Rows.Count >= 1)
             {
                 return true;
@@ -338,11 +338,11 @@ namespace Melbevik.SmsPress
             if (GroupName.Trim().Length == 0)
             { return false; }
 
-            OleDbDataAdapter oCmd;
+            OleDbDataAdapter adapter;
 
 		    OleDbConnection oConn = DatabaseManager.Instance.CreateOleDbConnection();
-		    OleDbCommand oCmd1 = new OleDbCommand();
-		    oCmd1.Connection = oConn;
+		    OleDbCommand oCmd = new OleDbCommand();
+		    oCmd.Connection = oConn;
             System.Data.DataSet ds = new System.Data.DataSet();
             oConn.Open();
 
@@ -351,14 +351,14 @@ namespace Melbevik.SmsPress
                 strSql = "select * from T_Group Where deleted=0 and GroupName=@GroupName";
                 OleDbCommand oSelect = new OleDbCommand(strSql, oConn);
                 AddTextFieldParamToCommand(oSelect, "@GroupName", GroupName.Trim());
-                oCmd = new OleDbDataAdapter(oSelect);
+                adapter = new OleDbDataAdapter(oSelect);
             }
             catch (Exception exp)
             {
                 MessageBox.Show("Error in getting Group detail.\n" + exp.Message, "SMS Press");
                 return false;
             }
-            oCmd.Fill(ds, "Group");
+            adapter.Fill(ds, "Group");
             if (ds.Tables["Group"].Rows.Count < 1)
             {
                 //Add new group
@@ -367,9 +367,9 @@ namespace Melbevik.SmsPress
                     // New groups made here go under group 1 and get no Deleted value in the
                     // insert.
                     strSql = "Insert Into T_group(parentGroup_Id,GroupName) values(1,@GroupName)";
-                    oCmd1.CommandText = strSql;
-                    AddTextFieldParamToCommand(oCmd1, "@GroupName", GroupName.Trim());
-                    oCmd1.ExecuteNonQuery();
+                    oCmd.CommandText = strSql;
+                    AddTextFieldParamToCommand(oCmd, "@GroupName", GroupName.Trim());
+                    oCmd.ExecuteNonQuery();
                 }
                 catch (Exception exp)
                 {
@@ -382,8 +382,8 @@ namespace Melbevik.SmsPress
                     // The new group's ID is read back by name, using the @GroupName parameter
                     // still on the command.
                     strSql = "select * from T_Group Where deleted=0 and GroupName=@GroupName";
-                    oCmd1.CommandText = strSql;
-    		        OleDbDataReader dr = oCmd1.ExecuteReader();
+                    oCmd.CommandText = strSql;
+    		        OleDbDataReader dr = oCmd.ExecuteReader();
 
                     if (dr.Read())
                     {
@@ -391,13 +391,13 @@ namespace Melbevik.SmsPress
                     }
                     dr.Close();
                     oConn.Close();
-                    oCmd1 = null;
+                    oCmd = null;
                     oConn = null;
                     // A fresh connection and command are opened so that the link statements below
                     // run without the leftover parameter.
                     oConn = DatabaseManager.Instance.CreateOleDbConnection();
-                    oCmd1 = new OleDbCommand();
-                    oCmd1.Connection = oConn;
+                    oCmd = new OleDbCommand();
+                    oCmd.Connection = oConn;
                     ds = new System.Data.DataSet();
                     oConn.Open();
                 }
@@ -420,12 +420,12 @@ namespace Melbevik.SmsPress
                     // The old link is deleted before inserting, so adding the same contact twice
                     // leaves a single link.
                     strSql = "Delete From T_GroupContacts where Group_Id=" + GroupId + " and Contact_id=" + ContactId ;
-                    oCmd1.CommandText = strSql;
-                    oCmd1.ExecuteNonQuery();
+                    oCmd.CommandText = strSql;
+                    oCmd.ExecuteNonQuery();
 
                     strSql = "Insert Into T_GroupContacts(Group_Id,Contact_Id) values(" + GroupId + "," + ContactId + ")";
-                    oCmd1.CommandText = strSql;
-                    oCmd1.ExecuteNonQuery();
+                    oCmd.CommandText = strSql;
+                    oCmd.ExecuteNonQuery();
                 }
             }
             catch(Exception exp)
@@ -434,7 +434,7 @@ namespace Melbevik.SmsPress
                 return false;
             }
             oConn.Close();
-            oCmd1 = null;
+            oCmd = null;
             oConn = null;
             ds = null;
             return true;

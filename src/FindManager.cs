@@ -12,7 +12,7 @@ namespace Melbevik.SmsPress
     /// </summary>
     public class FindManager
     {
-        DBHandler ObjConn = new OLEDBHandler(DatabaseManager.Instance.ConnectionString);
+        DBHandler dbHandler = new OLEDBHandler(DatabaseManager.Instance.ConnectionString);
         
         public FindManager()
         {
@@ -26,7 +26,7 @@ namespace Melbevik.SmsPress
         {
             DataSet ObjDS = new DataSet();
             OleDbDataAdapter ObjDA =
-            (OleDbDataAdapter)(ObjConn.getSQLDataAdapter("Select * from T_Group Where Deleted=0 Order by parentGroup_Id"));
+            (OleDbDataAdapter)(dbHandler.getSQLDataAdapter("Select * from T_Group Where Deleted=0 Order by parentGroup_Id"));
             ObjDA.Fill(ObjDS, "Group");
 
             for (int loopCounter = 0; loopCounter < ObjDS.Tables["Group"].Rows.Count; loopCounter++)

@@ -15,8 +15,8 @@ namespace Melbevik.SmsPress
 	public class Group
 	{
 		private int id = 0;
-		private string Name = "";
-		private DBHandler ObjConn = new OLEDBHandler(DatabaseManager.Instance.ConnectionString);
+		private string name = "";
+		private DBHandler dbHandler = new OLEDBHandler(DatabaseManager.Instance.ConnectionString);
 		private DataSet ObjDataSet = new DataSet();
 		public ArrayList recipientList = new ArrayList();
 
@@ -39,8 +39,8 @@ namespace Melbevik.SmsPress
 		}
 		public string GroupName
 		{ 
-			get{return Name;}
-			set{Name =value;}
+			get{return name;}
+			set{name =value;}
 		}
 		private static string EscapeText(string text)
 		{
@@ -51,9 +51,9 @@ namespace Melbevik.SmsPress
 		private void GetDetail()
 		{
 			String qry = "Select * from T_Group where Group_Id=" + this.id;
-			this.ObjConn =  new  OLEDBHandler(DatabaseManager.Instance.ConnectionString);
-			OleDbDataAdapter da = (OleDbDataAdapter)ObjConn.getSQLDataAdapter(qry);
-			this.ObjConn=null;
+			this.dbHandler =  new  OLEDBHandler(DatabaseManager.Instance.ConnectionString);
+			OleDbDataAdapter da = (OleDbDataAdapter)dbHandler.getSQLDataAdapter(qry);
+			this.dbHandler=null;
 			da.Fill(this.ObjDataSet,"GroupDetail");
 			// An unknown id leaves GroupName as "" while recipients are still read by id.
 			if(this.ObjDataSet.Tables["GroupDetail"].Rows.Count >=1)
@@ -63,15 +63,15 @@ namespace Melbevik.SmsPress
 			// Members are filtered on T_Contact.deleted only, so contacts flagged deleted drop out
 			// of the group without being unlinked.
 			qry="Select * from T_Contact where deleted=0 and id in( Select Contact_Id from T_GroupContacts Where Group_id=" + this.id +")";
-			this.ObjConn =  new  OLEDBHandler(DatabaseManager.Instance.ConnectionString);
-			OleDbDataReader dr = (OleDbDataReader)ObjConn.ExecSQL(qry);
+			this.dbHandler =  new  OLEDBHandler(DatabaseManager.Instance.ConnectionString);
+			OleDbDataReader dr = (OleDbDataReader)dbHandler.ExecSQL(qry);
 			while(dr.Read())
 			{
 				Recipient recipient = CreateRecipient(Recipient.RecipientType.Contact, dr);
 				recipientList.Add(recipient);
 			}
 			dr.Close();
-			this.ObjConn=null;
+			this.dbHandler=null;
 		}
 		/// <summary>
 		/// Any type other than Contact or Distribution returns null, and the caller adds that null
@@ -92,17 +92,17 @@ namespace Melbevik.SmsPress
 			return recipient;
 		}
 		/// <summary>
-		/// With Flag false every id in ContactId is linked. With Flag true only ContactId[0] is
+		/// With linkAllFromFirstId false every id in ContactId is linked. With linkAllFromFirstId true only ContactId[0] is
 		/// read, and every contact whose Id is at or above it is linked, so the array must then
 		/// hold at least one element.
 		/// </summary>
-		public bool AddGroup(string GroupName, int[] ContactId,bool Flag)
+		public bool AddGroup(string GroupName, int[] ContactId,bool linkAllFromFirstId)
 		{
 			string qry;
 			OleDbDataAdapter da;
 			//Check If Group Already Exists
 
-			DBHandler objConn =  new  OLEDBHandler(DatabaseManager.Instance.ConnectionString);
+			DBHandler dbHandler =  new  OLEDBHandler(DatabaseManager.Instance.ConnectionString);
 			OleDbConnection myConn  =  DatabaseManager.Instance.CreateOleDbConnection();
 			OleDbCommand objCmd = new OleDbCommand();
 			objCmd.Connection = myConn;
@@ -110,8 +110,8 @@ namespace Melbevik.SmsPress
 			try
 			{
 				qry="select * from T_Group Where GroupName=\"" + EscapeText(GroupName.Trim()) + "\"";
-				objConn =  new  OLEDBHandler(DatabaseManager.Instance.ConnectionString);
-				da = (OleDbDataAdapter)objConn.getSQLDataAdapter(qry);
+				dbHandler =  new  OLEDBHandler(DatabaseManager.Instance.ConnectionString);
+				da = (OleDbDataAdapter)dbHandler.getSQLDataAdapter(qry);
 
 			}
 			catch (Exception Exp)	
@@ -148,7 +148,7 @@ namespace Melbevik.SmsPress
 					// The new group's id is read back by name, since the insert returns none. The
 					// name check above is what keeps this lookup to one group.
 					qry="select * from T_Group Where GroupName=\"" + EscapeText(GroupName.Trim()) + "\"";
-					da = (OleDbDataAdapter)objConn.getSQLDataAdapter(qry);
+					da = (OleDbDataAdapter)dbHandler.getSQLDataAdapter(qry);
 					da.Fill(this.ObjDataSet,"Group");
 
 				}
@@ -158,7 +158,7 @@ namespace Melbevik.SmsPress
 					return false;
 				}
 				
-				if(Flag==false)
+				if(linkAllFromFirstId==false)
 				{
 					for(int i=0;i < ContactId.Length ;i=i+1)
 					{
@@ -213,7 +213,7 @@ namespace Melbevik.SmsPress
 			
 			//Check If Group Already Exists
 
-			DBHandler objConn =  new  OLEDBHandler(DatabaseManager.Instance.ConnectionString);
+			DBHandler dbHandler =  new  OLEDBHandler(DatabaseManager.Instance.ConnectionString);
 			OleDbConnection myConn  =  DatabaseManager.Instance.CreateOleDbConnection();
 			OleDbCommand objCmd = new OleDbCommand();
 			objCmd.Connection = myConn;
@@ -222,8 +222,8 @@ namespace Melbevik.SmsPress
 			try
 			{
 				qry="select * from T_Group Where GroupName=\"" + EscapeText(GroupName.Trim()) + "\"";
-				objConn =  new  OLEDBHandler(DatabaseManager.Instance.ConnectionString);
-				da = (OleDbDataAdapter)objConn.getSQLDataAdapter(qry);
+				dbHandler =  new  OLEDBHandler(DatabaseManager.Instance.ConnectionString);
+				da = (OleDbDataAdapter)dbHandler.getSQLDataAdapter(qry);
 
 			}
 			catch (Exception Exp)	
@@ -303,21 +303,21 @@ namespace Melbevik.SmsPress
 		/// list view, where ImageIndex 0 marks a contact and anything else a distribution list
 		/// matched by its displayed name.
 		/// </summary>
-		public DialogResult updateGroup(int GId,string Name,ListView lvRecipients)
+		public DialogResult updateGroup(int GId,string name,ListView lvRecipients)
 		{
 			string qry;
 			try
 			{
-				qry="Update T_Group Set GroupName=\"" + EscapeText(Name) + "\" where Group_id=" + GId + "";
-				this.ObjConn =  new  OLEDBHandler(DatabaseManager.Instance.ConnectionString);
-				ObjConn.ExecSQLNoRec(qry);
+				qry="Update T_Group Set GroupName=\"" + EscapeText(name) + "\" where Group_id=" + GId + "";
+				this.dbHandler =  new  OLEDBHandler(DatabaseManager.Instance.ConnectionString);
+				dbHandler.ExecSQLNoRec(qry);
 				// The name change and the deletions are not in one transaction, so an exception
 				// part way through the loop leaves the group with partial membership.
 				qry="Delete From T_GroupContacts where Group_Id=" + GId + "";
-				this.ObjConn =  new  OLEDBHandler(DatabaseManager.Instance.ConnectionString);
-				ObjConn.ExecSQLNoRec(qry);
+				this.dbHandler =  new  OLEDBHandler(DatabaseManager.Instance.ConnectionString);
+				dbHandler.ExecSQLNoRec(qry);
 				qry="Delete From T_DistributionGroup where parentGroup_Id=" + GId + "";
-				ObjConn.ExecSQLNoRec(qry);
+				dbHandler.ExecSQLNoRec(qry);
 				foreach(ListViewItem dpItem in lvRecipients.Items)
 				{
 					if(dpItem.ImageIndex==0) //Contact
@@ -331,8 +331,8 @@ namespace Melbevik.SmsPress
 						// link per match.
 						qry="Insert INto T_DistributionGroup(parentGroup_id,Group_Id) select "  +GId +",Group_id From T_Group Where GroupName=\"" + EscapeText(dpItem.Text) + "\""; 
 					}
-					this.ObjConn =  new  OLEDBHandler(DatabaseManager.Instance.ConnectionString);
-					ObjConn.ExecSQLNoRec(qry);
+					this.dbHandler =  new  OLEDBHandler(DatabaseManager.Instance.ConnectionString);
+					dbHandler.ExecSQLNoRec(qry);
 				}
 				MessageBox.Show("Group updated Successfully.");
 				return DialogResult.OK;
@@ -351,8 +351,8 @@ namespace Melbevik.SmsPress
 		{
 			string qry;
 			qry="Update T_Group set Deleted=1 where GroupName=\"" + EscapeText(GroupName) + "\"";
-			this.ObjConn =  new  OLEDBHandler(DatabaseManager.Instance.ConnectionString);
-			ObjConn.ExecSQLNoRec(qry);
+			this.dbHandler =  new  OLEDBHandler(DatabaseManager.Instance.ConnectionString);
+			dbHandler.ExecSQLNoRec(qry);
 			return DialogResult.OK;
 		}
 		public DialogResult DeleteGroup(int GroupId)
@@ -363,8 +363,8 @@ namespace Melbevik.SmsPress
 			if(MessageBox.Show("Are you sure you want to delete selected group?","Delete Group",MessageBoxButtons.OKCancel) ==DialogResult.OK)
 			{
 				qry="Update T_Group set Deleted=1 where Group_Id=" + GroupId;
-				this.ObjConn =  new  OLEDBHandler(DatabaseManager.Instance.ConnectionString);
-				ObjConn.ExecSQLNoRec(qry);
+				this.dbHandler =  new  OLEDBHandler(DatabaseManager.Instance.ConnectionString);
+				dbHandler.ExecSQLNoRec(qry);
 				MessageBox.Show("Group Deleted Successfully.");
 				return DialogResult.OK;
 			}
@@ -377,9 +377,9 @@ namespace Melbevik.SmsPress
 		/// </summary>
 		public void FillListBox(System.Windows.Forms.ComboBox CBox)
 		{
-			DBHandler objConn =  new  OLEDBHandler(DatabaseManager.Instance.ConnectionString);
+			DBHandler dbHandler =  new  OLEDBHandler(DatabaseManager.Instance.ConnectionString);
 			DataSet dataSet1  =  new DataSet();
-			OleDbDataAdapter OleDataAdpt = (OleDbDataAdapter)objConn.getSQLDataAdapter("Select * from T_Group where Deleted=0 Order by GroupName");
+			OleDbDataAdapter OleDataAdpt = (OleDbDataAdapter)dbHandler.getSQLDataAdapter("Select * from T_Group where Deleted=0 Order by GroupName");
 			OleDataAdpt.Fill(dataSet1, "Group");
 			CBox.DataSource=dataSet1.Tables["Group"];
 			CBox.ValueMember="Group_Id";
@@ -397,8 +397,8 @@ namespace Melbevik.SmsPress
 			{
 				// Deleted groups still match, so a soft-deleted name counts as taken.
 				qry="select * from T_Group Where GroupName=\"" + EscapeText(GroupName.Trim()) + "\"";
-				this.ObjConn =  new  OLEDBHandler(DatabaseManager.Instance.ConnectionString);
-				da = (OleDbDataAdapter)ObjConn.getSQLDataAdapter(qry);
+				this.dbHandler =  new  OLEDBHandler(DatabaseManager.Instance.ConnectionString);
+				da = (OleDbDataAdapter)dbHandler.getSQLDataAdapter(qry);
 
 			}
 			catch (Exception )	
