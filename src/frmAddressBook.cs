@@ -1846,25 +1846,25 @@ namespace Melbevik.SmsPress
 
         private void menuItem36_Click(object sender, System.EventArgs e)
         {
-            int trnID = 0;
+            int groupId = 0;
             try
             {
                 // With no node selected this throws, and the catch falls back to ID 0 (all
                 // contacts). Only LoadRecipients runs here; sub-groups are not appended.
-                trnID = int.Parse(treeView1.SelectedNode.Tag.ToString());
+                groupId = int.Parse(treeView1.SelectedNode.Tag.ToString());
             }
             catch
             {
-                trnID = 0;
+                groupId = 0;
             }
-            recipientManager.LoadRecipients(trnID);
+            recipientManager.LoadRecipients(groupId);
         }
 
-        private void tbSearch_KeyUp( object objSender, KeyEventArgs kea )
+        private void tbSearch_KeyUp( object sender, KeyEventArgs e )
             {
                 // KeyValue holds the Keys code, where 65–90 are A–Z and 48–57 are 0–9. Only keys
                 // inside these ranges start a search.
-                if((kea.KeyValue>=65) && (kea.KeyValue<=90) || (kea.KeyValue>=97) && (kea.KeyValue<=122) || (kea.KeyValue>=48) && (kea.KeyValue<=57))
+                if((e.KeyValue>=65) && (e.KeyValue<=90) || (e.KeyValue>=97) && (e.KeyValue<=122) || (e.KeyValue>=48) && (e.KeyValue<=57))
                 {                   
                     // Focusing the list runs recipientsListView_GotFocus, which resets every row
                     // to white. Only the match marked below stays gray, and focus then returns to
@@ -1876,11 +1876,11 @@ namespace Melbevik.SmsPress
                     }
                     foreach(ListViewItem lstItem in this.recipientsListView.Items)
                     {
-                        string strTemp;
-                        strTemp = lstItem.Text.ToLower();
+                        string itemText;
+                        itemText = lstItem.Text.ToLower();
                         // The search is a case-insensitive prefix match on the row's first column,
                         // and only the first match is selected.
-                        if (strTemp.StartsWith(tbSearch.Text.Trim().ToLower()))
+                        if (itemText.StartsWith(tbSearch.Text.Trim().ToLower()))
                         {                           
                             lstItem.Selected = true;
                             lstItem.BackColor = Color.LightGray;
@@ -1892,7 +1892,7 @@ namespace Melbevik.SmsPress
                 return;
             }
 
-        private void recipientsListView_GotFocus( object objSender, EventArgs ea )
+        private void recipientsListView_GotFocus( object sender, EventArgs e )
         {
             foreach(ListViewItem lstItem in this.recipientsListView.Items)
             {
@@ -1909,7 +1909,6 @@ namespace Melbevik.SmsPress
         {
             if (parentGroupId > 0)
             {
-                DataSet objDataSetTLogEntry = new DataSet();
                 DBHandler objDbHandler = new OLEDBHandler(DatabaseManager.Instance.ConnectionString);
                 string strCheck = "";
                 strCheck = "Select T_Group.Group_Id," +
@@ -1918,14 +1917,14 @@ namespace Melbevik.SmsPress
                     "inner Join T_DistributionGroup on T_DistributionGroup.Group_id = " +
                     "T_Group.Group_id Where T_Group.Deleted=0 and T_DistributionGroup.parentGroup_Id="
                     + parentGroupId.ToString()+"";
-                OleDbDataReader Reader = (OleDbDataReader)objDbHandler.ExecSQL(strCheck);
-                while (Reader.Read())
+                OleDbDataReader reader = (OleDbDataReader)objDbHandler.ExecSQL(strCheck);
+                while (reader.Read())
                 {
-                    Recipient recipient = new DistributionRecipient(Reader);
+                    Recipient recipient = new DistributionRecipient(reader);
                     recipient.AddToListView(recipientsListView);
 
                 }
-                Reader.Close();
+                reader.Close();
                 objDbHandler = null;
             }
         }

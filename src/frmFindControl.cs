@@ -47,7 +47,7 @@ namespace Melbevik.SmsPress
 		public System.Windows.Forms.Label lblContactCount;
 		private int MemberCount=0;
 		private System.Windows.Forms.Label lblComment;
-		private int _GID=0;
+		private int managedGroupId=0;
 		public bool IsAddressBookUpdated=false;
 		/// <summary>
 		/// Incoming recipients for "addto" and "group" modes, matched against the results list when
@@ -68,18 +68,18 @@ namespace Melbevik.SmsPress
 		#region Constructor
 		/// <summary>
 		/// Valid values of type are "addto" (pick recipients for a message), "group" (manage a
-		/// group's members) or any other string for plain browsing; GID is the group being managed
+		/// group's members) or any other string for plain browsing; groupId is the group being managed
 		/// and is left out of the group list.
 		/// </summary>
-		public frmFindControl(string type,int GID)
+		public frmFindControl(string type,int groupId)
 		{
 			InitializeComponent();
 			purpose=type;
-			_GID=GID;
+			managedGroupId=groupId;
 		}
 		
 		/// <summary>
-		/// Leaves _GID at 0, so ShowGroup skips its check on the managed group.
+		/// Leaves managedGroupId at 0, so ShowGroup skips its check on the managed group.
 		/// </summary>
 		public frmFindControl(string type)
 		{
@@ -583,11 +583,11 @@ namespace Melbevik.SmsPress
 			string sqlStr="";
 			// If the managed group is itself a child of a non-deleted group, no group rows are
 			// listed.
-			if(this._GID!=0)
+			if(this.managedGroupId!=0)
 			{
-				sqlStr="select * from T_group Inner Join T_DistributionGroup On T_group.Group_Id=T_Distributiongroup.parentGroup_Id Where T_group.Deleted=0 and T_Distributiongroup.Group_id="+_GID.ToString();
-				System.Data.OleDb.OleDbDataAdapter odda = (System.Data.OleDb.OleDbDataAdapter) dbhandler.getSQLDataAdapter(sqlStr);
-				odda.Fill(ds,"GroupCheck");
+				sqlStr="select * from T_group Inner Join T_DistributionGroup On T_group.Group_Id=T_Distributiongroup.parentGroup_Id Where T_group.Deleted=0 and T_Distributiongroup.Group_id="+managedGroupId.ToString();
+				System.Data.OleDb.OleDbDataAdapter adapter = (System.Data.OleDb.OleDbDataAdapter) dbhandler.getSQLDataAdapter(sqlStr);
+				adapter.Fill(ds,"GroupCheck");
 				if(ds.Tables["GroupCheck"].Rows.Count>0)
 				{
 					return;
@@ -612,7 +612,7 @@ namespace Melbevik.SmsPress
 			while(sdr.Read())
 			{
 				//Retrieve All Subgroup
-				if((int.Parse(sdr.GetValue(sdr.GetOrdinal("Group_Id")).ToString())!=_GID)&&(int.Parse(sdr.GetValue(sdr.GetOrdinal("Group_Id")).ToString())!=parentGroupId))
+				if((int.Parse(sdr.GetValue(sdr.GetOrdinal("Group_Id")).ToString())!=managedGroupId)&&(int.Parse(sdr.GetValue(sdr.GetOrdinal("Group_Id")).ToString())!=parentGroupId))
 				{
 					Recipient distribution = new DistributionRecipient(sdr);
 					distribution.AddToListView(lstResults);
