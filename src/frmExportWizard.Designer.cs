@@ -149,7 +149,7 @@ namespace Melbevik.SmsPress
 			this.ShowInTaskbar = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
 			this.Text = "Export Contacts";
-			this.Load += new System.EventHandler(this.frmImportWizard_Load);
+			this.Load += new System.EventHandler(this.frmExportWizard_Load);
 			this.panelBrowse.ResumeLayout(false);
 			this.panelFinish.ResumeLayout(false);
 			this.ResumeLayout(false);

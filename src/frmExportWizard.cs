@@ -60,7 +60,7 @@ namespace Melbevik.SmsPress
 		/// <summary>
 		/// The wizard always opens on the file-selection panel.
 		/// </summary>
-		private void frmImportWizard_Load(object sender, System.EventArgs e)
+		private void frmExportWizard_Load(object sender, System.EventArgs e)
 		{
 			SetPanel(1);
 		}

@@ -31,7 +31,7 @@ namespace Melbevik.SmsPress
 			this.gbColor = new System.Windows.Forms.GroupBox();
 			this.lblRowInError = new System.Windows.Forms.Label();
 			this.label4 = new System.Windows.Forms.Label();
-			this.lblDuplicateCEll = new System.Windows.Forms.Label();
+			this.lblDuplicateCell = new System.Windows.Forms.Label();
 			this.label5 = new System.Windows.Forms.Label();
 			this.label6 = new System.Windows.Forms.Label();
 			this.label7 = new System.Windows.Forms.Label();
@@ -242,7 +242,7 @@ namespace Melbevik.SmsPress
 			//
 			this.gbColor.Controls.Add(this.lblRowInError);
 			this.gbColor.Controls.Add(this.label4);
-			this.gbColor.Controls.Add(this.lblDuplicateCEll);
+			this.gbColor.Controls.Add(this.lblDuplicateCell);
 			this.gbColor.Controls.Add(this.label5);
 			this.gbColor.Controls.Add(this.label6);
 			this.gbColor.Controls.Add(this.label7);
@@ -267,13 +267,13 @@ namespace Melbevik.SmsPress
 			this.label4.TabIndex = 1;
 			this.label4.Text = "Invalid, skipped";
 			//
-			// lblDuplicateCEll
+			// lblDuplicateCell
 			//
-			this.lblDuplicateCEll.BackColor = System.Drawing.Color.LightBlue;
-			this.lblDuplicateCEll.Location = new System.Drawing.Point(136, 6);
-			this.lblDuplicateCEll.Name = "lblDuplicateCEll";
-			this.lblDuplicateCEll.Size = new System.Drawing.Size(14, 14);
-			this.lblDuplicateCEll.TabIndex = 2;
+			this.lblDuplicateCell.BackColor = System.Drawing.Color.LightBlue;
+			this.lblDuplicateCell.Location = new System.Drawing.Point(136, 6);
+			this.lblDuplicateCell.Name = "lblDuplicateCell";
+			this.lblDuplicateCell.Size = new System.Drawing.Size(14, 14);
+			this.lblDuplicateCell.TabIndex = 2;
 			//
 			// label5
 			//
@@ -393,7 +393,7 @@ namespace Melbevik.SmsPress
 			this.rbGroup.Size = new System.Drawing.Size(180, 20);
 			this.rbGroup.TabIndex = 1;
 			this.rbGroup.Text = "Add them to the group:";
-			this.rbGroup.CheckedChanged += new System.EventHandler(this.radioButton2_CheckedChanged);
+			this.rbGroup.CheckedChanged += new System.EventHandler(this.rbGroup_CheckedChanged);
 			//
 			// lstGroup
 			//
@@ -411,7 +411,7 @@ namespace Melbevik.SmsPress
 			this.rbNewGroup.Size = new System.Drawing.Size(180, 20);
 			this.rbNewGroup.TabIndex = 3;
 			this.rbNewGroup.Text = "Add them to a new group:";
-			this.rbNewGroup.CheckedChanged += new System.EventHandler(this.radiobtnBackt_CheckedChanged);
+			this.rbNewGroup.CheckedChanged += new System.EventHandler(this.rbNewGroup_CheckedChanged);
 			//
 			// tbGroup
 			//
@@ -429,7 +429,7 @@ namespace Melbevik.SmsPress
 			this.rbPickGroup.Size = new System.Drawing.Size(180, 20);
 			this.rbPickGroup.TabIndex = 5;
 			this.rbPickGroup.Text = "Take the groups from column:";
-			this.rbPickGroup.CheckedChanged += new System.EventHandler(this.radiobtnNext_CheckedChanged);
+			this.rbPickGroup.CheckedChanged += new System.EventHandler(this.rbPickGroup_CheckedChanged);
 			//
 			// lstFileGroup
 			//

@@ -50,10 +50,10 @@ namespace Melbevik.SmsPress
 		private System.Windows.Forms.RadioButton rbOther;
 		private System.Windows.Forms.TextBox tbDelimiter;
 		private System.Windows.Forms.Label lblDelimiter;
-		private	DBHandler ObjConn;
+		private	DBHandler dbHandler;
 		private System.Windows.Forms.GroupBox gbColor;
 		private System.Windows.Forms.Label lblRowInError;
-		private System.Windows.Forms.Label lblDuplicateCEll;
+		private System.Windows.Forms.Label lblDuplicateCell;
 		private System.Windows.Forms.Label label4;
 		private System.Windows.Forms.Label label5;
 		private System.Windows.Forms.Label label6;
@@ -66,7 +66,7 @@ namespace Melbevik.SmsPress
 		private System.Windows.Forms.Panel panel1;
 		private System.Windows.Forms.RadioButton rbIgnore;
 		private System.Windows.Forms.RadioButton rbUpdate;
-		public int ivar=1;
+		public int currentPanel=1;
 		ArrayList ErrorRows=new ArrayList();
 		ArrayList DatabaseFieldName=new ArrayList();
 		ArrayList CSVFileColumnNo=new ArrayList();
@@ -105,7 +105,7 @@ namespace Melbevik.SmsPress
 		{
 			Close();
 		}
-		private void AllPanelVisiableFalse()
+		private void HideAllPanels()
 		{
 			panelMapping.Visible=false;
 			panelFinish.Visible=false;
@@ -124,36 +124,36 @@ namespace Melbevik.SmsPress
 			{
 				case 1:
 					c=panelBrowse;
-					AllPanelVisiableFalse();
+					HideAllPanels();
 					break;
 				case 2:
 					if(CheckAndPopulateGrid())
 					{
 						c=panelCSVDataShow;
-						AllPanelVisiableFalse();
+						HideAllPanels();
 						gbDelimiter.Visible=true;
 						lblDelimiter.Visible=true;
 					}
 					else
 					{
-						ivar--;
+						currentPanel--;
 						return;
 					}
 					break;
 				case 3:
 					c=panelMapping;
 					DgCSVFile.DataSource=null;
-					AllPanelVisiableFalse();
+					HideAllPanels();
 					SetUp();
 					break;
 				case 4:
 					c=panelFinish;
-					AllPanelVisiableFalse();
+					HideAllPanels();
 					PopulateCSVFileListBox();
 					break;
 				default:
 					c=panelCSVDataShow;
-					AllPanelVisiableFalse();
+					HideAllPanels();
 					gbColor.Visible=true;
 					gbAction.Visible=true;
 					GetDataBaseColumnName();
@@ -167,38 +167,38 @@ namespace Melbevik.SmsPress
 			c.Left=142;
 
 			c.Top=18;
-			if (ivar==2)
+			if (currentPanel==2)
 			{
 				c.Top=10;
 			}
-			if (ivar==1)
+			if (currentPanel==1)
 				btnBack.Enabled=false;
 			else
 				btnBack.Enabled = true;
 		}
 		private void btnBack_Click(object sender, System.EventArgs e)
 		{
-			SetPanel(ivar=ivar-1);
-			if(ivar==2)
+			SetPanel(currentPanel=currentPanel-1);
+			if(currentPanel==2)
 			{
 				DgCSVFile.TableStyles.Clear();
 			}
-			if (ivar<5)
+			if (currentPanel<5)
 				btnNext.Text = "Next >";
 		}
 		private void btnNext_Click(object sender, System.EventArgs e)
 		{
-			if(ivar==2 && rbOther.Checked && tbDelimiter.Text.Trim()=="")
+			if(currentPanel==2 && rbOther.Checked && tbDelimiter.Text.Trim()=="")
 			{
 				App.Instance.UserError(this,"Please enter some charecter for other separator");
 				return ;
 			}
-			else if(ivar ==3 && IsMobileNoFieldSelected()==false)
+			else if(currentPanel ==3 && IsMobileNoFieldSelected()==false)
 			{
 				App.Instance.UserInfo(this,"Mobile number is mandatory.Please select textfield for mobile number.");
 				return;
 			}
-			else if(ivar==4)
+			else if(currentPanel==4)
 			{
 				string gname=tbGroup.Text.Trim();
 				if(rbNewGroup.Checked)
@@ -221,7 +221,7 @@ namespace Melbevik.SmsPress
 					}
 				}
 			}
-			else if(ivar==5 && gbColor.Visible==true)
+			else if(currentPanel==5 && gbColor.Visible==true)
 			{
 				btnNext.Enabled=false;
 				btnBack.Enabled=false;
@@ -238,11 +238,11 @@ namespace Melbevik.SmsPress
 				}
 			}
 
-			if (ivar!=5)
+			if (currentPanel!=5)
 			{
-				SetPanel(ivar=ivar+1);
+				SetPanel(currentPanel=currentPanel+1);
 			}
-			if(ivar==5)
+			if(currentPanel==5)
 				btnNext.Text="Finish";
 
 		}
@@ -451,15 +451,15 @@ namespace Melbevik.SmsPress
 							if(pickgroup)
 							{
 							sqlall="Select Max(Id) As Cid from T_Contact where Deleted=0";
-							ObjConn=new OLEDBHandler(DatabaseManager.Instance.ConnectionString);
-							OleDbDataAdapter	ContactDataAdapter=(OleDbDataAdapter)ObjConn.getSQLDataAdapter(sqlall);
+							dbHandler=new OLEDBHandler(DatabaseManager.Instance.ConnectionString);
+							OleDbDataAdapter	ContactDataAdapter=(OleDbDataAdapter)dbHandler.getSQLDataAdapter(sqlall);
 							DataSet ContactDataSet=new DataSet();
 							ContactDataAdapter.Fill(ContactDataSet,"Contact");
 							if(ContactDataSet.Tables[0].Rows.Count >=1)
 							{
 								contactid=int.Parse(ContactDataSet.Tables[0].Rows[0][0].ToString());
 							}
-							ObjConn=null;
+							dbHandler=null;
 							ContactDataAdapter=null;
 							ContactDataSet=null;
 							pickgroup=false;
@@ -545,9 +545,9 @@ namespace Melbevik.SmsPress
 				if(Gid > 1 && contactid != 0)
 				{									
 					string sqlall ="Insert Into T_GroupContacts(Contact_id,Group_id) Select id," + Gid + " From t_Contact Where Deleted=0 and Id >=" + contactid ;
-					ObjConn=new OLEDBHandler(DatabaseManager.Instance.ConnectionString);
-					ObjConn.ExecSQLNoRec(sqlall);
-					ObjConn=null;
+					dbHandler=new OLEDBHandler(DatabaseManager.Instance.ConnectionString);
+					dbHandler.ExecSQLNoRec(sqlall);
+					dbHandler=null;
 				}
 			}
 			return true;
@@ -869,7 +869,7 @@ namespace Melbevik.SmsPress
 			for(int rowID=0;rowID>=0 && rowID<FileDataTable.Rows.Count;rowID++)
 			{
 				DataRow drow=FileDataTable.Rows[rowID];
-				DBHandler ObjConn=new OLEDBHandler(DatabaseManager.Instance.ConnectionString);
+				DBHandler dbHandler=new OLEDBHandler(DatabaseManager.Instance.ConnectionString);
 				if(Msisdns=="")
 					Msisdns = "\"" + drow[MsisdnColumnNo]+ '"';
 				else
@@ -898,7 +898,7 @@ namespace Melbevik.SmsPress
 				SQL=SQL + " Where deleted=0 and msisdn=\"" + drow[MsisdnColumnNo] + "\"";
 				try
 				{
-					ObjConn.ExecSQLNoRec(SQL);
+					dbHandler.ExecSQLNoRec(SQL);
 				}
 				catch(Exception)
 				{
@@ -909,7 +909,7 @@ namespace Melbevik.SmsPress
 				if(rbPickGroup.Checked)
 				{
 					SQL="Select * From t_Contact Where deleted=0 and MSISdn=\"" + drow[MsisdnColumnNo]+"\"";
-					OleDbDataReader dr=(OleDbDataReader)ObjConn.ExecSQL(SQL);
+					OleDbDataReader dr=(OleDbDataReader)dbHandler.ExecSQL(SQL);
 					if(dr.Read())
 					{
 						string myfieldname=drow[lstFileGroup.Text].ToString();
@@ -935,7 +935,7 @@ namespace Melbevik.SmsPress
 					}
 					dr.Close();
 				}
-				ObjConn=null;
+				dbHandler=null;
 			}
 			if(this.rbGroup.Checked == true || this.rbNewGroup.Checked == true)
 			{
@@ -1084,9 +1084,9 @@ namespace Melbevik.SmsPress
 			DataSet DContact=null;
 			try
 			{
-				ObjConn=new OLEDBHandler(DatabaseManager.Instance.ConnectionString);
+				dbHandler=new OLEDBHandler(DatabaseManager.Instance.ConnectionString);
 				DContact=new DataSet();
-				OleDbDataAdapter	DContactAdapter=(OleDbDataAdapter)ObjConn.getSQLDataAdapter(SQL);
+				OleDbDataAdapter	DContactAdapter=(OleDbDataAdapter)dbHandler.getSQLDataAdapter(SQL);
 				DContactAdapter.Fill(DContact,"msisdn");
 				foreach(DataRow drow in DContact.Tables[0].Rows)
 				{
@@ -1100,7 +1100,7 @@ namespace Melbevik.SmsPress
 			finally
 			{
 				DContact=null;
-				ObjConn=null;
+				dbHandler=null;
 			}
 			}
 		}
@@ -1141,16 +1141,16 @@ namespace Melbevik.SmsPress
 			}
 
 		}
-		private void radioButton2_CheckedChanged(object sender, System.EventArgs e)
+		private void rbGroup_CheckedChanged(object sender, System.EventArgs e)
 		{
 			CheckRadio();
 		}
 
-		private void radiobtnBackt_CheckedChanged(object sender, System.EventArgs e)
+		private void rbNewGroup_CheckedChanged(object sender, System.EventArgs e)
 		{
 			CheckRadio();
 		}
-		private void radiobtnNext_CheckedChanged(object sender, System.EventArgs e)
+		private void rbPickGroup_CheckedChanged(object sender, System.EventArgs e)
 		{
 			CheckRadio();
 		}
