@@ -1046,7 +1046,7 @@ namespace Melbevik.SmsPress
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
 			this.Text = "Product Activation Wizard";
 			this.Closing += new System.ComponentModel.CancelEventHandler(this.ProductActivationWizardDialog_Closing);
-			this.Load += new System.EventHandler(this.ProductRegistrationWizardDialog_Load);
+			this.Load += new System.EventHandler(this.ProductActivationWizardDialog_Load);
 			this.controlsPanel.ResumeLayout(false);
 			this.headerPanel.ResumeLayout(false);
 			this.userInfoPanel.ResumeLayout(false);
@@ -1551,7 +1551,7 @@ namespace Melbevik.SmsPress
 		// Dialog event handling methods
 		//
 
-		private void ProductRegistrationWizardDialog_Load(object sender, System.EventArgs e)
+		private void ProductActivationWizardDialog_Load(object sender, System.EventArgs e)
 		{
 			this.wizardController.OnLoad();
 		}
